@@ -1,0 +1,33 @@
+using System.ComponentModel.Design.Serialization;
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.Xaml;
+
+namespace pelriTia.MobileApp.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ContactUsPage : ContentPageBase<Forms.ContactUsForm>
+    {
+        public ContactUsPage()
+        {
+            InitializeComponent();
+
+            // Set after InitializeComponent so the XAML bindings, including WebViewUrl, resolve
+            // against this form.
+            BindingContext = new Forms.ContactUsForm(null);
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            if (BindingContext is Forms.ViewModelBase baseViewModel)
+                baseViewModel.HandleMenuSelectionOnBack();
+            // Returning true consumes the back press, so the platform never pops or closes the
+            // page; leaving the screen relies on HandleMenuSelectionOnBack.
+            return true;
+        }
+    }
+
+    public class ContentPageBase<TViewModel> : ReactiveUI.XamForms.ReactiveContentPage<TViewModel> where TViewModel : class
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace pelriTia.MobileApp.Views.UserModules.Calendar;
+
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class AddNewPostPage : ContentPage
+{
+}
