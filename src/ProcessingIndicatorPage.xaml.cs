@@ -1,8 +1,8 @@
-using Microsoft.Maui.Controls;
+using Rg.Plugins.Popup.Pages;
 
 namespace pelriTia.MobileApp.Views
 {
-    public partial class ProcessingIndicatorPage : ContentPage
+    public partial class ProcessingIndicatorPage : PopupPage
     {
         public ProcessingIndicatorPage()
         {

@@ -295,7 +295,7 @@ namespace pelriTia.MobileApp
             // Batteries_V2.Init() loads the native SQLite provider through SQLitePCLRaw. It is
             // passed to Registrations.Start so that SQLite is ready before Akavache's SQLite cache
             // opens.
-            Registrations.Start("pelriTia.MobileApp", () => Batteries_V2.Init());
+            Akavache.Sqlite3.Registrations.Start("pelriTia.MobileApp", () => Batteries_V2.Init());
 
             // Set before the mapper setup below, so the app counts as initialized even when that
             // setup throws.

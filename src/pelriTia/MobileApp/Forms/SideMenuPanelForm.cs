@@ -1,9 +1,6 @@
-using FFImageLoading;
-using pelriTia.MobileApp.Data;
 using pelriTia.MobileApp.Helpers;
 using Rg.Plugins.Popup.Services;
 using System;
-using Xamarin.Essentials;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
@@ -11,7 +8,6 @@ using Xamarin.Forms.Xaml;
 using ReactiveUI;
 using System.Reactive;
 using System.Windows.Input;
-using Xamarin.Forms.GoogleMaps;
 using Rg.Plugins.Popup.Pages;
 
 namespace pelriTia.MobileApp.Forms

@@ -1,8 +1,5 @@
-using FFImageLoading;
-using pelriTia.MobileApp.Data;
 using pelriTia.MobileApp.Helpers;
 using Rg.Plugins.Popup.Services;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ReactiveUI;

@@ -1,0 +1,6 @@
+namespace pelriTia.Common.ViewModels
+{
+    public class PickListItem
+    {
+    }
+}

@@ -1,0 +1,42 @@
+using ReactiveUI;
+
+namespace pelriTia.MobileApp.Forms
+{
+    public class BindableAttachmentFileView : BindableViewBase
+    {
+        int _parentFieldId;
+        public int ParentFieldId
+        {
+            get => _parentFieldId;
+            set => this.RaiseAndSetIfChanged(ref _parentFieldId, value);
+        }
+
+        string _displayName;
+        public string DisplayName
+        {
+            get => _displayName;
+            set => this.RaiseAndSetIfChanged(ref _displayName, value);
+        }
+
+        string _fileName;
+        public string FileName
+        {
+            get => _fileName;
+            set => this.RaiseAndSetIfChanged(ref _fileName, value);
+        }
+
+        string _fileDevicePath;
+        public string FileDevicePath
+        {
+            get => _fileDevicePath;
+            set => this.RaiseAndSetIfChanged(ref _fileDevicePath, value);
+        }
+
+        string _filePath;
+        public string FilePath
+        {
+            get => _filePath;
+            set => this.RaiseAndSetIfChanged(ref _filePath, value);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using ReactiveUI;
+
+namespace pelriTia.MobileApp.Forms
+{
+    public class BindableRegistrationNewStudentView : BindableViewBase
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+using ReactiveUI;
+
+namespace pelriTia.MobileApp.Forms
+{
+    /// <summary>
+    /// Change notification for the Bindable* screen models, so that they can use
+    /// RaiseAndSetIfChanged. Not ReactiveObject: AutoMapper 8 fails on types with a generic
+    /// interface such as ReactiveObject's IReactiveNotifyPropertyChanged&lt;IReactiveObject&gt;.
+    /// </summary>
+    public abstract class BindableViewBase : IReactiveObject
+    {
+        public event PropertyChangingEventHandler PropertyChanging;
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        void IReactiveObject.RaisePropertyChanging(PropertyChangingEventArgs args) => PropertyChanging?.Invoke(this, args);
+        void IReactiveObject.RaisePropertyChanged(PropertyChangedEventArgs args) => PropertyChanged?.Invoke(this, args);
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Threading.Tasks;
+using pelriTia.MobileApp.Forms;
+using ReactiveUI;
+using Xamarin.Forms;
+
+namespace pelriTia.MobileApp.Helpers
+{
+    /// <summary>
+    /// Alerts, error display, logout and web links, shared by the Forms.
+    /// </summary>
+    public static class HelperMethods
+    {
+        public static async Task ShowAlert(string title, string message)
+        {
+            await Application.Current.MainPage.DisplayAlert(title, message, "OK");
+        }
+
+        /// <summary>Shows the message and runs onOk once the user has pressed OK.</summary>
+        public static async Task ShowAlertWithAction(string title, string message, Func<Task> onOk)
+        {
+            await ShowAlert(title, message);
+            await onOk();
+        }
+
+        public static async Task DisplayException(Exception exception, string pageTitle)
+        {
+            await ApiHelper.HideProcessingIndicatorPopup();
+            await ShowAlert(pageTitle, exception.Message);
+        }
+
+        /// <summary>
+        /// Tells the portal, then forgets the user: settings and stored credentials are cleared
+        /// and the login page becomes the only page.
+        /// </summary>
+        public static async void Logout(IScreen hostScreen)
+        {
+            try
+            {
+                await ApiHelper.PostRequest<bool>(string.Format(TextResource.LogoutApiUrl, App.RefreshedToken,
+                    App.DeviceID, Device.RuntimePlatform), AppSettings.Current.ApiUrl);
+            }
+            catch (Exception)
+            {
+                // The user is logged out on the phone even when the portal cannot be reached.
+                await ApiHelper.HideProcessingIndicatorPopup();
+            }
+
+            Application.Current.Properties["IsLogin"] = false;
+            AppSettings.Current = new AppSettings();
+            App.RefreshedToken = string.Empty;
+            await Application.Current.SavePropertiesAsync();
+            await ICCacheManager.SaveSecureObject("pelritia_pwd", string.Empty);
+            await ICCacheManager.SaveSecureObject("pelritia_email", string.Empty);
+            await ICCacheManager.SaveObject("AppSettings", AppSettings.Current);
+            hostScreen.Router.NavigateAndReset.Execute(new LoginForm()).Subscribe();
+        }
+
+        /// <summary>Shows the address in the app's web page, with the given title.</summary>
+        public static void OpenWebsiteLinks(string url, string pageTitle, IScreen hostScreen)
+        {
+            var form = new WebViewForm(hostScreen) { WebViewUrl = url, PageTitle = pageTitle, BackVisible = true };
+            hostScreen.Router.Navigate.Execute(form).Subscribe();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace pelriTia.Portal.EditModels
+{
+    public class AttendanceEdit
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace pelriTia.Portal.ViewModels
+{
+    public class ResourceAttachmentView
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace pelriTia.Portal.ViewModels
+{
+    public class StudentPickListItem
+    {
+        public string ItemId { get; set; }
+        public string ItemName { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for FFImageLoading.Forms (not served on NuGet): a cached image is a Xamarin.Forms
+// Image that shows its Source; only the members this app uses.
+using Xamarin.Forms;
+
+namespace FFImageLoading.Forms
+{
+    public class CachedImage : Image
+    {
+        public static readonly BindableProperty DownsampleToViewSizeProperty = BindableProperty.Create(nameof(DownsampleToViewSize), typeof(bool), typeof(CachedImage), false);
+
+        public bool DownsampleToViewSize
+        {
+            get => (bool)GetValue(DownsampleToViewSizeProperty);
+            set => SetValue(DownsampleToViewSizeProperty, value);
+        }
+    }
+}
