@@ -36,7 +36,7 @@ namespace Akavache
         {
             lock (_caches)
             {
-                var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), _applicationName);
+                var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), _applicationName);
                 var path = Path.Combine(folder, name + ".json");
                 if (!_caches.TryGetValue(path, out var cache))
                     _caches[path] = cache = new JsonFileBlobCache(path);

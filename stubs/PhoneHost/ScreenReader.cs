@@ -46,6 +46,7 @@ namespace PhoneHost
 
         public static List<ShownItem> Read(Page page)
         {
+            lastLabel = null;
             var items = new List<ShownItem>();
             foreach (ToolbarItem toolbarItem in ToolbarItemsOf(page))
             {
@@ -178,6 +179,10 @@ namespace PhoneHost
             };
         }
 
+        // The text of the last label read: a field with no placeholder or name goes by it, as a
+        // user reads the caption above the field.
+        static string lastLabel;
+
         static void Walk(Element element, List<ShownItem> items, Element rowRoot)
         {
             if (element == null || !IsShown(element))
@@ -196,6 +201,7 @@ namespace PhoneHost
                         if (!string.IsNullOrWhiteSpace(text))
                         {
                             item.Line = text;
+                            lastLabel = text.Trim();
                         }
 
                         AddNames(item, label, text);
@@ -400,7 +406,7 @@ namespace PhoneHost
 
         static void ReadTextField(ShownItem item, InputView field, string placeholder, string text, bool isPassword, Action<string> setText)
         {
-            string name = !string.IsNullOrWhiteSpace(placeholder) ? placeholder : NameOf(field, "text");
+            string name = !string.IsNullOrWhiteSpace(placeholder) ? placeholder : NameOf(field, lastLabel ?? "text");
             string shown = text ?? "";
             if (isPassword)
             {

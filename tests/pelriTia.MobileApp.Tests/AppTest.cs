@@ -83,6 +83,8 @@ namespace pelriTia.MobileApp.Tests
         protected IRoutableViewModel CurrentForm =>
             Phone.Run(() => Locator.Current.GetService<IScreen>().Router.GetCurrentViewModel());
 
+        protected static int CurrentRouterDepth => Locator.Current.GetService<IScreen>().Router.NavigationStack.Count;
+
         protected void WaitFor<TForm>() =>
             Assert.True(Phone.WaitUntil(() => Locator.Current.GetService<IScreen>().Router.GetCurrentViewModel() is TForm),
                 $"{typeof(TForm).Name} is not on top; the screen shows:\n{Phone.Screen}");
