@@ -362,6 +362,10 @@ namespace PhoneHost
 
                     break;
 
+                case ProgressBar progressBar:
+                    item.Line = NameOf(progressBar, "progress") + ": " + Math.Round(progressBar.Progress * 100) + "%";
+                    break;
+
                 case Image image:
                     AddNames(item, image, ImageName(image.Source));
                     break;

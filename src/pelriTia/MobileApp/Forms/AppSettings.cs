@@ -8,7 +8,7 @@ namespace pelriTia.MobileApp.Forms
     /// What the app knows of the signed-in user and the school; pages bind to Current. Saved as a
     /// whole with ICCacheManager.SaveObject("AppSettings", ...).
     /// </summary>
-    public class AppSettings : ReactiveObject
+    public class AppSettings : BindableViewBase
     {
         /// <summary>
         /// The one place the portal address comes from: the PELRITIA_API_URL environment variable

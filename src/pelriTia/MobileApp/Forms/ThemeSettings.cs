@@ -6,7 +6,7 @@ namespace pelriTia.MobileApp.Forms
     /// <summary>
     /// The school's colours, bound by every page as Settings.ThemeColor and Settings.BgColor.
     /// </summary>
-    public class ThemeSettings : ReactiveObject
+    public class ThemeSettings : BindableViewBase
     {
         Color _themeColor = Color.FromHex("#1565C0");
         public Color ThemeColor
