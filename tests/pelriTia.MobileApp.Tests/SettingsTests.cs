@@ -28,6 +28,16 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
+        public void ClearCacheEmptiesTheCacheButKeepsTheCredentials()
+        {
+            Assert.NotNull(ICCacheManager.GetObject<JObject>("AppSettings").Result);
+            Do("tap Clear Cache");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("The cache has been cleared.")));
+            Assert.Null(ICCacheManager.GetObject<JObject>("AppSettings").Result);
+            Assert.Equal(ParentPassword, ICCacheManager.GetSecureObject("pelritia_pwd").Result);
+        }
+
+        [Fact]
         public void AnOptionOpensThePortalsPageInTheWebPage()
         {
             Do("tap Help Center");
@@ -35,6 +45,9 @@ namespace pelriTia.MobileApp.Tests
             var screen = Phone.Screen;
             Assert.Contains("Help Center", screen);
             Assert.Contains("web: " + System.Environment.GetEnvironmentVariable(AppSettings.ApiUrlVariable) + "Help", screen);
+
+            Assert.Contains("== Menu ==", Do("swipe right"));
+            Do("back");
 
             // Back goes to the page before, as HandleMenuSelectionOnBack does.
             Do("back");
