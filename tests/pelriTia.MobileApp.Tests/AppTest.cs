@@ -87,7 +87,7 @@ namespace pelriTia.MobileApp.Tests
 
         protected void WaitFor<TForm>() =>
             Assert.True(Phone.WaitUntil(() => Locator.Current.GetService<IScreen>().Router.GetCurrentViewModel() is TForm),
-                $"{typeof(TForm).Name} is not on top; the screen shows:\n{Phone.Screen}");
+                $"{typeof(TForm).Name} is not on top; the screen shows:\n{Phone.Screen}\nerrors: {string.Join("; ", Phone.Errors)}\nstack: {Phone.Run(() => string.Join(",", Locator.Current.GetService<IScreen>().Router.NavigationStack.Select(v => v.GetType().Name)))}\nrequests: {string.Join("; ", PortalServer.Requests.Select(r => r.Path))}");
 
         protected string Do(string command)
         {

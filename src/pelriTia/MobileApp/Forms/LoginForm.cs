@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AutoMapper;
@@ -62,6 +63,9 @@ namespace pelriTia.MobileApp.Forms
                 return;
             UserName = email;
             Password = password;
+            // The form is built before the router shows it: wait until it does, so that the
+            // navigation to home comes after the navigation to login.
+            await HostScreen.Router.CurrentViewModel.Where(form => form == this).FirstAsync();
             await Login();
         }
 
