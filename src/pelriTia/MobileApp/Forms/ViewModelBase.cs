@@ -51,13 +51,6 @@ namespace pelriTia.MobileApp.Forms
             get => _isPopUpPage;
             set => this.RaiseAndSetIfChanged(ref _isPopUpPage, value);
         }
-
-        bool _isStudentSelectionOpen;
-        public bool IsStudentSelectionOpen
-        {
-            get => _isStudentSelectionOpen;
-            set => this.RaiseAndSetIfChanged(ref _isStudentSelectionOpen, value);
-        }
         #endregion
 
         #region Constructors
@@ -87,12 +80,16 @@ namespace pelriTia.MobileApp.Forms
         /// </summary>
         public virtual void GetStudentData()
         {
-            IsStudentSelectionOpen = false;
         }
 
-        public void OpenStudentSelection(bool isOpen)
+        /// <summary>
+        /// With isOpen, shows the child selection (the side menu, which lists the children) over
+        /// the page.
+        /// </summary>
+        public async void OpenStudentSelection(bool isOpen)
         {
-            IsStudentSelectionOpen = isOpen;
+            if (isOpen)
+                await SideMenuClicked();
         }
 
         /// <summary>
