@@ -4,11 +4,11 @@ using Xamarin.Forms;
 namespace pelriTia.MobileApp.CustomRenderers
 {
     /// <summary>
-    /// A ListView that reports left and right swipes over it (the platform renderer raises them).
+    /// A ListView that reports right swipes over it; a platform renderer raises the event, and
+    /// none runs here.
     /// </summary>
     public class SwipeGestureListview : ListView
     {
-        public event EventHandler SwipeLeft;
         public event EventHandler SwipeRight;
 
         public SwipeGestureListview()
@@ -18,8 +18,5 @@ namespace pelriTia.MobileApp.CustomRenderers
         public SwipeGestureListview(ListViewCachingStrategy cachingStrategy) : base(cachingStrategy)
         {
         }
-
-        public void RaiseSwipeLeft() => SwipeLeft?.Invoke(this, EventArgs.Empty);
-        public void RaiseSwipeRight() => SwipeRight?.Invoke(this, EventArgs.Empty);
     }
 }

@@ -4,14 +4,11 @@ using Xamarin.Forms;
 namespace pelriTia.MobileApp.CustomRenderers
 {
     /// <summary>
-    /// A WebView that reports left and right swipes over it (the platform renderer raises them).
+    /// A WebView that reports right swipes over it; a platform renderer raises the event, and
+    /// none runs here.
     /// </summary>
     public class SwipeGestureWebView : WebView
     {
-        public event EventHandler SwipeLeft;
         public event EventHandler SwipeRight;
-
-        public void RaiseSwipeLeft() => SwipeLeft?.Invoke(this, EventArgs.Empty);
-        public void RaiseSwipeRight() => SwipeRight?.Invoke(this, EventArgs.Empty);
     }
 }
