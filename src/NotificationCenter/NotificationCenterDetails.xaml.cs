@@ -1,14 +1,9 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using pelriTia.Portal.ViewModels.UserModules.NotificationCenter;
-using pelriTia.Common.Framework;
-using pelriTia.Common.Framework.DependedInterFaces;
 using ReactiveUI;
-using MasterDetailPageNavigation.iOS.Service;
 using FFImageLoading;
 using FFImageLoading.Forms;
-using FFImageLoading.Work;
 
 namespace pelriTia.MobileApp.Views.NotificationCenter
 {

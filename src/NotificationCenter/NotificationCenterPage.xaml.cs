@@ -7,7 +7,6 @@ namespace pelriTia.MobileApp.Views.NotificationCenter
 {
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/UserModules/NotificationCenter/NotificationCenterPage.xaml")]
     public partial class NotificationCenterPage : ContentPageBase<NotificationCenterForm>
     {
         public NotificationCenterPage()

@@ -1,5 +1,7 @@
 // Stand-in for FFImageLoading.Forms (not served on NuGet): a cached image is a Xamarin.Forms
 // Image that shows its Source; only the members this app uses.
+using System.Collections.Generic;
+using FFImageLoading.Work;
 using Xamarin.Forms;
 
 namespace FFImageLoading.Forms
@@ -13,5 +15,8 @@ namespace FFImageLoading.Forms
             get => (bool)GetValue(DownsampleToViewSizeProperty);
             set => SetValue(DownsampleToViewSizeProperty, value);
         }
+
+        /// <summary>The transformations applied to the picture before it is shown.</summary>
+        public List<ITransformation> Transformations { get; set; } = new List<ITransformation>();
     }
 }

@@ -6,8 +6,10 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using ReactiveUI;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
+using Splat;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -436,12 +438,14 @@ namespace PhoneHost
                     return Back();
                 case "refresh":
                     return Refresh();
+                case "open":
+                    return rest.Length == 0 ? "open what?" : Open(rest);
                 case "show":
                 case "quit":
                 case "exit":
                     return null;
                 default:
-                    return "unknown command \"" + verb + "\" (tap <text>, type <field> <text>, swipe left|right, back, refresh, show, quit)";
+                    return "unknown command \"" + verb + "\" (tap <text>, type <field> <text>, swipe left|right, back, refresh, open <FormName>, show, quit)";
             }
         }
 
@@ -643,6 +647,27 @@ namespace PhoneHost
             }
 
             return "nothing on this page can be pulled to refresh";
+        }
+
+        /// <summary>
+        /// A deep link: navigates the app's router to a new instance of the registered Form of
+        /// that name.
+        /// </summary>
+        string Open(string formName)
+        {
+            Type form = Application.Current?.GetType().Assembly.GetTypes().FirstOrDefault(type =>
+                type.Name == formName && typeof(IRoutableViewModel).IsAssignableFrom(type) &&
+                Locator.Current.GetService(typeof(IViewFor<>).MakeGenericType(type)) != null);
+            if (form == null)
+            {
+                return "no registered Form named " + formName;
+            }
+
+            // Forms take an optional host screen: they are built with their parameters' defaults.
+            var constructor = form.GetConstructors().First(c => c.GetParameters().All(p => p.IsOptional));
+            var instance = (IRoutableViewModel)constructor.Invoke(constructor.GetParameters().Select(p => p.DefaultValue).ToArray());
+            Locator.Current.GetService<IScreen>().Router.Navigate.Execute(instance).Subscribe();
+            return null;
         }
 
         string Back()

@@ -48,7 +48,7 @@ namespace pelriTia.MobileApp.Tests
             AppSettings.Current = new AppSettings();
             App.RefreshedToken = string.Empty;
             PhonePlatform.Install();
-            DependencyService.Get<IDeserializer>().SerializePropertiesAsync(new Dictionary<string, object>()).Wait();
+            Xamarin.Forms.DependencyService.Get<IDeserializer>().SerializePropertiesAsync(new Dictionary<string, object>()).Wait();
             Answer("api/Account/Login", @"[
               { ""when"": { ""userName"": """ + ParentEmail + @""", ""password"": """ + ParentPassword + @""" },
                 ""answer"": { ""Success"": true, ""Token"": ""tok-1"", ""UserRefId"": 501, ""UserLoginName"": """ + ParentEmail + @""",

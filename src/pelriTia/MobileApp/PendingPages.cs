@@ -6,7 +6,13 @@ using pelriTia.MobileApp.Forms;
 namespace pelriTia.MobileApp.Forms
 {
     public class NewsDetailForm : ViewModelBase { }
-    public class CalendarForm : ViewModelBase { }
+    public class CalendarForm : ViewModelBase
+    {
+        public System.DateTime FromDate { get; set; }
+        public System.DateTime ToDate { get; set; }
+        public int? AgendaTypeId { get; set; }
+        public bool ShowReminderData { get; set; }
+    }
     public class AgendaDetailForm : ViewModelBase { }
     public class CampusKeyForm : ViewModelBase { }
     public class CampusKeyDetailsForm : ViewModelBase { }
@@ -40,7 +46,6 @@ namespace pelriTia.MobileApp.Forms
     public class FamilyAppointmentForm : ViewModelBase { }
     public class AppointmentCommentForm : ViewModelBase { }
     public class FamilyAppointmentDetailForm : ViewModelBase { }
-    public class PushNotificationListForm : ViewModelBase { }
     public class StudentAttendanceForm : ViewModelBase { }
     public class StudentAttendanceFilterForm : ViewModelBase
     {
@@ -129,13 +134,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
     public class MiscellaneousPaymentForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.NotificationCenter
-{
-    public class NotificationCenterForm : ViewModelBase { }
-    public class AgendasDueForm : ViewModelBase { }
-    public class NotificationCenterDetailsForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.OnlinePayment
 {
     public class OnlinePaymentForm : ViewModelBase { }
@@ -198,7 +196,6 @@ namespace pelriTia.MobileApp.Views
     public class FamilyAppointment { }
     public class AppointmentComment { }
     public class FamilyAppointmentDetail { }
-    public class PushNotificationsPanel { }
     public class StudentAttendance { }
     public class StudentAttendanceFilterPage { }
     public class DailyMarksFilter { }
@@ -233,11 +230,6 @@ namespace pelriTia.MobileApp.Views
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
     public class DigitalPassPage { }
-}
-
-namespace pelriTia.MobileApp.Views.NotificationCenter
-{
-    public class NotificationCenterDetails { }
 }
 
 namespace pelriTia.MobileApp.Views.PopUpViews
@@ -288,12 +280,6 @@ namespace pelriTia.MobileApp.Views.UserModules.MessageFromSchool
 namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
 {
     public class MiscellaneousPaymentPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.NotificationCenter
-{
-    public class NotificationCenterPage { }
-    public class AgendasDuePage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment

@@ -5,5 +5,6 @@ namespace pelriTia.Common.ViewModels
         public string DisplayName { get; set; }
         public string FileName { get; set; }
         public string FilePath { get; set; }
+        public string ExtensionType { get; set; }
     }
 }

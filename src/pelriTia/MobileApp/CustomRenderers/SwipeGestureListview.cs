@@ -15,7 +15,15 @@ namespace pelriTia.MobileApp.CustomRenderers
         {
         }
 
-        public SwipeGestureListview(ListViewCachingStrategy cachingStrategy) : base(cachingStrategy)
+        public SwipeGestureListview([Parameter("CachingStrategy")] ListViewCachingStrategy cachingStrategy) : base(cachingStrategy)
+        {
+        }
+
+        /// <summary>
+        /// Has the platform renderer redraw the native rows after groups change; none runs here,
+        /// where every change is drawn anew.
+        /// </summary>
+        public void ForceNativeTableUpdate()
         {
         }
     }

@@ -43,6 +43,13 @@ namespace pelriTia.MobileApp.Forms
             set => this.RaiseAndSetIfChanged(ref _isPushNotificationEnable, value);
         }
 
+        bool _isAlertsFromPushNotifications;
+        public bool IsAlertsFromPushNotifications
+        {
+            get => _isAlertsFromPushNotifications;
+            set => this.RaiseAndSetIfChanged(ref _isAlertsFromPushNotifications, value);
+        }
+
         bool _isBusy;
         public bool IsBusy
         {

@@ -17,5 +17,12 @@ namespace pelriTia.MobileApp.Forms
             get => _itemName;
             set => this.RaiseAndSetIfChanged(ref _itemName, value);
         }
+
+        string _birthdayNotficationMessage;
+        public string BirthdayNotficationMessage
+        {
+            get => _birthdayNotficationMessage;
+            set => this.RaiseAndSetIfChanged(ref _birthdayNotficationMessage, value);
+        }
     }
 }

@@ -6,8 +6,10 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using AutoMapper;
 using pelriTia.Common.ViewModels;
+using pelriTia.MobileApp.Forms.Popup;
 using pelriTia.MobileApp.Helpers;
 using ReactiveUI;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Forms
@@ -110,6 +112,13 @@ namespace pelriTia.MobileApp.Forms
                 await ICCacheManager.SaveObject("AppSettings", settings);
 
                 HostScreen.Router.NavigateAndReset.Execute(new HomeForm(HostScreen)).Subscribe();
+                // The first child with a birthday greeting is greeted; OK greets the next one.
+                var birthdayStudent = settings.StudentList.FirstOrDefault(student => !string.IsNullOrEmpty(student.BirthdayNotficationMessage));
+                if (birthdayStudent != null)
+                {
+                    var birthdayForm = new BirthdayPopupForm(HostScreen) { Title = TextResource.BirthdayPopupTitle, StudentName = birthdayStudent.ItemName, Message = birthdayStudent.BirthdayNotficationMessage, ItemId = birthdayStudent.ItemId };
+                    await PopupNavigation.Instance.PushAsync(new Views.PopUpViews.BirthdayPopup(birthdayForm), true);
+                }
             }
             catch (Exception ex)
             {

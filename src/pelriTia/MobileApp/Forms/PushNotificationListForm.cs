@@ -62,6 +62,16 @@ namespace pelriTia.MobileApp.Forms
                 this.UserPushNotifications = new ObservableCollection<UserPushNotificationView>(notificationList);
                 this.ErrorMessageText = UserPushNotifications.Count > 0 ? String.Empty : TextResource.NoNewPushNotificationsMessage;
             });
+            // The list starts from the notifications the portal keeps for the user.
+            try
+            {
+                var notifications = await ApiHelper.GetObject<List<UserPushNotificationView>>(string.Format(TextResource.PushNotificationListApiUrl, AppSettings.Current.UserRefId), false, true, true, ApiHelper.CacheTypeParam.CachingDisabled);
+                MessagingCenter.Send(new ObservableCollection<UserPushNotificationView>(notifications ?? new List<UserPushNotificationView>()), "refreshPushNotifications");
+            }
+            catch (System.Exception ex)
+            {
+                HelperMethods.DisplayException(ex, PageTitle);
+            }
         }
         private async void ListViewTapped(UserPushNotificationView item)
         {

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ReactiveUI;
+using pelriTia.Common.ViewModels;
 using Rg.Plugins.Popup.Services;
 using Splat;
 using Xamarin.Forms;
@@ -51,6 +53,13 @@ namespace pelriTia.MobileApp.Forms
             get => _isPopUpPage;
             set => this.RaiseAndSetIfChanged(ref _isPopUpPage, value);
         }
+
+        ObservableCollection<UserPushNotificationView> _userPushNotifications = new ObservableCollection<UserPushNotificationView>();
+        public ObservableCollection<UserPushNotificationView> UserPushNotifications
+        {
+            get => _userPushNotifications;
+            set => this.RaiseAndSetIfChanged(ref _userPushNotifications, value);
+        }
         #endregion
 
         #region Constructors
@@ -90,6 +99,15 @@ namespace pelriTia.MobileApp.Forms
         {
             if (isOpen)
                 await SideMenuClicked();
+        }
+
+        /// <summary>
+        /// The cache key of one module's notification count, from the notification's key (its
+        /// type and user ref joined by an underscore, as "R_12").
+        /// </summary>
+        public string ConvertToModuleCodeCacheKey(string notificationKey)
+        {
+            return TextResource.PushNotificationsCountKey + "_" + notificationKey;
         }
 
         /// <summary>

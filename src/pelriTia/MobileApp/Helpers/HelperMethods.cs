@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using System.Net.Http;
 using System.Threading.Tasks;
+using pelriTia.MobileApp.DependencyService;
 using pelriTia.MobileApp.Forms;
 using ReactiveUI;
 using Xamarin.Forms;
@@ -61,6 +64,29 @@ namespace pelriTia.MobileApp.Helpers
         {
             var form = new WebViewForm(hostScreen) { WebViewUrl = url, PageTitle = pageTitle, BackVisible = true };
             hostScreen.Router.Navigate.Execute(form).Subscribe();
+        }
+
+        /// <summary>Opens a file on the device with the platform's previewer.</summary>
+        public static async Task OpenFileForPreview(string filePath)
+        {
+            await Xamarin.Forms.DependencyService.Get<IFilePreviewer>().PreviewFile(filePath);
+        }
+
+        /// <summary>
+        /// Downloads a file (its address absolute or relative to the portal) into the app's data
+        /// folder and returns where it is on the device.
+        /// </summary>
+        public static async Task<string> DownloadAndReturnFilePath(string url)
+        {
+            using (var client = new HttpClient())
+            {
+                var address = new Uri(new Uri(AppSettings.Current.ApiUrl), url);
+                var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "pelriTia.MobileApp", "Downloads");
+                Directory.CreateDirectory(folder);
+                var filePath = Path.Combine(folder, Path.GetFileName(address.LocalPath));
+                File.WriteAllBytes(filePath, await client.GetByteArrayAsync(address));
+                return filePath;
+            }
         }
     }
 }

@@ -4,5 +4,6 @@ namespace pelriTia.Portal.ViewModels
     {
         public string ItemId { get; set; }
         public string ItemName { get; set; }
+        public string BirthdayNotficationMessage { get; set; }
     }
 }

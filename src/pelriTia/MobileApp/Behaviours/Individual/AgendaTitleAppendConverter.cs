@@ -1,13 +1,13 @@
 using System;
 using System.Globalization;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// Appends " for X" to an agenda title, e.g. "Math" gives " for Math".
     /// </summary>
-    public class AgendaTitleAppendConverter : Microsoft.Maui.Controls.IValueConverter
+    public class AgendaTitleAppendConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

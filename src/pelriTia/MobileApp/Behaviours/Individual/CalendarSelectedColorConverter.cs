@@ -1,22 +1,21 @@
 using System;
 using System.Globalization;
-using Microsoft.Maui.Controls;
-using Color = Microsoft.Maui.Graphics.Color;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// Text colour for a calendar cell: white when selected, grey otherwise, including null.
     /// </summary>
-    public class CalendarSelectedColorConverter : Microsoft.Maui.Controls.IValueConverter
+    public class CalendarSelectedColorConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value == null || !(bool)value)
             {
-                return Color.FromArgb("#707070");
+                return Color.FromHex("#707070");
             }
-            return Microsoft.Maui.Graphics.Colors.White;
+            return Color.White;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -1,23 +1,23 @@
 using System;
 using System.Globalization;
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// Highlights today's cell with the configured theme colour; other days stay transparent.
     /// </summary>
-    public class CalendarTodayHighlightColorConverter : Microsoft.Maui.Controls.IValueConverter
+    public class CalendarTodayHighlightColorConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value == null || !(bool)value)
             {
-                return Microsoft.Maui.Graphics.Colors.Transparent;
+                return Color.Transparent;
             }
             // Throws if the theme colour setting is not a valid colour string.
-            return Microsoft.Maui.Graphics.Color.FromArgb(AppSettings.Current.Settings.ThemeColor);
+            return AppSettings.Current.Settings.ThemeColor;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -98,7 +98,7 @@ namespace pelriTia.MobileApp.Forms.Popup
                     {
                         var bdayForm = new BirthdayPopupForm();
                         bdayForm.Message = nextItem.BirthdayNotficationMessage;
-                        bdayForm.StudentName = nextItem.StudentName;
+                        bdayForm.StudentName = nextItem.ItemName;
                         bdayForm.ItemId = nextItem.ItemId;
                         bdayForm.Title = TextResource.BirthdayPopupTitle;
                         await PopupNavigation.Instance.PushAsync(new Views.PopUpViews.BirthdayPopup(bdayForm), true);

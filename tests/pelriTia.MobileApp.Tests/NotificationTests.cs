@@ -1,0 +1,107 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.NotificationCenter;
+using pelriTia.MobileApp.Helpers;
+using Xunit;
+
+namespace pelriTia.MobileApp.Tests
+{
+    public class NotificationTests : AppTest
+    {
+        const string Notifications = @"[ { ""when"": { ""userRefId"": ""501"" }, ""answer"": [
+              { ""NotificationModuleName"": ""Exams"", ""NotificationType"": ""E"", ""NotificationMessage"": ""Math exam on Monday"", ""ModuleCode"": ""Exams"", ""UserRefId"": 102, ""NotificationCount"": 3 },
+              { ""NotificationModuleName"": ""Agenda"", ""NotificationType"": ""R"", ""NotificationMessage"": ""Poster due tomorrow"", ""ModuleCode"": ""Calendar"", ""UserRefId"": 102, ""NotificationCount"": 1 } ] } ]";
+
+        const string Dashboard = @"[ { ""when"": { ""studentId"": ""101"" }, ""answer"": { ""AgendaUsers"": [ { ""UserRefId"": 101, ""AgendaList"": [
+              { ""TypeTitle"": ""Homework"", ""Title"": ""Math worksheet"", ""TeacherName"": ""Mr. Karim"", ""DueDate"": ""15 Dec 2026"", ""AttachmentList"": [ { ""FileName"": ""worksheet.pdf"", ""FilePath"": ""files/worksheet.pdf"" } ] },
+              { ""TypeTitle"": ""Project"", ""Title"": ""Science poster"" },
+              { ""TypeTitle"": ""Homework"", ""Title"": ""Reading"" } ] } ] } },
+            { ""answer"": { ""AgendaUsers"": [ { ""UserRefId"": 101, ""AgendaList"": [ { ""TypeTitle"": ""Homework"" }, { ""TypeTitle"": ""Project"" }, { ""TypeTitle"": ""Homework"" } ] },
+                                                 { ""UserRefId"": 102, ""AgendaList"": [ { ""TypeTitle"": ""Exam"" } ] } ] } } ]";
+
+        [Fact]
+        public void TheListShowsThePortalsNotificationsAndATapOpensTheModuleItNames()
+        {
+            LogIn();
+            WaitFor<HomeForm>();
+            Answer("api/PushNotification/UserPushNotifications", Notifications);
+            Do("open PushNotificationListForm");
+            WaitFor<PushNotificationListForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Poster due tomorrow")));
+            Assert.Contains("Math exam on Monday", Phone.Screen);
+
+            var list = (PushNotificationListForm)CurrentForm;
+            Do("tap Math exam on Monday");
+            WaitFor<ExamForm>();
+            Assert.Equal(3, ICCacheManager.GetObject<int>(TextResource.PushNotificationsCountKey + "_E_102").Result);
+            Assert.Equal(1, ICCacheManager.GetObject<int>(TextResource.PushNotificationsCountKey).Result);
+
+            Assert.Equal(new[] { "Agenda" }, list.UserPushNotifications.Select(n => n.NotificationModuleName));
+
+            // An agenda notification opens the calendar on the child it is about, from now on
+            // with the reminders for a reminder.
+            Do("open PushNotificationListForm");
+            WaitFor<PushNotificationListForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Poster due tomorrow")));
+            Do("tap Poster due tomorrow");
+            WaitFor<CalendarForm>();
+            var calendar = (CalendarForm)CurrentForm;
+            Assert.True(calendar.ShowReminderData);
+            Assert.Equal("102", Phone.Run(() => AppSettings.Current.SelectedStudent.ItemId));
+        }
+
+        [Fact]
+        public void AnEmptyListSaysSoAndAPortalFailureIsShown()
+        {
+            LogIn();
+            WaitFor<HomeForm>();
+            Answer("api/PushNotification/UserPushNotifications", "[ { \"answer\": [] } ]");
+            Do("open PushNotificationListForm");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains(TextResource.NoNewPushNotificationsMessage)));
+
+            Answer("api/PushNotification/UserPushNotifications", "[ { \"status\": 500, \"answer\": \"down\" } ]");
+            Do("back");
+            Do("open PushNotificationListForm");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("500")), Phone.Screen);
+        }
+
+        [Fact]
+        public void AgendasDueOpenTheNotificationCenterAndItsDetails()
+        {
+            LogIn();
+            WaitFor<HomeForm>();
+            Answer("api/Agenda/AssignmentDashboardData", Dashboard);
+            Do("open AgendasDueForm");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Homework (2)")), Phone.Screen);
+            Assert.Contains("Project (1)", Phone.Screen);
+            Assert.DoesNotContain("Exam (1)", Phone.Screen);
+
+            Do("tap Homework (2)");
+            WaitFor<NotificationCenterForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Science poster")), Phone.Screen);
+            Assert.Equal("101", Requests("api/Agenda/AssignmentDashboardData").Last().Query["studentId"]);
+
+            Do("tap Math worksheet");
+            WaitFor<NotificationCenterDetailsForm>();
+            var details = Phone.Screen;
+            Assert.Contains("Teacher : Mr. Karim", details);
+            Assert.Contains("worksheet.pdf", details);
+            Assert.Contains("Due Date : 15 Dec 2026", details);
+        }
+
+        [Fact]
+        public void TheBirthdayGreetingShowsAfterLoginAndOkClosesIt()
+        {
+            var login = JArray.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pelritia-tests-" + System.Environment.ProcessId, "portal", "api/Account/Login.json")));
+            login[0]["answer"]["StudentList"][1]["BirthdayNotficationMessage"] = "Happy birthday, Omar!";
+            Answer("api/Account/Login", login.ToString());
+            LogIn();
+            WaitFor<HomeForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Happy birthday, Omar!")), Phone.Screen);
+            Assert.Contains("Omar Ahmed", Phone.Screen);
+            Do("tap OK");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.StartsWith("== Home ==")), Phone.Screen);
+        }
+    }
+}
