@@ -14,7 +14,8 @@ namespace pelriTia.MobileApp.Tests
               { ""NotificationModuleName"": ""Agenda"", ""NotificationType"": ""R"", ""NotificationMessage"": ""Poster due tomorrow"", ""ModuleCode"": ""Calendar"", ""UserRefId"": 102, ""NotificationCount"": 1 } ] } ]";
 
         const string Dashboard = @"[ { ""when"": { ""studentId"": ""101"" }, ""answer"": { ""AgendaUsers"": [ { ""UserRefId"": 101, ""AgendaList"": [
-              { ""TypeTitle"": ""Homework"", ""Title"": ""Math worksheet"", ""TeacherName"": ""Mr. Karim"", ""DueDate"": ""15 Dec 2026"", ""AttachmentList"": [ { ""FileName"": ""worksheet.pdf"", ""FilePath"": ""files/worksheet.pdf"" } ] },
+              { ""TypeTitle"": ""Homework"", ""Title"": ""Math worksheet"", ""TeacherName"": ""Mr. Karim"", ""DueDate"": ""15 Dec 2026"", ""AttachmentList"": [ { ""FileName"": ""worksheet.pdf"", ""FilePath"": ""files/worksheet.pdf"" } ],
+                ""WebsiteLinks"": [ { ""Title"": ""Practice online"", ""Url"": ""https://school.test/practice"" } ] },
               { ""TypeTitle"": ""Project"", ""Title"": ""Science poster"" },
               { ""TypeTitle"": ""Homework"", ""Title"": ""Reading"" } ] } ] } },
             { ""answer"": { ""AgendaUsers"": [ { ""UserRefId"": 101, ""AgendaList"": [ { ""TypeTitle"": ""Homework"" }, { ""TypeTitle"": ""Project"" }, { ""TypeTitle"": ""Homework"" } ] },
@@ -88,16 +89,24 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("Teacher : Mr. Karim", details);
             Assert.Contains("worksheet.pdf", details);
             Assert.Contains("Due Date : 15 Dec 2026", details);
+            Assert.DoesNotContain("Upcoming Appointments", details);
+
+            Do("tap Practice online");
+            WaitFor<WebViewForm>();
+            Assert.Contains("web: https://school.test/practice", Phone.Screen);
         }
 
         [Fact]
-        public void TheBirthdayGreetingShowsAfterLoginAndOkClosesIt()
+        public void TheBirthdayGreetingsShowAfterLoginOneAfterTheOther()
         {
             var login = JArray.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pelritia-tests-" + System.Environment.ProcessId, "portal", "api/Account/Login.json")));
+            login[0]["answer"]["StudentList"][0]["BirthdayNotficationMessage"] = "Happy birthday, Sara!";
             login[0]["answer"]["StudentList"][1]["BirthdayNotficationMessage"] = "Happy birthday, Omar!";
             Answer("api/Account/Login", login.ToString());
             LogIn();
             WaitFor<HomeForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Happy birthday, Sara!")), Phone.Screen);
+            Do("tap OK");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Happy birthday, Omar!")), Phone.Screen);
             Assert.Contains("Omar Ahmed", Phone.Screen);
             Do("tap OK");

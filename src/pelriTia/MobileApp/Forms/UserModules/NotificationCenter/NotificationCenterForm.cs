@@ -20,6 +20,7 @@ namespace pelriTia.MobileApp.Forms.UserModules.NotificationCenter
         private ObservableCollection<BindableAgendaView> _agendaList;
         private ObservableCollection<Grouping<string, BindableAgendaView>> _groupedAgendaList;
         private BindableAgendaView _weeklySelectedAgenda;
+        private bool _appointmentText;
 
         #endregion Variable(s)
 
@@ -47,6 +48,13 @@ namespace pelriTia.MobileApp.Forms.UserModules.NotificationCenter
                 this.RaiseAndSetIfChanged(ref _groupedAgendaList, value);
                 this.RaisePropertyChanged(nameof(NoDataExist));
             }
+        }
+
+        /// <summary>Shows the upcoming-appointments heading; the agendas handed over hold none.</summary>
+        public bool AppointmentText
+        {
+            get { return _appointmentText; }
+            set { this.RaiseAndSetIfChanged(ref _appointmentText, value); }
         }
 
         public bool NoDataExist => GroupedAgendaList == null || !GroupedAgendaList.Any();
