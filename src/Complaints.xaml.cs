@@ -3,7 +3,6 @@ using pelriTia.MobileApp.Forms;
 using ReactiveUI;
 using ReactiveUI.XamForms;
 using Splat;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-	[XamlFilePath("Views/UserModules/Complaints/ComplaintsDetail.xaml")]
 	public partial class ComplaintsDetail : ContentPageBase<ComplaintsDetailForm>
 	{
 		/// <summary>

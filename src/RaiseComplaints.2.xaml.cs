@@ -4,7 +4,6 @@ using ReactiveUI.XamForms;
 using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Essentials;
 
 namespace pelriTia.MobileApp.Views
 {

@@ -13,5 +13,20 @@ namespace FFImageLoading.Forms
             get => (bool)GetValue(DownsampleToViewSizeProperty);
             set => SetValue(DownsampleToViewSizeProperty, value);
         }
+
+        // Where a downloaded image is kept and for how long; with no download here, nothing reads them.
+        public Cache.CacheType? CacheType { get; set; }
+        public System.TimeSpan? CacheDuration { get; set; }
+    }
+}
+
+namespace FFImageLoading.Cache
+{
+    public enum CacheType
+    {
+        Memory,
+        Disk,
+        All,
+        None
     }
 }

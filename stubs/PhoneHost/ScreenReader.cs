@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -205,6 +206,21 @@ namespace PhoneHost
                         }
 
                         AddNames(item, label, text);
+                        // A tap on a label goes to the first of its spans that has tap gestures.
+                        Span tapSpan = label.FormattedText?.Spans.FirstOrDefault(s => s.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+                        if (tapSpan != null)
+                        {
+                            item.Tap = () =>
+                            {
+                                foreach (TapGestureRecognizer tap in tapSpan.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                                {
+                                    tap.SendTapped(label);
+                                }
+
+                                return null;
+                            };
+                        }
+
                         break;
                     }
 
@@ -212,7 +228,7 @@ namespace PhoneHost
                     {
                         string text = string.IsNullOrEmpty(button.Text) ? NameOf(button, "button") : button.Text;
                         item.Line = "[ " + text + " ]";
-                        AddNames(item, button, button.Text);
+                        AddNames(item, button, button.Text, text, ImageName(button.ImageSource));
                         item.Tap = () =>
                         {
                             if (!button.IsEnabled)
@@ -347,7 +363,7 @@ namespace PhoneHost
                 case WebView webView:
                     {
                         string source = webView.Source is UrlWebViewSource url ? url.Url
-                            : webView.Source is HtmlWebViewSource ? "html"
+                            : webView.Source is HtmlWebViewSource html ? "html: " + Regex.Replace(Regex.Replace(html.Html ?? "", "<[^>]*>", " "), @"\s+", " ").Trim()
                             : "";
                         item.Line = "web: " + source;
                         AddNames(item, webView);

@@ -12,7 +12,6 @@ namespace pelriTia.MobileApp.Forms
     public class CampusKeyDetailsForm : ViewModelBase { }
     public class BusTrackingForm : ViewModelBase { }
     public class CommunicationForm : ViewModelBase { }
-    public class ComplaintsForm : ViewModelBase { }
     public class TimeTableForm : ViewModelBase { }
     public class ExamForm : ViewModelBase { }
     public class ExamDetailForm : ViewModelBase { }
@@ -32,10 +31,8 @@ namespace pelriTia.MobileApp.Forms
     public class AttendancePageFilterForm : ViewModelBase { }
     public class SendMessageForm : ViewModelBase { }
     public class TeacherAppointmentForm : ViewModelBase { }
-    public class ComplaintsDetailForm : ViewModelBase { }
     public class ConductForm : ViewModelBase { }
     public class CircularDetailForm : ViewModelBase { }
-    public class RaiseComplaintsForm : ViewModelBase { }
     public class ConductDetailForm : ViewModelBase { }
     public class FamilyAppointmentForm : ViewModelBase { }
     public class AppointmentCommentForm : ViewModelBase { }
@@ -174,7 +171,6 @@ namespace pelriTia.MobileApp.Views
     public class CampusKeyDetails { }
     public class BusTracking { }
     public class CommunicationPage { }
-    public class Complaints { }
     public class TimeTablePage { }
     public class ExamPage { }
     public class ExamDetailPage { }
@@ -190,10 +186,8 @@ namespace pelriTia.MobileApp.Views
     public class AttendancePageFilter { }
     public class SendMessagePage { }
     public class TeacherAppointment { }
-    public class ComplaintsDetail { }
     public class ConductPage { }
     public class CircularDetail { }
-    public class RaiseComplaints { }
     public class ConductDetailPage { }
     public class FamilyAppointment { }
     public class AppointmentComment { }
