@@ -11,7 +11,7 @@ namespace pelriTia.MobileApp.Tests
               ""ComplaintBrief"": ""The bus was late."", ""DescriptionMessage"": ""<p>The bus was late.</p>"", ""CreatedDate"": ""2026-12-07T08:15:00"" },
             { ""ComplaintId"": 2, ""CategoryId"": ""1"", ""CategoryName"": ""Facilities"", ""StudentId"": ""102"", ""StatusName"": ""Resolved"",
               ""ComplaintBrief"": ""The fountain is broken."", ""DescriptionMessage"": ""<p>The fountain is broken.</p><p>Reply: repaired today.</p>"",
-              ""CreatedDate"": ""2026-12-01T10:30:00"", ""Attachments"": [ { ""DisplayName"": ""fountain.jpg"", ""FilePath"": ""https://school.test/fountain.jpg"" } ] }";
+              ""CreatedDate"": ""2026-12-01T10:30:00"", ""Attachments"": [ { ""DisplayName"": ""fountain.jpg"", ""FileName"": ""fountain.jpg"", ""FilePath"": ""https://school.test/fountain.jpg"" } ] }";
 
         public ComplaintsTests()
         {
@@ -91,19 +91,20 @@ namespace pelriTia.MobileApp.Tests
         public void AComplaintOpensForChangeAndThePortalsRefusalIsShown()
         {
             Answer("api/Complaint/SaveComplaint", @"[ { ""answer"": { ""Success"": false, ""Message"": ""This complaint can no longer be changed."" } } ]");
-            Do("tap Transport");
+            Do("tap Facilities");
             WaitFor<RaiseComplaintsForm>();
-            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Select Category: Transport")), Phone.Screen);
-            Assert.Contains("December 07, 2026", Phone.Screen);
-            Assert.Contains("Select Student: Sara Ahmed", Phone.Screen);
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Select Category: Facilities")), Phone.Screen);
+            Assert.Contains("December 01, 2026\nRESOLVED", Phone.Screen);
+            Assert.Contains("Select Student: Omar Ahmed", Phone.Screen);
+            Assert.Contains("- fountain.jpg", Phone.Screen);
 
             Do("tap edit.png");
-            Do("type \"Write the message here\" The bus was late again.");
+            Do("type \"Write the message here\" The fountain is broken again.");
             Do("tap Submit");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("This complaint can no longer be changed.")), Phone.Screen);
             Do("tap OK");
             WaitFor<RaiseComplaintsForm>();
-            Assert.Equal("1", Requests("api/Complaint/SaveComplaint").Single().Query["complaintId"]);
+            Assert.Equal("2", Requests("api/Complaint/SaveComplaint").Single().Query["complaintId"]);
             Assert.Single(Requests("api/Complaint/GetComplaints"));
         }
 

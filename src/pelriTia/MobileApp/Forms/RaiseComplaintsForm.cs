@@ -90,6 +90,13 @@ namespace pelriTia.MobileApp.Forms
             set => this.RaiseAndSetIfChanged(ref _isEdit, value);
         }
 
+        bool _isNavigationBarVisible;
+        public bool IsNavigationBarVisible
+        {
+            get => _isNavigationBarVisible;
+            set => this.RaiseAndSetIfChanged(ref _isNavigationBarVisible, value);
+        }
+
         bool _isResolved = true;
         public bool IsResolved
         {
@@ -131,10 +138,9 @@ namespace pelriTia.MobileApp.Forms
             {
                 ComplaintDescription = complaint.DescriptionMessage;
                 AttachmentFiles = complaint.Attachments;
-                SelectedStudent = StudentList?.FirstOrDefault(s => s.ItemId == complaint.StudentId);
             }
-            else
-                SelectedStudent = AppSettings.Current.SelectedStudent ?? StudentList?.FirstOrDefault();
+            var studentId = complaint != null ? complaint.StudentId : AppSettings.Current.SelectedStudent?.ItemId;
+            SelectedStudent = StudentList?.FirstOrDefault(s => s.ItemId == studentId);
             GetCategoryList();
         }
         #endregion
