@@ -18,5 +18,20 @@ namespace FFImageLoading.Forms
 
         /// <summary>The transformations applied to the picture before it is shown.</summary>
         public List<ITransformation> Transformations { get; set; } = new List<ITransformation>();
+
+        // Where a downloaded image is kept and for how long; with no download here, nothing reads them.
+        public Cache.CacheType? CacheType { get; set; }
+        public System.TimeSpan? CacheDuration { get; set; }
+    }
+}
+
+namespace FFImageLoading.Cache
+{
+    public enum CacheType
+    {
+        Memory,
+        Disk,
+        All,
+        None
     }
 }

@@ -23,9 +23,10 @@ namespace pelriTia.MobileApp.Behaviours
             }
         }
 
+        /// <summary>The pages bind it both ways; an icon never changes the status.</summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return Binding.DoNothing;
         }
     }
 }
