@@ -2,7 +2,6 @@ using System;
 using ReactiveUI;
 using Splat;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Models;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 

@@ -18,8 +18,6 @@ namespace pelriTia.MobileApp.Forms
     public class ExamDetailForm : ViewModelBase { }
     public class BusTrackingDetailForm : ViewModelBase { }
     public class CommunicationDetailsForm : ViewModelBase { }
-    public class EventForm : ViewModelBase { }
-    public class EventDetailForm : ViewModelBase { }
     public class FinancialStatusForm : ViewModelBase { }
     public class ReportCardForm : ViewModelBase { }
     public class MessageFromSchoolForm : ViewModelBase { }
@@ -180,8 +178,6 @@ namespace pelriTia.MobileApp.Views
     public class ExamDetailPage { }
     public class BusTrackingDetailPage { }
     public class CommunicationDetails { }
-    public class Events { }
-    public class EventDetails { }
     public class FinancialStatusPage { }
     public class ReportCardPage { }
     public class MessageFromSchool { }

@@ -15,7 +15,7 @@ namespace pelriTia.MobileApp.CustomRenderers
         {
         }
 
-        public SwipeGestureListview(ListViewCachingStrategy cachingStrategy) : base(cachingStrategy)
+        public SwipeGestureListview([Parameter("CachingStrategy")] ListViewCachingStrategy cachingStrategy) : base(cachingStrategy)
         {
         }
     }

@@ -1,0 +1,8 @@
+namespace pelriTia.Common.ViewModels
+{
+    public class WebsiteLinkView
+    {
+        public string Title { get; set; }
+        public string Url { get; set; }
+    }
+}

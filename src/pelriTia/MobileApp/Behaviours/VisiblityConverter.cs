@@ -1,0 +1,20 @@
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace pelriTia.MobileApp.Behaviours
+{
+    /// <summary>True when there is a value to show: not null, and for text not blank.</summary>
+    public class VisiblityConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is string text ? !string.IsNullOrWhiteSpace(text) : value != null;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
