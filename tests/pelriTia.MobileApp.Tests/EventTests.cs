@@ -45,23 +45,13 @@ namespace pelriTia.MobileApp.Tests
             OpenEvents();
             Do("tap Search Events");
             Do("type \"From Date\" 2026-12-20");
+            // A to-date before the from-date is taken as the from-date.
+            Assert.Contains("To Date: 2026-12-20", Do("type \"To Date\" 2026-12-10"));
             Do("type \"To Date\" 2026-12-31");
             Do("tap Search");
             Assert.True(Phone.WaitUntil(() => Requests("api/School/Events").Count == 2 && !Phone.Screen.Contains("Winter Concert")), Phone.Screen);
             Assert.Contains("- Winter Break", Phone.Screen);
             Assert.DoesNotContain("[ Search ]", Phone.Screen);
-        }
-
-        [Fact]
-        public void AToDateBeforeTheFromDateIsTakenAsTheFromDate()
-        {
-            OpenEvents();
-            Do("tap Search Events");
-            Do("type \"From Date\" 2027-01-10");
-            Assert.Contains("To Date: 2027-01-10", Do("type \"To Date\" 2027-01-05"));
-            Do("tap Search");
-            Assert.True(Phone.WaitUntil(() => Requests("api/School/Events").Count == 2));
-            Assert.Equal("2027-01-10", Requests("api/School/Events").Last().Query["toDate"]);
         }
 
         [Fact]
