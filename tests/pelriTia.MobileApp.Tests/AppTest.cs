@@ -57,7 +57,8 @@ namespace pelriTia.MobileApp.Tests
                   ""MenuStructureList"": [ { ""ModuleCode"": ""Home"", ""ModuleName"": ""Home"" },
                                            { ""ModuleCode"": ""Settings"", ""ModuleName"": ""Settings"" },
                                            { ""ModuleCode"": ""ContactUs"", ""ModuleName"": ""Contact Us"" },
-                                           { ""ModuleCode"": ""Complaints"", ""ModuleName"": ""Complaints"" } ] } },
+                                           { ""ModuleCode"": ""Complaints"", ""ModuleName"": ""Complaints"" },
+                                           { ""ModuleCode"": ""eventsholidays"", ""ModuleName"": ""Events & Holidays"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();
