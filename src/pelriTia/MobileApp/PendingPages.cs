@@ -13,7 +13,6 @@ namespace pelriTia.MobileApp.Forms
     public class BusTrackingForm : ViewModelBase { }
     public class CommunicationForm : ViewModelBase { }
     public class ComplaintsForm : ViewModelBase { }
-    public class TimeTableForm : ViewModelBase { }
     public class ExamForm : ViewModelBase { }
     public class ExamDetailForm : ViewModelBase { }
     public class BusTrackingDetailForm : ViewModelBase { }
@@ -175,7 +174,6 @@ namespace pelriTia.MobileApp.Views
     public class BusTracking { }
     public class CommunicationPage { }
     public class Complaints { }
-    public class TimeTablePage { }
     public class ExamPage { }
     public class ExamDetailPage { }
     public class BusTrackingDetailPage { }

@@ -1,3 +1,4 @@
+using pelriTia.MobileApp.Helpers;
 using ReactiveUI;
 
 namespace pelriTia.MobileApp.Forms
@@ -37,6 +38,13 @@ namespace pelriTia.MobileApp.Forms
         {
             get => _filePath;
             set => this.RaiseAndSetIfChanged(ref _filePath, value);
+        }
+
+        FileStatus _fileStatus;
+        public FileStatus FileStatus
+        {
+            get => _fileStatus;
+            set => this.RaiseAndSetIfChanged(ref _fileStatus, value);
         }
     }
 }

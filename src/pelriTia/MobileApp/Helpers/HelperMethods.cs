@@ -56,6 +56,15 @@ namespace pelriTia.MobileApp.Helpers
             hostScreen.Router.NavigateAndReset.Execute(new LoginForm()).Subscribe();
         }
 
+        /// <summary>Downloads the file at url into the app's download folder; returns where it is.</summary>
+        public static async Task<string> DownloadAndReturnFilePath(string url)
+        {
+            var uri = new Uri(url);
+            var path = Downloader.CaiCache.GetDownloadPath(uri);
+            await Downloader.CaiCache.Download(uri, path);
+            return path;
+        }
+
         /// <summary>Shows the address in the app's web page, with the given title.</summary>
         public static void OpenWebsiteLinks(string url, string pageTitle, IScreen hostScreen)
         {
