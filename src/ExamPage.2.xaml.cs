@@ -1,28 +1,31 @@
 using System;
 using System.Reactive.Linq;
 
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using DynamicData.Binding;
 
-using pelriTia.DataServices.Models;
 using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Helpers;
 using pelriTia.MobileApp.Views.UserModules.ExamRoutines;
-using pelriTia.Portal.ViewModels.ViewModels.UserModules;
 using ReactiveUI;
 using ReactiveUI.XamForms;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExamPage : ContentPageBase<ExamForm>
     {
         public ExamPage()
         {
             InitializeComponent();
+
+            // Any string message named "ExpandCollapse" redraws the native list, since the sender
+            // filter is null.
+            MessagingCenter.Subscribe<string>("", "ExpandCollapse", (arg) => {
+                listView.ForceNativeTableUpdate();
+
+            }, null);
 
             this.WhenActivated(disposables =>
             {

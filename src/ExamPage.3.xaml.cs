@@ -1,27 +1,17 @@
 using System.Reactive.Disposables;
 using FFImageLoading.Forms;
-using pelriTia.MobileApp.Controls;
 using pelriTia.MobileApp.CustomRenderers;
-using pelriTia.MobileApp.Services;
-using pelriTia.MobileApp.View.UI;
-using Plugin.DownloadManager;
-using Plugin.DownloadManager.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using pelriTia.MobileApp.Localization;
-using Xamarin.Essentials;
 using System.Reactive.Linq;
-using Plugin.InputKit.Shared.Controls;
 using pelriTia.Portal.ViewModels;
 using ReactiveUI;
 using ReactiveUI.XamForms;
 using pelriTia.MobileApp.Forms;
-using TEditor.Abstractions;
 using Rg.Plugins.Popup.Services;
 using LabelHtml.Forms.Plugin.Abstractions;
 
 namespace pelriTia.MobileApp.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExamPage : ContentPageBase<ExamForm> {
 
         /// <summary>
@@ -144,10 +134,10 @@ namespace pelriTia.MobileApp.Views {
                 BackgroundColor = (Color)FindStaticResource("ListViewBackgroundColor"),
                 VerticalScrollBarVisibility = ScrollBarVisibility.Never,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(CreateExamFileCell)
+                ItemTemplate = new DataTemplate(LoadDataTemplate)
             };
             filesListView.SetBinding(ListView.SelectedItemProperty, new Binding("SelectedAttachment"));
-            filesListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, new Binding("ExamFiles"));
+            filesListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, new Binding("AttachmentsArray"));
             // The list's height comes from the item's ListViewHeight rather than from its rows, so
             // that value has to match the number of attached files.
             filesListView.SetBinding(VisualElement.HeightRequestProperty, new Binding("ListViewHeight"));

@@ -28,9 +28,9 @@ namespace pelriTia.MobileApp.Views
 			NavigationPage.SetHasNavigationBar(this, false);
 			SetBinding(BackgroundColorProperty, new Binding("Settings.BgColor", source: AppSettings.Current));
 
+			Resources = resourceDictionary;
 			var mainLayout = new StackLayout
 			{
-				Resources = resourceDictionary,
 				VerticalOptions = LayoutOptions.FillAndExpand
 			};
 			mainLayout.BackgroundColor = (Color)LookupStaticResource("BorderColor");
@@ -96,6 +96,9 @@ namespace pelriTia.MobileApp.Views
 			defaultExamDetails.Children.Add(descriptionLabel);
 
 			defaultExamFrame.Content = defaultExamDetails;
+			var routineTap = new TapGestureRecognizer();
+			routineTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("ShowExamRoutine"));
+			defaultExamFrame.GestureRecognizers.Add(routineTap);
 			defaultExamLayout.Children.Add(defaultExamFrame);
 			contentLayout.Children.Add(defaultExamLayout);
 
@@ -119,7 +122,7 @@ namespace pelriTia.MobileApp.Views
 			listView.SeparatorVisibility = SeparatorVisibility.None;
 			listView.SetBinding(IsVisibleProperty, new Binding("ExamScheduleList.Count", converter: intToBoolValueConverter));
 			listView.BackgroundColor = (Color)LookupStaticResource("ListViewBackgroundColor");
-			listView.ItemTemplate = new DataTemplate(new ExamScheduleItemTemplate { root = this }.LoadDataTemplate);
+			listView.ItemTemplate = new DataTemplate(CreateExamCell);
 			listLayout.Children.Add(listView);
 			contentLayout.Children.Add(listLayout);
 

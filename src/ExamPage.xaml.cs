@@ -1,12 +1,8 @@
 using System;
-using pelriTia.MobileApp.Helper;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using pelriTia.MobileApp.CustomRenderers;
-using pelriTia.MobileApp.Controls;
-using DLToolkit.Forms.Controls;
-using pelriTia.MobileApp.Data;
 using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Views
@@ -17,19 +13,7 @@ namespace pelriTia.MobileApp.Views
     {
 
         SwipeGestureListview listView;
-
-        public ExamPage()
-        {
-
-            InitializeComponent();
-
-            // Any string message named "ExpandCollapse" redraws the native list, since the sender
-            // filter is null.
-            MessagingCenter.Subscribe<string>("", "ExpandCollapse", (arg) => {
-                listView.ForceNativeTableUpdate();
-
-            }, null);
-        }
+        ExamPage exam;
 
         /// <summary>
         /// Returning true always consumes the back press, so the page is never popped here.

@@ -1,5 +1,7 @@
 // Stand-in for FFImageLoading.Forms (not served on NuGet): a cached image is a Xamarin.Forms
 // Image that shows its Source; only the members this app uses.
+using System;
+using FFImageLoading.Cache;
 using Xamarin.Forms;
 
 namespace FFImageLoading.Forms
@@ -13,5 +15,22 @@ namespace FFImageLoading.Forms
             get => (bool)GetValue(DownsampleToViewSizeProperty);
             set => SetValue(DownsampleToViewSizeProperty, value);
         }
+
+        /// <summary>Where the loaded image is kept (None: loaded anew each time).</summary>
+        public CacheType CacheType { get; set; } = CacheType.All;
+
+        /// <summary>How long the loaded image is kept.</summary>
+        public TimeSpan CacheDuration { get; set; }
+    }
+}
+
+namespace FFImageLoading.Cache
+{
+    public enum CacheType
+    {
+        Memory,
+        Disk,
+        All,
+        None
     }
 }

@@ -436,12 +436,14 @@ namespace PhoneHost
                     return Back();
                 case "refresh":
                     return Refresh();
+                case "open":
+                    return Open(rest);
                 case "show":
                 case "quit":
                 case "exit":
                     return null;
                 default:
-                    return "unknown command \"" + verb + "\" (tap <text>, type <field> <text>, swipe left|right, back, refresh, show, quit)";
+                    return "unknown command \"" + verb + "\" (tap <text>, type <field> <text>, swipe left|right, back, refresh, open <FormName>, show, quit)";
             }
         }
 
@@ -617,6 +619,26 @@ namespace PhoneHost
                 swipe.SendSwiped(view, dir);
             }
 
+            return null;
+        }
+
+        /// <summary>
+        /// A deep link: the router navigates to a new instance of the registered Form of that name.
+        /// </summary>
+        static string Open(string formName)
+        {
+            System.Type type = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a.GetName().Name == "pelriTia.MobileApp")
+                .SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => t.Name == formName && typeof(ReactiveUI.IRoutableViewModel).IsAssignableFrom(t));
+            if (type == null || Splat.Locator.Current.GetService(typeof(ReactiveUI.IViewFor<>).MakeGenericType(type)) == null)
+            {
+                return "no registered form \"" + formName + "\"";
+            }
+
+            var constructor = type.GetConstructors().First(c => c.GetParameters().All(p => p.IsOptional));
+            var form = (ReactiveUI.IRoutableViewModel)constructor.Invoke(constructor.GetParameters().Select(_ => System.Type.Missing).ToArray());
+            ((ReactiveUI.IScreen)Splat.Locator.Current.GetService(typeof(ReactiveUI.IScreen))).Router.Navigate.Execute(form).Subscribe();
             return null;
         }
 

@@ -833,7 +833,7 @@ namespace PhoneHost
                             return null;
                     }
 
-                case CarouselView carousel:
+                case Xamarin.Forms.CarouselView carousel:
                     carousel.CurrentItem = entry;
                     return null;
 

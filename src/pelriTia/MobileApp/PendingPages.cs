@@ -13,8 +13,6 @@ namespace pelriTia.MobileApp.Forms
     public class BusTrackingForm : ViewModelBase { }
     public class CommunicationForm : ViewModelBase { }
     public class ComplaintsForm : ViewModelBase { }
-    public class ExamForm : ViewModelBase { }
-    public class ExamDetailForm : ViewModelBase { }
     public class BusTrackingDetailForm : ViewModelBase { }
     public class CommunicationDetailsForm : ViewModelBase { }
     public class EventForm : ViewModelBase { }
@@ -174,8 +172,6 @@ namespace pelriTia.MobileApp.Views
     public class BusTracking { }
     public class CommunicationPage { }
     public class Complaints { }
-    public class ExamPage { }
-    public class ExamDetailPage { }
     public class BusTrackingDetailPage { }
     public class CommunicationDetails { }
     public class Events { }

@@ -18,5 +18,12 @@ namespace pelriTia.MobileApp.CustomRenderers
         public SwipeGestureListview(ListViewCachingStrategy cachingStrategy) : base(cachingStrategy)
         {
         }
+
+        /// <summary>Measures the shown rows again, after a row grew or shrank.</summary>
+        public void ForceNativeTableUpdate()
+        {
+            foreach (var cell in ((ITemplatedItemsView<Cell>)this).TemplatedItems)
+                cell.ForceUpdateSize();
+        }
     }
 }

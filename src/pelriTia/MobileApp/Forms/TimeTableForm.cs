@@ -63,7 +63,7 @@ namespace pelriTia.MobileApp.Forms
         public TimeTableForm(IScreen hostscreen = null) : base(hostscreen)
         {
             AttachmentClickCommand = new Command<string>(AttachmentClicked);
-            DownloadTappedCommand = new Command<string>(DownloadClicked);
+            DownloadTappedCommand = new Command<string>(async filePath => await HelperMethods.DownloadAttachment(SelectedAttachment, PageTitle));
             GetStudentData();
         }
 
@@ -103,25 +103,6 @@ namespace pelriTia.MobileApp.Forms
             if (!string.IsNullOrEmpty(filePath))
             {
                 HelperMethods.OpenWebsiteLinks(filePath, PageTitle, HostScreen);
-            }
-        }
-
-        /// <summary>Only a file that is not on the phone yet is fetched.</summary>
-        async void DownloadClicked(string filePath)
-        {
-            var attachment = SelectedAttachment;
-            if (string.IsNullOrEmpty(filePath) || attachment.FileStatus != FileStatus.Downloadable)
-                return;
-            try
-            {
-                attachment.FileStatus = FileStatus.Downloading;
-                attachment.FileDevicePath = await HelperMethods.DownloadAndReturnFilePath(filePath);
-                attachment.FileStatus = FileStatus.Downloaded;
-            }
-            catch (Exception ex)
-            {
-                attachment.FileStatus = FileStatus.Downloadable;
-                HelperMethods.DisplayException(ex, PageTitle);
             }
         }
 

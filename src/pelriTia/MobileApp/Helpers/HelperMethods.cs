@@ -65,6 +65,27 @@ namespace pelriTia.MobileApp.Helpers
             return path;
         }
 
+        /// <summary>
+        /// Downloads an attachment that is not on the phone yet; its status follows the download,
+        /// and a failure is shown and leaves it to be tried again.
+        /// </summary>
+        public static async Task DownloadAttachment(BindableAttachmentFileView attachment, string pageTitle)
+        {
+            if (string.IsNullOrEmpty(attachment?.FilePath) || attachment.FileStatus != FileStatus.Downloadable)
+                return;
+            try
+            {
+                attachment.FileStatus = FileStatus.Downloading;
+                attachment.FileDevicePath = await DownloadAndReturnFilePath(attachment.FilePath);
+                attachment.FileStatus = FileStatus.Downloaded;
+            }
+            catch (Exception ex)
+            {
+                attachment.FileStatus = FileStatus.Downloadable;
+                await DisplayException(ex, pageTitle);
+            }
+        }
+
         /// <summary>Shows the address in the app's web page, with the given title.</summary>
         public static void OpenWebsiteLinks(string url, string pageTitle, IScreen hostScreen)
         {
