@@ -849,7 +849,7 @@ namespace PhoneHost
                             return null;
                     }
 
-                case CarouselView carousel:
+                case Xamarin.Forms.CarouselView carousel:
                     carousel.CurrentItem = entry;
                     return null;
 

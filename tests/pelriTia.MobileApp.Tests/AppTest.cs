@@ -58,7 +58,9 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""Settings"", ""ModuleName"": ""Settings"" },
                                            { ""ModuleCode"": ""ContactUs"", ""ModuleName"": ""Contact Us"" },
                                            { ""ModuleCode"": ""Complaints"", ""ModuleName"": ""Complaints"" },
-                                           { ""ModuleCode"": ""eventsholidays"", ""ModuleName"": ""Events & Holidays"" } ] } },
+                                           { ""ModuleCode"": ""eventsholidays"", ""ModuleName"": ""Events & Holidays"" },
+                                           { ""ModuleCode"": ""TimeTable"", ""ModuleName"": ""Time Table"" },
+                                           { ""ModuleCode"": ""Exams"", ""ModuleName"": ""Exams"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

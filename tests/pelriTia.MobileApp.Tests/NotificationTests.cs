@@ -39,16 +39,19 @@ namespace pelriTia.MobileApp.Tests
             Assert.Equal(1, ICCacheManager.GetObject<int>(TextResource.PushNotificationsCountKey).Result);
 
             Assert.Equal(new[] { "Agenda" }, list.UserPushNotifications.Select(n => n.NotificationModuleName));
+        }
 
-            // An agenda notification opens the calendar on the child it is about, from now on
-            // with the reminders for a reminder.
+        [Fact]
+        public void AnAgendaReminderOpensTheCalendarOnTheChildItIsAbout()
+        {
+            LogIn();
+            WaitFor<HomeForm>();
+            Answer("api/PushNotification/UserPushNotifications", Notifications);
             Do("open PushNotificationListForm");
-            WaitFor<PushNotificationListForm>();
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Poster due tomorrow")));
             Do("tap Poster due tomorrow");
             WaitFor<CalendarForm>();
-            var calendar = (CalendarForm)CurrentForm;
-            Assert.True(calendar.ShowReminderData);
+            Assert.True(((CalendarForm)CurrentForm).ShowReminderData);
             Assert.Equal("102", Phone.Run(() => AppSettings.Current.SelectedStudent.ItemId));
         }
 

@@ -18,9 +18,6 @@ namespace pelriTia.MobileApp.Forms
     public class CampusKeyDetailsForm : ViewModelBase { }
     public class BusTrackingForm : ViewModelBase { }
     public class CommunicationForm : ViewModelBase { }
-    public class TimeTableForm : ViewModelBase { }
-    public class ExamForm : ViewModelBase { }
-    public class ExamDetailForm : ViewModelBase { }
     public class BusTrackingDetailForm : ViewModelBase { }
     public class CommunicationDetailsForm : ViewModelBase { }
     public class FinancialStatusForm : ViewModelBase { }
@@ -167,9 +164,6 @@ namespace pelriTia.MobileApp.Views
     public class CampusKeyDetails { }
     public class BusTracking { }
     public class CommunicationPage { }
-    public class TimeTablePage { }
-    public class ExamPage { }
-    public class ExamDetailPage { }
     public class BusTrackingDetailPage { }
     public class CommunicationDetails { }
     public class FinancialStatusPage { }

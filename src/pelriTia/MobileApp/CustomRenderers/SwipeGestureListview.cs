@@ -19,12 +19,11 @@ namespace pelriTia.MobileApp.CustomRenderers
         {
         }
 
-        /// <summary>
-        /// Has the platform renderer redraw the native rows after groups change; none runs here,
-        /// where every change is drawn anew.
-        /// </summary>
+        /// <summary>Measures the shown rows again, after a row grew or shrank.</summary>
         public void ForceNativeTableUpdate()
         {
+            foreach (var cell in ((ITemplatedItemsView<Cell>)this).TemplatedItems)
+                cell.ForceUpdateSize();
         }
     }
 }

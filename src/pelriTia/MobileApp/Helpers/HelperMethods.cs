@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Net.Http;
 using System.Threading.Tasks;
 using pelriTia.MobileApp.DependencyService;
 using pelriTia.MobileApp.Forms;
@@ -59,6 +57,36 @@ namespace pelriTia.MobileApp.Helpers
             hostScreen.Router.NavigateAndReset.Execute(new LoginForm()).Subscribe();
         }
 
+        /// <summary>Downloads the file at url into the app's download folder; returns where it is.</summary>
+        public static async Task<string> DownloadAndReturnFilePath(string url)
+        {
+            var uri = new Uri(url);
+            var path = Downloader.CaiCache.GetDownloadPath(uri);
+            await Downloader.CaiCache.Download(uri, path);
+            return path;
+        }
+
+        /// <summary>
+        /// Downloads an attachment that is not on the phone yet; its status follows the download,
+        /// and a failure is shown and leaves it to be tried again.
+        /// </summary>
+        public static async Task DownloadAttachment(BindableAttachmentFileView attachment, string pageTitle)
+        {
+            if (string.IsNullOrEmpty(attachment?.FilePath) || attachment.FileStatus != FileStatus.Downloadable)
+                return;
+            try
+            {
+                attachment.FileStatus = FileStatus.Downloading;
+                attachment.FileDevicePath = await DownloadAndReturnFilePath(attachment.FilePath);
+                attachment.FileStatus = FileStatus.Downloaded;
+            }
+            catch (Exception ex)
+            {
+                attachment.FileStatus = FileStatus.Downloadable;
+                await DisplayException(ex, pageTitle);
+            }
+        }
+
         /// <summary>Shows the address in the app's web page, with the given title.</summary>
         public static void OpenWebsiteLinks(string url, string pageTitle, IScreen hostScreen)
         {
@@ -70,23 +98,6 @@ namespace pelriTia.MobileApp.Helpers
         public static async Task OpenFileForPreview(string filePath)
         {
             await Xamarin.Forms.DependencyService.Get<IFilePreviewer>().PreviewFile(filePath);
-        }
-
-        /// <summary>
-        /// Downloads a file (its address absolute or relative to the portal) into the app's data
-        /// folder and returns where it is on the device.
-        /// </summary>
-        public static async Task<string> DownloadAndReturnFilePath(string url)
-        {
-            using (var client = new HttpClient())
-            {
-                var address = new Uri(new Uri(AppSettings.Current.ApiUrl), url);
-                var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "pelriTia.MobileApp", "Downloads");
-                Directory.CreateDirectory(folder);
-                var filePath = Path.Combine(folder, Path.GetFileName(address.LocalPath));
-                File.WriteAllBytes(filePath, await client.GetByteArrayAsync(address));
-                return filePath;
-            }
         }
     }
 }
