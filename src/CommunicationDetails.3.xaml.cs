@@ -12,6 +12,7 @@ namespace pelriTia.MobileApp.Views
         public CommunicationDetails()
         {
             InitializeComponent();
+            AttachmentListView.ItemTemplate = CreateAttachmentTemplate();
 
             // Both bindings are disposed when the page deactivates and set up again on the next
             // activation.

@@ -1,4 +1,5 @@
 using pelriTia.MobileApp.Behaviours;
+using pelriTia.MobileApp.Behaviours.Individual;
 using pelriTia.MobileApp.CustomRenderers;
 using pelriTia.MobileApp.Forms;
 using Xamarin.Forms;
@@ -7,6 +8,9 @@ namespace pelriTia.MobileApp.Views
 {
     public partial class CommunicationPage : ContentPageBase<CommunicationForm>
     {
+        CommunicationPage communicationPage;
+        SwipeGestureListview beamListview;
+
         /// <summary>
         /// Builds the page in code: header, student picker, messages or empty notice, footer.
         /// </summary>
@@ -14,6 +18,10 @@ namespace pelriTia.MobileApp.Views
         {
             communicationPage = this;
             if (StyleId == null) StyleId = "communicationPage";
+            // The message cells find the page by this name, as x:Reference does.
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("communicationPage", this);
 
             var resources = new ResourceDictionary
             {

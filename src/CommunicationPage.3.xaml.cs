@@ -7,8 +7,11 @@ namespace pelriTia.MobileApp.Views
 
     public partial class CommunicationPage
     {
-        private sealed partial class ds
+        private sealed partial class MessageTemplateLoader
         {
+            internal object[] parentValues;
+            internal object root;
+
             /// <summary>
             /// Builds a fresh cell tree for one message; every visual is new per call, so cells
             /// share no state beyond resources and the page's commands. Any missing resource key

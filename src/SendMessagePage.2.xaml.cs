@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SendMessagePage : ContentPageBase<SendMessageForm>
 	{
-		public SendMessagePage()
-		{
-			InitializeComponent();
-		}
-
 		private DataTemplate CreateFromListItemTemplate()
 		{
 			return new DataTemplate(() =>

@@ -1,36 +1,17 @@
 using ReactiveUI;
 using ReactiveUI.XamForms;
-using Rg.Plugins.Popup.Extensions;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using FFImageLoading.Forms;
-using FFImageLoading.Transformations;
 using pelriTia.MobileApp.CustomRenderers;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.HelperException;
-using pelriTia.MobileApp.Library.FormValidation;
-using pelriTia.MobileApp.Models.ProgramManagement;
-using pelriTia.MobileApp.Models.UserModels.Communication;
-using pelriTia.MobileApp.PageModels.UserModules.CustomModel;
-using pelriTia.MobileApp.Portal.ViewModels._UserModules;
-using pelriTia.MobileApp.UserControls;
-using pelriTia.MobileApp.Views.Popup;
-using pelriTia.MobileApp.ViewsModels;
-using pelriTia.MobileApp.ViewsModels.UserModels._Communication;
-using pelriTia.Common.Framework.Services.Popup;
-using pelriTia.Common.Framework.Utility;
-using pelriTia.Portal.ViewModels._UserModules;
-using pelriTia.Portal.ViewModels.ProgramManagement;
-using Microcharts;
 
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendMessagePage : ContentPageBase<SendMessageForm>
     {
         private string[] tabString = {"Chat Room","Create Chat Room", "Create Private Chat"};

@@ -9,6 +9,8 @@ namespace pelriTia.MobileApp.Views
     {
         private sealed partial class dx
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 var grid = new Xamarin.Forms.Grid

@@ -1,13 +1,14 @@
-using CommunityToolkit.Maui.Views;
+using System;
 using pelriTia.MobileApp.Behaviours;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.PopUpViews;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class AttachmentListPopup : Popup
+public partial class AttachmentListPopup : PopupPage
 {
     public AttachmentListPopup()
     {
@@ -17,8 +18,8 @@ public partial class AttachmentListPopup : Popup
     /// The only way to close this popup, because the XAML turns off dismissing it by tapping
     /// outside.
     /// </summary>
-    void MenuClosedClick(object sender, TappedEventArgs e)
+    void MenuClosedClick(object sender, EventArgs e)
     {
-        this.Close();
+        PopupNavigation.Instance.RemovePageAsync(this);
     }
 }

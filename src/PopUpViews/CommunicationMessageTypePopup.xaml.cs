@@ -1,10 +1,8 @@
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Views;
-using Microsoft.Maui.Controls;
+using Rg.Plugins.Popup.Pages;
 
 namespace pelriTia.MobileApp.Views.PopUpViews
 {
-    public partial class CommunicationMessageTypePopup : CommunityToolkit.Maui.Views.Popup
+    public partial class CommunicationMessageTypePopup : PopupPage
     {
         /// <summary>
         /// Set BindingContext first; taps pass "inbox" or "sent" to its MessageTypeSelectedCommand.

@@ -1,9 +1,9 @@
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Views;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 
 namespace pelriTia.MobileApp.Views.PopUpViews;
 
-public partial class EditHtmlContentPopup : Popup
+public partial class EditHtmlContentPopup : PopupPage
 {
     public EditHtmlContentPopup()
     {
@@ -14,6 +14,6 @@ public partial class EditHtmlContentPopup : Popup
     /// </summary>
     void MenuClosedClick(System.Object sender, System.EventArgs eventArgs)
     {
-        Close();
+        PopupNavigation.Instance.RemovePageAsync(this);
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for using the phone by hand: prints the screen whenever it changes and reads the
 // user's commands from standard input (see Program.cs for the app it runs).
 using System;
+using System.IO;
 using System.Threading;
 using Xamarin.Forms;
 
@@ -10,7 +11,7 @@ namespace PhoneHost
     public static class PhoneConsoleApp
     {
         /// <summary>
-        /// `--api URL` sets PELRITIA_API_URL for the app. Starts the phone with createApp,
+        /// `--api URL` sets PELRITIA_API_URL for the app, `--pick PATH` the file a picker gives. Starts the phone with createApp,
         /// prints the screen, then runs each stdin line as a command until EOF or quit.
         /// </summary>
         public static int Run(string[] args, Func<Application> createApp)
@@ -24,6 +25,11 @@ namespace PhoneHost
                 else if (args[i].StartsWith("--api=", StringComparison.Ordinal))
                 {
                     Environment.SetEnvironmentVariable("PELRITIA_API_URL", args[i].Substring("--api=".Length));
+                }
+                else if (args[i] == "--pick" && i + 1 < args.Length)
+                {
+                    // The file that picking a photo or file gives (the Plugin.Media stand-in reads it).
+                    Environment.SetEnvironmentVariable("PLUGIN_MEDIA_PICK", Path.GetFullPath(args[++i]));
                 }
             }
 

@@ -212,7 +212,7 @@ namespace PhoneHost
                     {
                         string text = string.IsNullOrEmpty(button.Text) ? NameOf(button, "button") : button.Text;
                         item.Line = "[ " + text + " ]";
-                        AddNames(item, button, button.Text);
+                        AddNames(item, button, text);
                         item.Tap = () =>
                         {
                             if (!button.IsEnabled)

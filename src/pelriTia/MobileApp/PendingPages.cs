@@ -11,13 +11,11 @@ namespace pelriTia.MobileApp.Forms
     public class CampusKeyForm : ViewModelBase { }
     public class CampusKeyDetailsForm : ViewModelBase { }
     public class BusTrackingForm : ViewModelBase { }
-    public class CommunicationForm : ViewModelBase { }
     public class ComplaintsForm : ViewModelBase { }
     public class TimeTableForm : ViewModelBase { }
     public class ExamForm : ViewModelBase { }
     public class ExamDetailForm : ViewModelBase { }
     public class BusTrackingDetailForm : ViewModelBase { }
-    public class CommunicationDetailsForm : ViewModelBase { }
     public class EventForm : ViewModelBase { }
     public class EventDetailForm : ViewModelBase { }
     public class FinancialStatusForm : ViewModelBase { }
@@ -30,7 +28,6 @@ namespace pelriTia.MobileApp.Forms
         public void GetAttendanceGroup() { }
     }
     public class AttendancePageFilterForm : ViewModelBase { }
-    public class SendMessageForm : ViewModelBase { }
     public class TeacherAppointmentForm : ViewModelBase { }
     public class ComplaintsDetailForm : ViewModelBase { }
     public class ConductForm : ViewModelBase { }
@@ -173,13 +170,11 @@ namespace pelriTia.MobileApp.Views
     public class CampusKey { }
     public class CampusKeyDetails { }
     public class BusTracking { }
-    public class CommunicationPage { }
     public class Complaints { }
     public class TimeTablePage { }
     public class ExamPage { }
     public class ExamDetailPage { }
     public class BusTrackingDetailPage { }
-    public class CommunicationDetails { }
     public class Events { }
     public class EventDetails { }
     public class FinancialStatusPage { }
@@ -188,7 +183,6 @@ namespace pelriTia.MobileApp.Views
     public class StatementHistoryDetails { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
-    public class SendMessagePage { }
     public class TeacherAppointment { }
     public class ComplaintsDetail { }
     public class ConductPage { }

@@ -2,13 +2,15 @@ using pelriTia.MobileApp;
 using System.Globalization;
 using System.IO;
 using System;
+using Xamarin.Forms;
+
 namespace pelriTia.MobileApp.Behaviours
 {
     /// <summary>
     /// Turns a stored, possibly URL-encoded path into just its file name for display; non-string
     /// values pass through unchanged.
     /// </summary>
-    public class UrlDecodeConverter : Microsoft.Maui.Controls.IValueConverter
+    public class UrlDecodeConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -38,5 +38,13 @@ namespace pelriTia.MobileApp.Forms
             get => _filePath;
             set => this.RaiseAndSetIfChanged(ref _filePath, value);
         }
+
+        bool _fileStatus;
+        /// <summary>True once the file is downloaded to the phone.</summary>
+        public bool FileStatus
+        {
+            get => _fileStatus;
+            set => this.RaiseAndSetIfChanged(ref _fileStatus, value);
+        }
     }
 }

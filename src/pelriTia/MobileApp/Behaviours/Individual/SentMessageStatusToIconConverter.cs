@@ -1,13 +1,13 @@
 using System;
 using System.Globalization;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// A false flag shows the green tick and true shows the warning icon.
     /// </summary>
-    class SentMessageStatusToIconConverter : Microsoft.Maui.Controls.IValueConverter
+    class SentMessageStatusToIconConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

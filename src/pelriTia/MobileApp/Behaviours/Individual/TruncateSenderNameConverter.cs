@@ -2,20 +2,20 @@ using System;
 using System.Globalization;
 using System.Linq;
 using pelriTia.MobileApp;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// Shortens sender names on narrow screens to a configured length plus "...".
     /// </summary>
-    public class TruncateSenderNameConverter : Microsoft.Maui.Controls.IValueConverter
+    public class TruncateSenderNameConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Width limit and maximum length both come from text resources and must parse as
             // integers.
-            if (Microsoft.Maui.Controls.Application.Current.MainPage.Width <= System.Convert.ToInt32(TextResource.DeviceMaxPortraitSize))
+            if (Application.Current.MainPage.Width <= System.Convert.ToInt32(TextResource.DeviceMaxPortraitSize))
             {
                 // Names at or under the limit are returned whole, so Substring never overruns.
                 return Enumerable.Count(value.ToString().ToCharArray()) <= System.Convert.ToInt32(TextResource.SenderValueMaxLength) ? value.ToString() : value.ToString().Substring(0, System.Convert.ToInt32(TextResource.SenderValueMaxLength)) + "...";
