@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using pelriTia.MobileApp.Forms;
 using Xunit;
@@ -15,6 +17,7 @@ namespace pelriTia.MobileApp.Tests
               ""Attachments"": [ { ""FileName"": ""plan.pdf"", ""FilePath"": ""files/plan.pdf"" } ] } },
               { ""answer"": { ""MessageText"": ""Not handed in."", ""Replies"": [ { ""SenderName"": ""Mr. Nasser"", ""PostDescription"": ""Monday is fine."" } ] } } ]");
             Answer("api/Communication/GetRecipients", @"[ { ""answer"": [ { ""ItemId"": ""801"", ""ItemName"": ""Ms. Hassan"" }, { ""ItemId"": ""802"", ""ItemName"": ""Mr. Nasser"" } ] } ]");
+            Answer("files/plan.pdf", @"[ { ""answer"": ""The plan."" } ]");
             Answer("api/Communication/ReplyMessage", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Your reply has been sent."" } } ]");
             Answer("api/Communication/SendMessage", @"[ { ""when"": { ""subject"": ""Refused"" }, ""answer"": { ""Success"": false, ""Message"": ""Messages to this teacher are closed."" } },
               { ""answer"": { ""Success"": true, ""Message"": ""Your message has been sent."" } } ]");
@@ -50,6 +53,8 @@ namespace pelriTia.MobileApp.Tests
             Do("tap Science fair");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- plan.pdf")), Phone.Screen);
             Assert.Contains("Please read the plan.", Phone.Screen);
+            Do("tap download_icon.png");
+            Assert.True(Phone.WaitUntil(() => File.Exists(Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "Downloads", "plan.pdf"))));
             Do("back");
             Do("tap Homework");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Mr. Nasser: | Monday is fine.")), Phone.Screen);

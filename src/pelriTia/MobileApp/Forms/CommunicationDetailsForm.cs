@@ -34,7 +34,6 @@ namespace pelriTia.MobileApp.Forms
         public string ReceiverName { get; }
         public string SentDateFormatted { get; }
         public bool IsSentMessageDetailsIconVisible { get; }
-        public bool IsPending => false;
         public string HtmlEditorTitle => TextResource.ReplyText;
 
         string _messageText;
