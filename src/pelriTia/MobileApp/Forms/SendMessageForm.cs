@@ -30,7 +30,6 @@ namespace pelriTia.MobileApp.Forms
         public ICommand DeleteAttachmentClickCommand { get; set; }
         public ICommand SendMessageCommand { get; set; }
 
-        public bool IsEnabledRecipientSelection => true;
         public ObservableCollection<PickListItem> RecipientList { get; } = new ObservableCollection<PickListItem>();
         public ObservableCollection<BindableAttachmentFileView> AttachmentList { get; } = new ObservableCollection<BindableAttachmentFileView>();
 
