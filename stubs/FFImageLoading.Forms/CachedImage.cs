@@ -23,6 +23,12 @@ namespace FFImageLoading.Forms
         public Cache.CacheType? CacheType { get; set; }
         public System.TimeSpan? CacheDuration { get; set; }
     }
+
+    /// <summary>An image source from its text (a file name or an address), as XAML gives it.</summary>
+    public class ImageSourceConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value) => new Xamarin.Forms.ImageSourceConverter().ConvertFromInvariantString(value);
+    }
 }
 
 namespace FFImageLoading.Cache

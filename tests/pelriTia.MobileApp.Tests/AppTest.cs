@@ -60,7 +60,8 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""Complaints"", ""ModuleName"": ""Complaints"" },
                                            { ""ModuleCode"": ""eventsholidays"", ""ModuleName"": ""Events & Holidays"" },
                                            { ""ModuleCode"": ""TimeTable"", ""ModuleName"": ""Time Table"" },
-                                           { ""ModuleCode"": ""Exams"", ""ModuleName"": ""Exams"" } ] } },
+                                           { ""ModuleCode"": ""Exams"", ""ModuleName"": ""Exams"" },
+                                           { ""ModuleCode"": ""Communication"", ""ModuleName"": ""Communication"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

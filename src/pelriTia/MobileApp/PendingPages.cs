@@ -17,9 +17,7 @@ namespace pelriTia.MobileApp.Forms
     public class CampusKeyForm : ViewModelBase { }
     public class CampusKeyDetailsForm : ViewModelBase { }
     public class BusTrackingForm : ViewModelBase { }
-    public class CommunicationForm : ViewModelBase { }
     public class BusTrackingDetailForm : ViewModelBase { }
-    public class CommunicationDetailsForm : ViewModelBase { }
     public class FinancialStatusForm : ViewModelBase { }
     public class ReportCardForm : ViewModelBase { }
     public class MessageFromSchoolForm : ViewModelBase { }
@@ -30,7 +28,6 @@ namespace pelriTia.MobileApp.Forms
         public void GetAttendanceGroup() { }
     }
     public class AttendancePageFilterForm : ViewModelBase { }
-    public class SendMessageForm : ViewModelBase { }
     public class TeacherAppointmentForm : ViewModelBase { }
     public class ConductForm : ViewModelBase { }
     public class CircularDetailForm : ViewModelBase { }
@@ -163,16 +160,13 @@ namespace pelriTia.MobileApp.Views
     public class CampusKey { }
     public class CampusKeyDetails { }
     public class BusTracking { }
-    public class CommunicationPage { }
     public class BusTrackingDetailPage { }
-    public class CommunicationDetails { }
     public class FinancialStatusPage { }
     public class ReportCardPage { }
     public class MessageFromSchool { }
     public class StatementHistoryDetails { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
-    public class SendMessagePage { }
     public class TeacherAppointment { }
     public class ConductPage { }
     public class CircularDetail { }

@@ -5,13 +5,13 @@ using Xamarin.Forms;
 namespace pelriTia.MobileApp.Behaviours
 {
     /// <summary>
-    /// The icon of an attachment, by its extension type ("pdf" gives pdf_icon.png).
+    /// The icon of an attachment, chosen by its file type (an extension, with or without the dot).
     /// </summary>
     public class AttachmentTypeToImageSourceConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return ImageSource.FromFile((string.IsNullOrEmpty(value as string) ? "file" : ((string)value).TrimStart('.').ToLowerInvariant()) + "_icon.png");
+            return new AttachmentFileToImageSourceConverter().Convert("." + (value as string ?? string.Empty).TrimStart('.'), targetType, parameter, culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
