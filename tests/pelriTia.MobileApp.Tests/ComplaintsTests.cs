@@ -43,7 +43,7 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("web: https://school.test/fountain.jpg", Phone.Screen);
         }
 
-        void RaiseComplaint(string category, string message)
+        void RaiseComplaint(string category, string message, bool attach = false)
         {
             Do("tap button");
             WaitFor<RaiseComplaintsForm>();
@@ -53,6 +53,8 @@ namespace pelriTia.MobileApp.Tests
             if (message != null)
                 Do("type \"Write the message here\" " + message);
             Do("type \"Select Student\" Omar Ahmed");
+            if (attach)
+                Assert.Contains("- marks.jpg", Do("tap Select File"));
             Do("tap Submit");
         }
 
@@ -60,7 +62,11 @@ namespace pelriTia.MobileApp.Tests
         public void ANewComplaintIsPostedWithWhatWasEnteredAndTheListReloadsWithIt()
         {
             Answer("api/Complaint/SaveComplaint", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Your complaint has been saved."" } } ]");
-            RaiseComplaint("Teaching", "No homework feedback & marks.");
+            var photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pelritia-tests-" + System.Environment.ProcessId, "marks.jpg");
+            System.IO.File.WriteAllText(photo, "jpg");
+            System.Environment.SetEnvironmentVariable(Plugin.Media.CrossMedia.PickedFileVariable, photo);
+            RaiseComplaint("Teaching", "No homework feedback & marks.", attach: true);
+            System.Environment.SetEnvironmentVariable(Plugin.Media.CrossMedia.PickedFileVariable, null);
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Your complaint has been saved.")), Phone.Screen);
             Answer("api/Complaint/GetComplaints", Complaints + @", { ""ComplaintId"": 3, ""CategoryName"": ""Teaching"", ""StatusName"": ""Open"", ""ComplaintBrief"": ""No homework feedback."" } ] } ]");
             Do("tap OK");
@@ -68,8 +74,8 @@ namespace pelriTia.MobileApp.Tests
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- OPEN | Teaching | No homework feedback.")), Phone.Screen);
 
             var request = Requests("api/Complaint/SaveComplaint").Single();
-            Assert.Equal(new[] { "0", "3", "102", "No homework feedback & marks." },
-                new[] { "complaintId", "categoryId", "studentId", "description" }.Select(k => request.Query[k]));
+            Assert.Equal(new[] { "0", "3", "102", "No homework feedback & marks.", "marks.jpg" },
+                new[] { "complaintId", "categoryId", "studentId", "description", "attachments" }.Select(k => request.Query[k]));
         }
 
         [Fact]

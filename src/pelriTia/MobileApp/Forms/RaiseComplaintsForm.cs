@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reactive;
 using System.Windows.Input;
 using pelriTia.Common.Helpers;
 using pelriTia.Common.ViewModels;
 using pelriTia.MobileApp.Helpers;
+using Plugin.Media;
 using ReactiveUI;
 using Xamarin.Forms;
 
@@ -26,6 +28,7 @@ namespace pelriTia.MobileApp.Forms
         public ICommand SendComplaintClickCommand { get; set; }
         public ICommand EditClickCommand { get; set; }
         public ICommand DeleteComplaintClickCommand { get; set; }
+        public ICommand AddAttachmentClickCommand { get; set; }
 
         IList<PickListItem> _categoryList = new List<PickListItem>();
         public IList<PickListItem> CategoryList
@@ -130,6 +133,7 @@ namespace pelriTia.MobileApp.Forms
             SendComplaintClickCommand = new Command(SendComplaint);
             EditClickCommand = new Command(() => IsEdit = false);
             DeleteComplaintClickCommand = new Command(DeleteComplaint);
+            AddAttachmentClickCommand = new Command(AddAttachment);
             StudentList = AppSettings.Current.StudentList;
             IsStudentListVisible = AppSettings.Current.IsParent;
             SelectedComplaint = complaint;
@@ -177,7 +181,8 @@ namespace pelriTia.MobileApp.Forms
                     SelectedComplaint?.ComplaintId ?? 0,
                     Uri.EscapeDataString(SelectedCategory.ItemId ?? string.Empty),
                     Uri.EscapeDataString(SelectedStudent?.ItemId ?? string.Empty),
-                    Uri.EscapeDataString(ComplaintDescription)), AppSettings.Current.ApiUrl);
+                    Uri.EscapeDataString(ComplaintDescription),
+                    Uri.EscapeDataString(string.Join(",", AttachmentFiles.Select(a => a.FileName)))), AppSettings.Current.ApiUrl);
                 await HelperMethods.ShowAlert(PageTitle, result.Message);
                 if (result.Success)
                 {
@@ -189,6 +194,14 @@ namespace pelriTia.MobileApp.Forms
             {
                 HelperMethods.DisplayException(ex, PageTitle);
             }
+        }
+
+        /// <summary>The file the user picks joins the complaint's attachments.</summary>
+        async void AddAttachment()
+        {
+            var file = await CrossMedia.Current.PickPhotoAsync();
+            if (file != null)
+                AttachmentFiles = AttachmentFiles.Append(new BindableAttachmentFileView { FileName = Path.GetFileName(file.Path), FileDevicePath = file.Path }).ToList();
         }
 
         async void DeleteComplaint()
