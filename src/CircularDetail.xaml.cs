@@ -1,18 +1,10 @@
-using System.Web;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using pelriTia.Portal.Models.Interfaces.UserManagement;
-using AutoMapper;
-using pelriTia.Portal.Models.Entities.UserManagement;
 using pelriTia.MobileApp.Forms;
 using ReactiveUI;
 using ReactiveUI.XamForms;
 using System.Reactive.Linq;
 using System.Reactive.Concurrency;
-using ReactiveUI.Fody.Helpers;
-using Plugin.DownloadManager.Abstractions;
-using Plugin.Connectivity;
-using pelriTia.Portal.Models.Entities.SchoolManagement;
 using Splat;
 
 

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using pelriTia.MobileApp.Forms;
 using ReactiveUI;
 using pelriTia.MobileApp.CustomRenderers;
-using DLToolkit.Forms.Controls;
 using pelriTia.MobileApp.Behaviours;
 
 namespace pelriTia.MobileApp.Views

@@ -1,7 +1,6 @@
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Forms.UserModules;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

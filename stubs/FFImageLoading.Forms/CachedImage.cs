@@ -18,5 +18,10 @@ namespace FFImageLoading.Forms
 
         /// <summary>The transformations applied to the picture before it is shown.</summary>
         public List<ITransformation> Transformations { get; set; } = new List<ITransformation>();
+
+        /// <summary>Where a loaded picture is kept (the phone draws none, so nothing is kept).</summary>
+        public FFImageLoading.Cache.CacheType CacheType { get; set; }
+
+        public System.TimeSpan CacheDuration { get; set; }
     }
 }

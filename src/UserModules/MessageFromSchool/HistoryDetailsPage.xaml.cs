@@ -1,8 +1,8 @@
-using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.MessageFromSchool;
 
 namespace pelriTia.MobileApp.Views.UserModules.MessageFromSchool;
 
-public partial class HistoryDetailsPage : ContentPage
+public partial class HistoryDetailsPage : ContentPageBase<HistoryDetailForm>
 {
     public HistoryDetailsPage()
     {

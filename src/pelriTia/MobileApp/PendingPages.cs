@@ -5,7 +5,6 @@ using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Forms
 {
-    public class NewsDetailForm : ViewModelBase { }
     public class CalendarForm : ViewModelBase
     {
         public System.DateTime FromDate { get; set; }
@@ -28,7 +27,6 @@ namespace pelriTia.MobileApp.Forms
     public class EventDetailForm : ViewModelBase { }
     public class FinancialStatusForm : ViewModelBase { }
     public class ReportCardForm : ViewModelBase { }
-    public class MessageFromSchoolForm : ViewModelBase { }
     public class StatementHistoryDetailsForm : ViewModelBase { }
     public class AttendanceForm : ViewModelBase
     {
@@ -40,7 +38,6 @@ namespace pelriTia.MobileApp.Forms
     public class TeacherAppointmentForm : ViewModelBase { }
     public class ComplaintsDetailForm : ViewModelBase { }
     public class ConductForm : ViewModelBase { }
-    public class CircularDetailForm : ViewModelBase { }
     public class RaiseComplaintsForm : ViewModelBase { }
     public class ConductDetailForm : ViewModelBase { }
     public class FamilyAppointmentForm : ViewModelBase { }
@@ -53,7 +50,6 @@ namespace pelriTia.MobileApp.Forms
     }
     public class DailyMarksFilterForm : ViewModelBase { }
     public class DailyMarksForm : ViewModelBase { }
-    public class MessageFromSchoolFilterForm : ViewModelBase { }
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
@@ -83,11 +79,6 @@ namespace pelriTia.MobileApp.Forms
     public class KGGeneralInformationForm : ViewModelBase { }
     public class KGInformationforKGForm : ViewModelBase { }
     public class DigitalPassForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules
-{
-    public class NewsForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
@@ -122,11 +113,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Medical
 {
     public class MedicalForm : ViewModelBase { }
     public class MedicalSearchForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.MessageFromSchool
-{
-    public class HistoryDetailForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
@@ -166,7 +152,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Resources
 
 namespace pelriTia.MobileApp.Views
 {
-    public class NewsDetail { }
     public class AgendaDetail { }
     public class CampusKey { }
     public class CampusKeyDetails { }
@@ -182,7 +167,6 @@ namespace pelriTia.MobileApp.Views
     public class EventDetails { }
     public class FinancialStatusPage { }
     public class ReportCardPage { }
-    public class MessageFromSchool { }
     public class StatementHistoryDetails { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
@@ -190,7 +174,6 @@ namespace pelriTia.MobileApp.Views
     public class TeacherAppointment { }
     public class ComplaintsDetail { }
     public class ConductPage { }
-    public class CircularDetail { }
     public class RaiseComplaints { }
     public class ConductDetailPage { }
     public class FamilyAppointment { }
@@ -200,7 +183,6 @@ namespace pelriTia.MobileApp.Views
     public class StudentAttendanceFilterPage { }
     public class DailyMarksFilter { }
     public class DailyMarksPage { }
-    public class MessageFromSchoolFilterPage { }
     public class SurveyPage { }
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
@@ -230,11 +212,6 @@ namespace pelriTia.MobileApp.Views
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
     public class DigitalPassPage { }
-}
-
-namespace pelriTia.MobileApp.Views.PopUpViews
-{
-    public class NewsPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
@@ -270,11 +247,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
 {
     public class MedicalPage { }
     public class MedicalSearchPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.MessageFromSchool
-{
-    public class HistoryDetailsPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment

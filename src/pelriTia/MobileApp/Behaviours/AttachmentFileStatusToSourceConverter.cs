@@ -23,9 +23,10 @@ namespace pelriTia.MobileApp.Behaviours
             }
         }
 
+        /// <summary>The icon never changes the download state (pages bind it two-way).</summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotSupportedException();
+            return Binding.DoNothing;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace pelriTia.MobileApp.CustomRenderers
     /// <summary>
     /// A WebView that a platform renderer sizes to the height of its content; none runs here.
     /// </summary>
-    public class AutoWebView : WebView
+    public class AutoWebView : SwipeGestureWebView
     {
     }
 }
