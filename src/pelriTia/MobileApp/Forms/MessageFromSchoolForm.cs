@@ -99,7 +99,6 @@ namespace pelriTia.MobileApp.Forms
 
         public MessageFromSchoolForm(IScreen hostscreen = null) : base(hostscreen)
         {
-            MenuVisible = true;
             CircularListTappedCommand = new Command<CircularView>(OnCircularClicked);
             AlertsListTappedCommand = new Command<CustomAlertView>(OnAlertClicked);
             HistoryListTappedCommand = new Command<CustomAlertView>(OnAlertClicked);

@@ -67,7 +67,6 @@ namespace pelriTia.MobileApp.Forms.UserModules
         public NewsForm(IScreen hostscreen = null) : base(hostscreen)
         {
             PageTitle = TextResource.NewsPageTitle;
-            MenuVisible = true;
             ListTappedCommand = new Command<SiteNewsView>(OnNewsClicked);
             RefreshedCommand = new Command(async () =>
             {
