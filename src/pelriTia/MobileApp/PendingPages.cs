@@ -5,7 +5,6 @@ using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Forms
 {
-    public class NewsDetailForm : ViewModelBase { }
     public class CalendarForm : ViewModelBase
     {
         public System.DateTime FromDate { get; set; }
@@ -20,7 +19,6 @@ namespace pelriTia.MobileApp.Forms
     public class BusTrackingDetailForm : ViewModelBase { }
     public class FinancialStatusForm : ViewModelBase { }
     public class ReportCardForm : ViewModelBase { }
-    public class MessageFromSchoolForm : ViewModelBase { }
     public class StatementHistoryDetailsForm : ViewModelBase { }
     public class AttendanceForm : ViewModelBase
     {
@@ -30,7 +28,6 @@ namespace pelriTia.MobileApp.Forms
     public class AttendancePageFilterForm : ViewModelBase { }
     public class TeacherAppointmentForm : ViewModelBase { }
     public class ConductForm : ViewModelBase { }
-    public class CircularDetailForm : ViewModelBase { }
     public class ConductDetailForm : ViewModelBase { }
     public class FamilyAppointmentForm : ViewModelBase { }
     public class AppointmentCommentForm : ViewModelBase { }
@@ -42,7 +39,6 @@ namespace pelriTia.MobileApp.Forms
     }
     public class DailyMarksFilterForm : ViewModelBase { }
     public class DailyMarksForm : ViewModelBase { }
-    public class MessageFromSchoolFilterForm : ViewModelBase { }
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
@@ -72,11 +68,6 @@ namespace pelriTia.MobileApp.Forms
     public class KGGeneralInformationForm : ViewModelBase { }
     public class KGInformationforKGForm : ViewModelBase { }
     public class DigitalPassForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules
-{
-    public class NewsForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
@@ -111,11 +102,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Medical
 {
     public class MedicalForm : ViewModelBase { }
     public class MedicalSearchForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.MessageFromSchool
-{
-    public class HistoryDetailForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
@@ -155,7 +141,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Resources
 
 namespace pelriTia.MobileApp.Views
 {
-    public class NewsDetail { }
     public class AgendaDetail { }
     public class CampusKey { }
     public class CampusKeyDetails { }
@@ -163,13 +148,11 @@ namespace pelriTia.MobileApp.Views
     public class BusTrackingDetailPage { }
     public class FinancialStatusPage { }
     public class ReportCardPage { }
-    public class MessageFromSchool { }
     public class StatementHistoryDetails { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
     public class TeacherAppointment { }
     public class ConductPage { }
-    public class CircularDetail { }
     public class ConductDetailPage { }
     public class FamilyAppointment { }
     public class AppointmentComment { }
@@ -178,7 +161,6 @@ namespace pelriTia.MobileApp.Views
     public class StudentAttendanceFilterPage { }
     public class DailyMarksFilter { }
     public class DailyMarksPage { }
-    public class MessageFromSchoolFilterPage { }
     public class SurveyPage { }
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
@@ -208,11 +190,6 @@ namespace pelriTia.MobileApp.Views
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
     public class DigitalPassPage { }
-}
-
-namespace pelriTia.MobileApp.Views.PopUpViews
-{
-    public class NewsPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
@@ -248,11 +225,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
 {
     public class MedicalPage { }
     public class MedicalSearchPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.MessageFromSchool
-{
-    public class HistoryDetailsPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
