@@ -8,7 +8,6 @@ using iOSPage = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FinancialStatusPage : ContentPageBase<FinancialStatusForm>
     {
         /// <summary>

@@ -1,20 +1,14 @@
-using pelriTia.MobileApp.CasheData;
 using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Helpers;
-using pelriTia.MobileApp.MasterData;
-using pelriTia.MobileApp.Models;
-using pelriTia.MobileApp.U;
 using FFImageLoading.Forms;
 using ReactiveUI;
 using ReactiveUI.XamForms;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FinancialStatusPage : ContentPageBase<FinancialStatusForm>
     {
         public FinancialStatusPage()
@@ -30,11 +24,6 @@ namespace pelriTia.MobileApp.Views
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-        }
-
-        void TapGestureRecognizer_Tapped(object sender, EventArgs e)
-        {
-            ViewModel.IsDetailsVisible = !ViewModel.IsDetailsVisible;
         }
 
         /// <summary>
@@ -104,9 +93,8 @@ namespace pelriTia.MobileApp.Views
                 // cannot be tapped open.
                 headerFrame.SetBinding(VisualElement.IsVisibleProperty, "FormattedFinancialStatementDate", converter: visibilityConverter);
                 var tapGestureRecognizer = new TapGestureRecognizer();
-                // Each tap toggles one flag on the page's view model, not on the tapped entry, so
-                // every expanded entry opens or closes together; the handler is wired per cell as
-                // cells are built.
+                // Each tap opens or closes the tapped entry (the form's ExpandCollapseClicked); the
+                // handler is wired per cell as cells are built.
                 tapGestureRecognizer.Tapped += TapGestureRecognizer_Tapped;
                 headerFrame.GestureRecognizers.Add(tapGestureRecognizer);
 
@@ -166,8 +154,7 @@ namespace pelriTia.MobileApp.Views
                     BackgroundColor = Color.White,
                     Content = detailsGrid
                 };
-                // Visibility binds to the item's DetailsVisibility, not to the IsDetailsVisible
-                // flag the tap handler flips; whatever links the two lies outside this page.
+                // Visibility binds to the item's DetailsVisibility, which the tap handler flips.
                 detailsFrame.SetBinding(VisualElement.IsVisibleProperty, "DetailsVisibility");
 
                 var stackLayout = new StackLayout { Padding = new Thickness(10, 5, 10, 5) };

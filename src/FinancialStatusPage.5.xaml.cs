@@ -2,20 +2,13 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using pelriTia.MobileApp;
 using pelriTia.MobileApp.Forms;
-using Rg.Plugins.Popup.Extensions;
 using FFImageLoading.Forms;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [XamlFilePath("Views/UserModules/FinancialStatus/FinancialStatusPage.xaml")]
     public partial class FinancialStatusPage: ContentPageBase<FinancialStatusForm>
     {
-        public FinancialStatusPage()
-        {
-            InitializeComponent();
-        }
-
         private object LookupResource(string key)
         {
             // Page-level resources take precedence over application resources. The Application

@@ -1,10 +1,8 @@
 using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Forms.UserModules;
 using pelriTia.MobileApp.Forms.UserModules.FinancialStatus;
-using pelriTia.MobileApp.Views.Controls;
 using pelriTia.Portal.ViewModels;
 using pelriTia.Portal.ViewModels.Setup.Lookup;
-using pelriTia.Portal.ViewModels.UserModules.FinancialStatus;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -16,12 +14,6 @@ namespace pelriTia.MobileApp.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FinancialStatusPage : ContentPageBase<FinancialStatusForm>
     {
-        public FinancialStatusPage()
-            : base()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Returning true consumes the back press, so the page is never popped by the platform;
         /// leaving the page is left to the view model's menu-selection handling, which runs only

@@ -56,7 +56,9 @@ namespace pelriTia.MobileApp.Tests
                   ""StudentList"": [ { ""ItemId"": ""101"", ""ItemName"": ""Sara Ahmed"" }, { ""ItemId"": ""102"", ""ItemName"": ""Omar Ahmed"" } ],
                   ""MenuStructureList"": [ { ""ModuleCode"": ""Home"", ""ModuleName"": ""Home"" },
                                            { ""ModuleCode"": ""Settings"", ""ModuleName"": ""Settings"" },
-                                           { ""ModuleCode"": ""ContactUs"", ""ModuleName"": ""Contact Us"" } ] } },
+                                           { ""ModuleCode"": ""ContactUs"", ""ModuleName"": ""Contact Us"" },
+                                           { ""ModuleCode"": ""financialstatus"", ""ModuleName"": ""Financial Status"" },
+                                           { ""ModuleCode"": ""reportcards"", ""ModuleName"": ""Report Cards"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

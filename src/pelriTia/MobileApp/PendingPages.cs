@@ -26,10 +26,7 @@ namespace pelriTia.MobileApp.Forms
     public class CommunicationDetailsForm : ViewModelBase { }
     public class EventForm : ViewModelBase { }
     public class EventDetailForm : ViewModelBase { }
-    public class FinancialStatusForm : ViewModelBase { }
-    public class ReportCardForm : ViewModelBase { }
     public class MessageFromSchoolForm : ViewModelBase { }
-    public class StatementHistoryDetailsForm : ViewModelBase { }
     public class AttendanceForm : ViewModelBase
     {
         public void GetAttendanceType() { }
@@ -180,10 +177,7 @@ namespace pelriTia.MobileApp.Views
     public class CommunicationDetails { }
     public class Events { }
     public class EventDetails { }
-    public class FinancialStatusPage { }
-    public class ReportCardPage { }
     public class MessageFromSchool { }
-    public class StatementHistoryDetails { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
     public class SendMessagePage { }

@@ -1,0 +1,7 @@
+namespace pelriTia.Portal.ViewModels.Setup.Lookup
+{
+    public class CurrencyView
+    {
+        public string CurrencyCode { get; set; }
+    }
+}
