@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AutoMapper;
@@ -75,7 +76,9 @@ namespace pelriTia.MobileApp.Forms
         public FinancialStatusForm() : base()
         {
             HistoryStmtListTappedCommand = new Command<BindableFinancialStatementHistoryView>(OnHistoryStmtTapped);
-            GetFinancialStatus();
+            // Loads once the router shows this form: the page makes a form of its own too, which
+            // the router's replaces and which needs no data.
+            HostScreen.Router.CurrentViewModel.Where(form => form == this).Take(1).Subscribe(form => GetFinancialStatus());
         }
 
         #endregion Constructor(s)
