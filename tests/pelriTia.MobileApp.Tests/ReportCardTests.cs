@@ -39,12 +39,16 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
-        public void SearchWithoutATermAsksForOneAndSendsNothing()
+        public void SearchWithoutATermAsksForOneAndSendsNothingUntilTheFilterIsLeft()
         {
             Do("tap Filter");
             Assert.DoesNotContain("Please select term", Phone.Screen);
             Assert.Contains("Please select term", Do("tap Search"));
             Assert.Empty(Requests("api/ReportCard/ReportCards"));
+
+            // Leaving the filter with back drops the request for a term.
+            Do("back");
+            Assert.DoesNotContain("Please select term", Do("tap Filter"));
         }
     }
 }
