@@ -20,7 +20,7 @@ namespace pelriTia.MobileApp.Tests
             Assert.Equal(501, settings.UserRefId);
             Assert.Equal(new[] { "Sara Ahmed", "Omar Ahmed" }, settings.StudentList.Select(s => s.ItemName));
             Assert.Equal("101", settings.SelectedStudent.ItemId);
-            Assert.Equal(new[] { "home", "settings", "contactus" }, settings.MenuStructureList.Take(3).Select(m => m.ModuleCode.ToLower()));
+            Assert.Equal(new[] { "home", "settings", "contactus" }, settings.MenuStructureList.Select(m => m.ModuleCode.ToLower()).Take(3));
             Assert.Equal(Color.FromHex("#2E7D32"), settings.Settings.ThemeColor);
             Assert.Equal("tok-1", App.RefreshedToken);
             Assert.Equal(1, Phone.Run(() => CurrentRouterDepth));

@@ -7,6 +7,12 @@ namespace pelriTia.MobileApp.CustomRenderers
     /// </summary>
     public class PickerWithBorder : Picker
     {
-        public string Image { get; set; }
+        public static readonly BindableProperty ImageProperty = BindableProperty.Create(nameof(Image), typeof(string), typeof(PickerWithBorder));
+
+        public string Image
+        {
+            get => (string)GetValue(ImageProperty);
+            set => SetValue(ImageProperty, value);
+        }
     }
 }
