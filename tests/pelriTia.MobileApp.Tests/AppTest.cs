@@ -62,7 +62,9 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""TimeTable"", ""ModuleName"": ""Time Table"" },
                                            { ""ModuleCode"": ""Exams"", ""ModuleName"": ""Exams"" },
                                            { ""ModuleCode"": ""Communication"", ""ModuleName"": ""Communication"" },
-                                           { ""ModuleCode"": ""MessageFromSchool"", ""ModuleName"": ""Message From School"" } ] } },
+                                           { ""ModuleCode"": ""MessageFromSchool"", ""ModuleName"": ""Message From School"" },
+                                           { ""ModuleCode"": ""financialstatus"", ""ModuleName"": ""Financial Status"" },
+                                           { ""ModuleCode"": ""reportcards"", ""ModuleName"": ""Report Cards"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

@@ -17,9 +17,6 @@ namespace pelriTia.MobileApp.Forms
     public class CampusKeyDetailsForm : ViewModelBase { }
     public class BusTrackingForm : ViewModelBase { }
     public class BusTrackingDetailForm : ViewModelBase { }
-    public class FinancialStatusForm : ViewModelBase { }
-    public class ReportCardForm : ViewModelBase { }
-    public class StatementHistoryDetailsForm : ViewModelBase { }
     public class AttendanceForm : ViewModelBase
     {
         public void GetAttendanceType() { }
@@ -146,9 +143,6 @@ namespace pelriTia.MobileApp.Views
     public class CampusKeyDetails { }
     public class BusTracking { }
     public class BusTrackingDetailPage { }
-    public class FinancialStatusPage { }
-    public class ReportCardPage { }
-    public class StatementHistoryDetails { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
     public class TeacherAppointment { }
