@@ -10,13 +10,6 @@ namespace pelriTia.MobileApp.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AgendaDetail :ContentPageBase<Forms.AgendaDetailForm>
     {
-        #region construtor
-        public AgendaDetail()
-        {
-            InitializeComponent();
-        }
-        #endregion
-
         #region attachment template
         /// <summary>
         /// Builds one attachment row: status icon, type icon, then the name truncated to a single

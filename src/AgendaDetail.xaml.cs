@@ -4,28 +4,20 @@ using Akavache;
 
 using AutoMapper;
 
-using pelriTia.Common.Framework;
-using pelriTia.Common.Framework.Contracts;
-using pelriTia.MapItem.ExtendLegacy;
-using pelriTia.Model;
 using pelriTia.Portal.ViewModels;
-using pelriTia.Portal.ViewModels.Extendlegacy;
 
 using ReactiveUI;
 using ReactiveUI.XamForms;
 
 using Xamarin.Forms;
-using Xamarin.Forms.GoogleMaps;
 
 using System.Reactive.Linq;
 using System.Xml.Serialization;
 
-using Microsoft.AppCenter.Analytics;
 using System.Reactive.Concurrency;
 
 using pelriTia.MobileApp.Forms;
 
-using Plugin.Connectivity;
 
 using Newtonsoft.Json;
 using pelriTia.MobileApp.Helpers;

@@ -1,14 +1,12 @@
-using pelriTia.MobileApp.Behaviours.Individual;
+using System;
+using pelriTia.MobileApp.Controls;
+using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Helpers;
-using pelriTia.MobileApp.Models.CalendarModels;
-using pelriTia.MobileApp.ViewModels.UserModules.CalendarViewModels;
-using pelriTia.MobileApp.Views.UserModules.Notification;
-using pelriTia.Portal.ViewModels.AzureIntegration.Calendar;
-using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Calendar;
 
-public partial class Calendar : ContentPage
+public partial class Calendar : ContentPageBase<CalendarForm>
 {
 	public Calendar()
 	{
@@ -25,11 +23,6 @@ public partial class Calendar : ContentPage
 		// adjustment.
 		var selectedDateTime = e.Date.Date;
 		selectedDateTime = GlobalFunction.GetTimeForCurrentTimeZone(selectedDateTime);
-		((CalenderViewModel)BindingContext).SelectedDate = selectedDateTime;
+		((CalendarForm)BindingContext).SelectedDate = selectedDateTime;
 	}
-
-    private void OnNotificationClicked(object sender, EventArgs e)
-    {
-	    new NotificationPage().Show(Shell.Current.Navigation);
-    }
 }

@@ -1,14 +1,13 @@
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Controls;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.ViewModels.Common;
-using pelriTia.MobileApp.ViewModels.Generic;
+using pelriTia.MobileApp.Forms.UserModules.Calendar;
 using System.Globalization;
-using static pelriTia.Common.GeneralEnums;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Calendar;
 
-public partial class ViewSubmissionsPage : ContentPage
+public partial class ViewSubmissionsPage : ContentPageBase<ViewSubmissionsForm>
 {
     /// <summary>
     /// Layout is built in code; bindings resolve against a BindingContext assigned outside this
@@ -27,24 +26,16 @@ public partial class ViewSubmissionsPage : ContentPage
         SetBinding(BackgroundColorProperty, new Binding("Settings.BgColor", source: AppSettings.Current));
         NavigationPage.SetHasNavigationBar(this, false);
 
-        var resources = new ResourceDictionary
-        {
-            { "VisiblityConverter", new VisiblityConverter() },
-            { "AttachmentTypeToImageSourceConverter", new AttachmentTypeToImageSourceConverter() },
-            { "AttachmentFileStatusToSourceConverter", new AttachmentFileStatusToSourceConverter() }
-        };
-
         var rootGrid = new Grid
         {
-            RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star) },
-            BackgroundColor = Colors.WhiteSmoke,
-            Resources = resources
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Star } },
+            BackgroundColor = Color.WhiteSmoke
         };
 
         var header = new ContentView
         {
             ControlTemplate = (ControlTemplate)Application.Current.Resources["BeamHeader"],
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             HeightRequest = 40
         };
         Grid.SetRow(header, 0);
@@ -54,8 +45,8 @@ public partial class ViewSubmissionsPage : ContentPage
         var contentGrid = new Grid
         {
             Margin = new Thickness(15, 10, 15, 0),
-            RowDefinitions = { new RowDefinition(GridLength.Auto) },
-            ColumnDefinitions = { new ColumnDefinition(GridLength.Star) }
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto } },
+            ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } }
         };
         Grid.SetRow(contentGrid, 1);
         Grid.SetColumn(contentGrid, 0);
@@ -65,14 +56,14 @@ public partial class ViewSubmissionsPage : ContentPage
             RowSpacing = 0,
             RowDefinitions =
             {
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto)
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto }
             },
-            ColumnDefinitions = { new ColumnDefinition(GridLength.Star) }
+            ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } }
         };
         Grid.SetRow(mainGrid, 0);
         Grid.SetColumn(mainGrid, 0);
@@ -91,8 +82,8 @@ public partial class ViewSubmissionsPage : ContentPage
         {
             Title = "Select Class",
             Style = (Style)Application.Current.Resources["PickerFontStyle"],
-            BackgroundColor = Colors.White,
-            TextColor = Colors.Gray,
+            BackgroundColor = Color.White,
+            TextColor = Color.Gray,
             ItemDisplayBinding = new Binding("."),
             VerticalOptions = LayoutOptions.StartAndExpand,
             HorizontalOptions = LayoutOptions.FillAndExpand
@@ -159,12 +150,12 @@ public partial class ViewSubmissionsPage : ContentPage
             }
         });
 
-        var checkedChangedBehavior = new CommunityToolkit.Maui.Behaviors.EventToCommandBehavior
+        var checkedChangedBehavior = new EventToCommandBehavior
         {
             EventName = "CheckedChanged"
         };
-        checkedChangedBehavior.SetBinding(CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandProperty, new Binding("IsSubmittedCheckboxChangeCommand"));
-        checkedChangedBehavior.SetBinding(CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandParameterProperty, new Binding("."));
+        checkedChangedBehavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("IsSubmittedCheckboxChangeCommand"));
+        checkedChangedBehavior.SetBinding(EventToCommandBehavior.CommandParameterProperty, new Binding("."));
         submittedOnlyCheckBox.Behaviors.Add(checkedChangedBehavior);
         submittedOnlyLayout.Children.Add(submittedOnlyCheckBox);
 
@@ -193,11 +184,11 @@ public partial class ViewSubmissionsPage : ContentPage
 
         var searchGrid = new Grid
         {
-            RowDefinitions = { new RowDefinition(GridLength.Auto) },
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto } },
             ColumnDefinitions =
             {
-                new ColumnDefinition(GridLength.Star),
-                new ColumnDefinition(new GridLength(0.1, GridUnitType.Star))
+                new ColumnDefinition { Width = GridLength.Star },
+                new ColumnDefinition { Width = new GridLength(0.1, GridUnitType.Star) }
             }
         };
 
@@ -254,5 +245,33 @@ public partial class ViewSubmissionsPage : ContentPage
         rootGrid.Children.Add(contentGrid);
 
         Content = rootGrid;
+    }
+
+    /// <summary>
+    /// One student: the name and class, whether and when they submitted, and the names of the
+    /// files they handed in.
+    /// </summary>
+    private object LoadSubmissionItemTemplate()
+    {
+        var row = new StackLayout { Padding = new Thickness(0, 5), Spacing = 2 };
+        var name = new Label { Style = (Style)Application.Current.Resources["TitleLabelStyle"] };
+        name.SetBinding(Label.TextProperty, new Binding("StudentName"));
+        row.Children.Add(name);
+        var className = new Label();
+        className.SetBinding(Label.TextProperty, new Binding("ClassName"));
+        row.Children.Add(className);
+        var submitted = new Label();
+        submitted.SetBinding(Label.TextProperty, new Binding("SubmittedDate", stringFormat: "Submitted {0:dd MMM yyyy}") { TargetNullValue = "Not submitted" });
+        row.Children.Add(submitted);
+        var files = new StackLayout();
+        files.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("AttachmentList"));
+        BindableLayout.SetItemTemplate(files, new DataTemplate(() =>
+        {
+            var file = new Label();
+            file.SetBinding(Label.TextProperty, new Binding("DisplayName"));
+            return file;
+        }));
+        row.Children.Add(files);
+        return new ViewCell { View = row };
     }
 }

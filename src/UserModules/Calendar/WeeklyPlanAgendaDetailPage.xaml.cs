@@ -1,9 +1,10 @@
 namespace pelriTia.MobileApp.Views.UserModules.Calendar
 {
-    using Microsoft.Maui.Controls;
+    using pelriTia.MobileApp.Forms.UserModules.Calendar;
+    using Xamarin.Forms.Xaml;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class WeeklyPlanAgendaDetailPage : ContentPage
+    public partial class WeeklyPlanAgendaDetailPage : ContentPageBase<WeeklyPlanDetailFrom>
     {
         /// <summary>
         /// BindingContext is never set here; whoever creates this page must assign it.

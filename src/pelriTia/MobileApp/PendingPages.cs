@@ -6,8 +6,6 @@ using pelriTia.MobileApp.Forms;
 namespace pelriTia.MobileApp.Forms
 {
     public class NewsDetailForm : ViewModelBase { }
-    public class CalendarForm : ViewModelBase { }
-    public class AgendaDetailForm : ViewModelBase { }
     public class CampusKeyForm : ViewModelBase { }
     public class CampusKeyDetailsForm : ViewModelBase { }
     public class BusTrackingForm : ViewModelBase { }
@@ -73,7 +71,6 @@ namespace pelriTia.MobileApp.Forms
     public class AddNewChildOtherForm : ViewModelBase { }
     public class AddNewChildAttachmentsForm : ViewModelBase { }
     public class RequestForReregisterForm : ViewModelBase { }
-    public class QuickPostForm : ViewModelBase { }
     public class KGFamilySummaryForm : ViewModelBase { }
     public class KGGeneralInformationForm : ViewModelBase { }
     public class KGInformationforKGForm : ViewModelBase { }
@@ -88,13 +85,6 @@ namespace pelriTia.MobileApp.Forms.UserModules
 namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
 {
     public class BooksReservationForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.Calendar
-{
-    public class AddNewPostForm : ViewModelBase { }
-    public class ViewSubmissionsForm : ViewModelBase { }
-    public class WeeklyPlanDetailFrom : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.ChequeReplacement
@@ -169,7 +159,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Resources
 namespace pelriTia.MobileApp.Views
 {
     public class NewsDetail { }
-    public class AgendaDetail { }
     public class CampusKey { }
     public class CampusKeyDetails { }
     public class BusTracking { }
@@ -228,7 +217,6 @@ namespace pelriTia.MobileApp.Views
     public class AddNewChildOtherPage { }
     public class AddNewChildAttachmentsPage { }
     public class RequestForReregisterPage { }
-    public class QuickPostPage { }
     public class KGFamilySummaryPage { }
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
@@ -248,14 +236,6 @@ namespace pelriTia.MobileApp.Views.PopUpViews
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
 {
     public class BooksReservationPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.Calendar
-{
-    public class Calendar { }
-    public class AddNewPostPage { }
-    public class ViewSubmissionsPage { }
-    public class WeeklyPlanAgendaDetailPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Forms.UserModules.Calendar;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
@@ -10,7 +10,7 @@ namespace pelriTia.MobileApp.Behaviours.Individual
     /// Builds the cancellation notice for a cancelled agenda item, accepting either a single agenda
     /// or a weekly group view.
     /// </summary>
-    public class AgendaCancellationTextConverter : Microsoft.Maui.Controls.IValueConverter
+    public class AgendaCancellationTextConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
