@@ -10,6 +10,7 @@ namespace pelriTia.MobileApp.Views
     {
         private void InitializeComponent()
         {
+            SetBinding(TitleProperty, new Binding("PageTitle"));
             var details = new StackLayout { Padding = new Thickness(15, 10) };
             details.Children.Add(new ContentView { ControlTemplate = (ControlTemplate)FindResource("BeamHeader") });
             details.Children.Add(BoundLabel("SelectedAgenda.Assignment", "TitleLabelStyle"));

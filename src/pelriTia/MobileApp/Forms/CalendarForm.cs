@@ -93,8 +93,6 @@ namespace pelriTia.MobileApp.Forms
         /// <summary>Who posted an agenda is shown to parents; a teacher sees their own posts.</summary>
         public bool IsCreatorVisible => AppSettings.Current.IsParent;
 
-        public string DeepLink { get; set; }
-
         public ICommand NotificationCommand { get; set; }
         public ICommand RefreshCommand { get; set; }
         public ICommand ArrowClickedCommand { get; set; }
