@@ -5,14 +5,6 @@ using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Forms
 {
-    public class CalendarForm : ViewModelBase
-    {
-        public System.DateTime FromDate { get; set; }
-        public System.DateTime ToDate { get; set; }
-        public int? AgendaTypeId { get; set; }
-        public bool ShowReminderData { get; set; }
-    }
-    public class AgendaDetailForm : ViewModelBase { }
     public class CampusKeyForm : ViewModelBase { }
     public class CampusKeyDetailsForm : ViewModelBase { }
     public class BusTrackingForm : ViewModelBase { }
@@ -60,7 +52,6 @@ namespace pelriTia.MobileApp.Forms
     public class AddNewChildOtherForm : ViewModelBase { }
     public class AddNewChildAttachmentsForm : ViewModelBase { }
     public class RequestForReregisterForm : ViewModelBase { }
-    public class QuickPostForm : ViewModelBase { }
     public class KGFamilySummaryForm : ViewModelBase { }
     public class KGGeneralInformationForm : ViewModelBase { }
     public class KGInformationforKGForm : ViewModelBase { }
@@ -70,13 +61,6 @@ namespace pelriTia.MobileApp.Forms
 namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
 {
     public class BooksReservationForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.Calendar
-{
-    public class AddNewPostForm : ViewModelBase { }
-    public class ViewSubmissionsForm : ViewModelBase { }
-    public class WeeklyPlanDetailFrom : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.ChequeReplacement
@@ -138,7 +122,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Resources
 
 namespace pelriTia.MobileApp.Views
 {
-    public class AgendaDetail { }
     public class CampusKey { }
     public class CampusKeyDetails { }
     public class BusTracking { }
@@ -179,7 +162,6 @@ namespace pelriTia.MobileApp.Views
     public class AddNewChildOtherPage { }
     public class AddNewChildAttachmentsPage { }
     public class RequestForReregisterPage { }
-    public class QuickPostPage { }
     public class KGFamilySummaryPage { }
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
@@ -189,14 +171,6 @@ namespace pelriTia.MobileApp.Views
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
 {
     public class BooksReservationPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.Calendar
-{
-    public class Calendar { }
-    public class AddNewPostPage { }
-    public class ViewSubmissionsPage { }
-    public class WeeklyPlanAgendaDetailPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement

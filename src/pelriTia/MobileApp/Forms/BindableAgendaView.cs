@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
-using pelriTia.Common.ViewModels;
+using System.Collections.ObjectModel;
 using ReactiveUI;
+using pelriTia.Common.ViewModels;
 
 namespace pelriTia.MobileApp.Forms
 {
@@ -119,8 +120,8 @@ namespace pelriTia.MobileApp.Forms
             set => this.RaiseAndSetIfChanged(ref _agendaDetailsVisibility, value);
         }
 
-        List<BindableAttachmentFileView> _attachmentList;
-        public List<BindableAttachmentFileView> AttachmentList
+        ObservableCollection<BindableAttachmentFileView> _attachmentList;
+        public ObservableCollection<BindableAttachmentFileView> AttachmentList
         {
             get => _attachmentList;
             set => this.RaiseAndSetIfChanged(ref _attachmentList, value);
@@ -152,6 +153,48 @@ namespace pelriTia.MobileApp.Forms
         {
             get => _deletedDate;
             set => this.RaiseAndSetIfChanged(ref _deletedDate, value);
+        }
+
+        int _agendaId;
+        public int AgendaId
+        {
+            get => _agendaId;
+            set => this.RaiseAndSetIfChanged(ref _agendaId, value);
+        }
+
+        int _agendaTypeId;
+        public int AgendaTypeId
+        {
+            get => _agendaTypeId;
+            set => this.RaiseAndSetIfChanged(ref _agendaTypeId, value);
+        }
+
+        string _assignment;
+        public string Assignment
+        {
+            get => _assignment;
+            set => this.RaiseAndSetIfChanged(ref _assignment, value);
+        }
+
+        string _agendaBrief;
+        public string AgendaBrief
+        {
+            get => _agendaBrief;
+            set => this.RaiseAndSetIfChanged(ref _agendaBrief, value);
+        }
+
+        int _attachmentCount;
+        public int AttachmentCount
+        {
+            get => _attachmentCount;
+            set => this.RaiseAndSetIfChanged(ref _attachmentCount, value);
+        }
+
+        int _websiteLinksCount;
+        public int WebsiteLinksCount
+        {
+            get => _websiteLinksCount;
+            set => this.RaiseAndSetIfChanged(ref _websiteLinksCount, value);
         }
     }
 }

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
-using pelriTia.Common.ViewModels;
+using System.Collections.ObjectModel;
 using ReactiveUI;
+using pelriTia.Common.ViewModels;
 
 namespace pelriTia.MobileApp.Forms
 {
@@ -89,6 +91,27 @@ namespace pelriTia.MobileApp.Forms
         {
             get => _arrowImageSource;
             set => this.RaiseAndSetIfChanged(ref _arrowImageSource, value);
+        }
+
+        DateTime _date;
+        public DateTime Date
+        {
+            get => _date;
+            set => this.RaiseAndSetIfChanged(ref _date, value);
+        }
+
+        string _displayDate;
+        public string DisplayDate
+        {
+            get => _displayDate;
+            set => this.RaiseAndSetIfChanged(ref _displayDate, value);
+        }
+
+        ObservableCollection<BindableAgendaView> _eventsInAday;
+        public ObservableCollection<BindableAgendaView> EventsInAday
+        {
+            get => _eventsInAday;
+            set => this.RaiseAndSetIfChanged(ref _eventsInAday, value);
         }
     }
 }

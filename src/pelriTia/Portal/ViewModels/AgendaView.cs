@@ -27,5 +27,11 @@ namespace pelriTia.Portal.ViewModels
         public DateTime? DeletedDate { get; set; }
         public List<AttachmentFileView> AttachmentList { get; set; }
         public List<WebsiteLinkView> WebsiteLinks { get; set; }
+        public int AgendaId { get; set; }
+        public int AgendaTypeId { get; set; }
+        public string Assignment { get; set; }
+        public string AgendaBrief { get; set; }
+        public int AttachmentCount { get; set; }
+        public int WebsiteLinksCount { get; set; }
     }
 }
