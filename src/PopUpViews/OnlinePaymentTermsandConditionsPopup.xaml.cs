@@ -23,9 +23,9 @@ public partial class OnlinePaymentTermsandConditionsPopup
     private async void MenuClosedClick(object sender, EventArgs eventArgs)
     {
         // With no popup on the stack, Cancel does nothing instead of popping.
-        if (Mopups.Services.MopupService.Instance.PopupStack.Any())
+        if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any())
         {
-            await Mopups.Services.MopupService.Instance.PopAsync();
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
         }
     }
 }

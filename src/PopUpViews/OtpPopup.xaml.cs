@@ -1,13 +1,8 @@
-using CommunityToolkit.Maui.Views;
-using pelriTia.Common.Framework.ViewModels.GenericItem;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
-using CommunityToolkit.Maui.Views;
+using Rg.Plugins.Popup.Pages;
 
 namespace pelriTia.MobileApp.Views.PopUpViews;
 
-public partial class OtpPopup : Popup
+public partial class OtpPopup : PopupPage
 {
 	public OtpPopup()
 	{

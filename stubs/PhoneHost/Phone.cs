@@ -103,6 +103,7 @@ namespace PhoneHost
                     phone.Subscribe();
                     Application app = createApp();
                     phone.App = app;
+                    WebViewLoader.Attach(app);
                     if (Application.Current != app)
                     {
                         Application.Current = app;

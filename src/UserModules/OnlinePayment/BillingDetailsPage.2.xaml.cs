@@ -1,23 +1,21 @@
 using pelriTia.MobileApp.Behaviours;
-using pelriTia.MobileApp.Controls;
+using pelriTia.MobileApp.CustomRenderers;
 using pelriTia.MobileApp.Forms;
-using pelriTia.Portal.ViewModels.ViewModels.UserModules.OnlinePayment;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
+using pelriTia.MobileApp.Helpers;
 
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Devices;
-using Microsoft.Maui.Graphics;
+using Xamarin.Forms;
 
 using System;
 
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
 {
-    public partial class BillingDetailsPage : ContentPage
+    public partial class BillingDetailsPage
     {
 
         #region Constructors
 
-        public BillingDetailsPage(OnlinePaymentViewModel viewModel)
+        public BillingDetailsPage(BillingDetailsForm viewModel)
         {
             // A failure while building the page is reported through Error() and not rethrown, so
             // the page can still be shown with whatever content it got.
@@ -43,8 +41,8 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
 
             var mainGrid = new Grid
             {
-                ColumnDefinitions = { new ColumnDefinition(GridLength.Star) },
-                RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star) },
+                ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } },
+                RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Star } },
                 Margin = new Thickness(0, 0, 0, 0)
             };
             mainGrid.SetValue(VisualElement.BackgroundColorProperty, GetStaticResource("BorderColor"));
@@ -53,7 +51,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
             swipeGesture.SetBinding(SwipeGestureRecognizer.CommandProperty, new Binding("BindingContext.SideMenuClickCommand", source: this));
             mainGrid.GestureRecognizers.Add(swipeGesture);
 
-            var header = new ContentView { BackgroundColor = Colors.White };
+            var header = new ContentView { BackgroundColor = Color.White };
             header.SetValue(TemplatedView.ControlTemplateProperty, GetStaticResource("BeamHeader"));
             Grid.SetRow(header, 0);
             Grid.SetColumn(header, 0);
@@ -61,11 +59,11 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
 
             var formGrid = new Grid
             {
-                ColumnDefinitions = { new ColumnDefinition(GridLength.Star), new ColumnDefinition(GridLength.Star) }
+                ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star }, new ColumnDefinition { Width = GridLength.Star } }
             };
             for (int i = 0; i < 9; i++)
             {
-                formGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
+                formGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             }
 
             var firstNameField = CreateField("First Name", 0, 0, new Thickness(0, 5, 5, 0), "FirstName", "FirstNameTextChangedCommand", "FirstNameTextChangedCommand");
@@ -96,12 +94,12 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
             {
                 RowDefinitions =
                 {
-                    new RowDefinition(GridLength.Auto),
-                    new RowDefinition(GridLength.Star),
-                    new RowDefinition(GridLength.Star),
-                    new RowDefinition(GridLength.Star)
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Star },
+                    new RowDefinition { Height = GridLength.Star },
+                    new RowDefinition { Height = GridLength.Star }
                 },
-                ColumnDefinitions = { new ColumnDefinition(GridLength.Star), new ColumnDefinition(GridLength.Star) },
+                ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star }, new ColumnDefinition { Width = GridLength.Star } },
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
@@ -139,7 +137,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
                 Padding = new Thickness(10),
                 Margin = new Thickness(0),
                 HasShadow = false,
-                BorderColor = Colors.Transparent,
+                BorderColor = Color.Transparent,
                 Content = transactionGrid
             };
             Grid.SetRow(transactionFrame, 5);
@@ -151,7 +149,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
             {
                 Text = "Proceed",
                 HorizontalOptions = LayoutOptions.StartAndExpand,
-                TextColor = Colors.White,
+                TextColor = Color.White,
                 CornerRadius = 5,
                 Margin = new Thickness(0, 10, 0, 0),
                 Padding = new Thickness(10)
@@ -212,7 +210,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
             View input = null;
             // Only Android and iOS get an input; on any other platform the field shows just its
             // title, with no frame and no binding.
-            if (DeviceInfo.Platform == DevicePlatform.Android)
+            if (Device.RuntimePlatform == Device.Android)
             {
                 var editor = new BorderlessEditor { Margin = new Thickness(5, 0, 0, 0) };
                 editor.FontSize = Device.GetNamedSize(NamedSize.Small, editor.GetType());
@@ -226,7 +224,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
                 editor.Behaviors.Add(CreateTextChangedBehavior(androidCommandPath));
                 input = editor;
             }
-            else if (DeviceInfo.Platform == DevicePlatform.iOS)
+            else if (Device.RuntimePlatform == Device.iOS)
             {
                 var entry = new Entry { Margin = new Thickness(5, 0, 0, 0) };
                 entry.FontSize = Device.GetNamedSize(NamedSize.Small, entry.GetType());
@@ -244,7 +242,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
                     Margin = frameMargin,
                     HeightRequest = 40,
                     HasShadow = false,
-                    BorderColor = Colors.Transparent,
+                    BorderColor = Color.Transparent,
                     Content = input
                 });
             }
@@ -276,7 +274,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
                 HorizontalOptions = LayoutOptions.EndAndExpand,
                 FontSize = 10,
                 Margin = new Thickness(0, 0, 0, 10),
-                TextColor = Colors.Red
+                TextColor = Color.Red
             };
             label.SetBinding(Label.TextProperty, new Binding(textPath));
             label.SetBinding(VisualElement.IsVisibleProperty, new Binding(visiblePath));

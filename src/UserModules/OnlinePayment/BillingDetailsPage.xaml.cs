@@ -1,19 +1,14 @@
-using pelriTia.MobileApp.Services;
-using pelriTia.Portal.ViewModels;
-using pelriTia.Portal.ViewModels.Academic;
-using pelriTia.Portal.ViewModels.OnlinePayment;
-using pelriTia.Portal.ViewModels.User;
-using Microsoft.Maui.Controls;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
 {
-    public partial class BillingDetailsPage : ContentPage
+    public partial class BillingDetailsPage : ContentPageBase<BillingDetailsForm>
     {
 
         public BillingDetailsPage()
         {
-            // Builds the page from BillingDetailsPage.xaml; anything declared there exists only
-            // after this call.
+            // Builds the page in code (BillingDetailsPage.2.xaml.cs).
             this.InitializeComponent();
 
         }

@@ -1,11 +1,12 @@
-using Microsoft.Maui.Controls;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 
 /// <summary>
 /// Confirm Payment page.
 /// </summary>
-public partial class ConfirmPaymentPage : ContentPage
+public partial class ConfirmPaymentPage : ContentPageBase<ConfirmPaymentForm>
 {
     /// <summary>
     /// Initializes a new instance of the <see cref="ConfirmPaymentPage"/> class.

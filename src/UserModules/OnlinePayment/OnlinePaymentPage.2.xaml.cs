@@ -1,25 +1,15 @@
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 
 using global::pelriTia.MobileApp.Behaviours;
-using global::pelriTia.MobileApp.Controls;
+using global::pelriTia.MobileApp.CustomRenderers;
 using global::pelriTia.MobileApp.Forms;
-using FFImageLoading.Maui;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using FFImageLoading.Forms;
+using Xamarin.Forms;
 using System;
 using System.Dynamic;
-using DataGridTemplate = Microsoft.Maui.Controls.DataTemplate;
-using Grid = Microsoft.Maui.Controls.Grid;
-using MultiBinding = Microsoft.Maui.Controls.MultiBinding;
 
-public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
+public partial class OnlinePaymentPage
 {
-    public OnlinePaymentPage()
-	{
-		InitializeComponent();
-	}
-
     private ViewCell CreatePaymentDetailsCell()
     {
         var cell = new ViewCell();
@@ -33,7 +23,7 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
         // Hides the whole cell body, not only the frame, when IsFrameVisible is false; the cell
         // stays in the list but shows nothing.
         outerGrid.SetBinding(VisualElement.IsVisibleProperty, "IsFrameVisible");
-        outerGrid.RowDefinitions = new RowDefinitionCollection(new RowDefinition(GridLength.Auto));
+        outerGrid.RowDefinitions = new RowDefinitionCollection { new RowDefinition { Height = GridLength.Auto } };
 
         var contentLayout = new StackLayout { Spacing = 0 };
 
@@ -41,7 +31,7 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
         var headerFrame = new Frame { HasShadow = false };
         headerFrame.SetBinding(VisualElement.IsVisibleProperty, "IsHeaderTextVisible");
         headerFrame.SetValue(VisualElement.BackgroundColorProperty, FindResource("BorderColor"));
-        headerFrame.BorderColor = Colors.Transparent;
+        headerFrame.BorderColor = Color.Transparent;
         headerFrame.Margin = new Thickness(5);
 
         var headerLabel = new Label
@@ -59,9 +49,8 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
         var subDetailsLayout = new StackLayout();
         subDetailsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "BindableInvoiceSubDetailsList");
         subDetailsLayout.Orientation = StackOrientation.Vertical;
-        // Each sub-detail item gets a view built by CreateInvoiceSubDetailCell, which is kept on
-        // this class.
-        BindableLayout.SetItemTemplate(subDetailsLayout, new DataTemplate(CreateInvoiceSubDetailCell));
+        // Each sub-detail item gets a row built by CreateCostCategoryGroupTemplate.
+        BindableLayout.SetItemTemplate(subDetailsLayout, CreateCostCategoryGroupTemplate());
         subDetailsFrame.Content = subDetailsLayout;
         contentLayout.Children.Add(subDetailsFrame);
 
@@ -79,16 +68,16 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
         // Payment type selection
         var paymentTypeGrid = new Grid
         {
-            RowDefinitions = new RowDefinitionCollection(
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto)),
-            ColumnDefinitions = new ColumnDefinitionCollection(
-                new ColumnDefinition(GridLength.Auto),
-                new ColumnDefinition(new GridLength(0.2, GridUnitType.Star)),
-                new ColumnDefinition(GridLength.Auto)),
+            RowDefinitions = new RowDefinitionCollection {
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto } },
+            ColumnDefinitions = new ColumnDefinitionCollection {
+                new ColumnDefinition { Width = GridLength.Auto },
+                new ColumnDefinition { Width = new GridLength(0.2, GridUnitType.Star) },
+                new ColumnDefinition { Width = GridLength.Auto } },
             VerticalOptions = LayoutOptions.StartAndExpand,
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             Margin = new Thickness(0, 0, 0, 0)
         };
         paymentTypeGrid.SetBinding(VisualElement.IsVisibleProperty, "IsPaymentTypeSelectionVisible");
@@ -220,7 +209,7 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
             HorizontalOptions = LayoutOptions.StartAndExpand,
             HasShadow = false,
             Margin = new Thickness(0, 0, 20, 0),
-            BackgroundColor = Colors.WhiteSmoke
+            BackgroundColor = Color.WhiteSmoke
         };
         Grid.SetRow(otherAmountFrame, 2);
         Grid.SetColumn(otherAmountFrame, 2);
@@ -229,7 +218,7 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
         // Text changes go both into OtherAmountEntered by binding and to the text-changed command
         // below, so the view model sees each keystroke twice.
         otherAmountEntry.SetBinding(Entry.TextProperty, "OtherAmountEntered");
-        otherAmountEntry.BackgroundColor = Colors.White;
+        otherAmountEntry.BackgroundColor = Color.White;
         // The numeric keyboard only limits what is offered to type; pasted or locale-specific text
         // can still reach the binding and the command.
         otherAmountEntry.Keyboard = Keyboard.Numeric;
@@ -260,7 +249,7 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
         // by exact name, so renaming either side alone makes the label never show.
         otherAmountErrorLabel.SetBinding(VisualElement.IsVisibleProperty, "IsOtherAmountErrorMessaheVisible");
         otherAmountErrorLabel.Margin = new Thickness(0, 0, 0, 10);
-        otherAmountErrorLabel.TextColor = Colors.Red;
+        otherAmountErrorLabel.TextColor = Color.Red;
         contentLayout.Children.Add(otherAmountErrorLabel);
 
         // Remaining payment due
@@ -300,7 +289,7 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
         var payNowButton = new Button { Text = "Pay Now" };
         payNowButton.SetBinding(VisualElement.BackgroundColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
         payNowButton.HorizontalOptions = LayoutOptions.EndAndExpand;
-        payNowButton.TextColor = Colors.White;
+        payNowButton.TextColor = Color.White;
         payNowButton.CornerRadius = 5;
         payNowButton.Margin = new Thickness(0, 5, 5, 0);
         payNowButton.HeightRequest = 40;
@@ -325,9 +314,9 @@ public partial class OnlinePaymentPage : Microsoft.Maui.Controls.ContentPage
     {
         var rowGrid = new Grid
         {
-            ColumnDefinitions = new ColumnDefinitionCollection(
-                new ColumnDefinition(GridLength.Star),
-                new ColumnDefinition(GridLength.Star)),
+            ColumnDefinitions = new ColumnDefinitionCollection {
+                new ColumnDefinition { Width = GridLength.Star },
+                new ColumnDefinition { Width = GridLength.Star } },
             VerticalOptions = LayoutOptions.FillAndExpand,
             HorizontalOptions = LayoutOptions.FillAndExpand
         };

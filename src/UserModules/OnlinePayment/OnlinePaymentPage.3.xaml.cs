@@ -1,19 +1,11 @@
-using pelriTia.MobileApp.Controls;
-using pelriTia.MobileApp.Forms;
-using pelriTia.Portal.ViewModels.CommunicationManagement;
-using pelriTia.Portal.ViewModels.OnlinePayment;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class OnlinePaymentPage : ContentPage
+public partial class OnlinePaymentPage
 {
-	public OnlinePaymentPage()
-	{
-        ConfigureWindowHideNavigationBar();
-        InitializeComponent();
-	}
-
 	private static DataTemplate CreateCostCategoryGroupTemplate()
 	{
 		// The factory runs once per item, so each row gets its own labels; views must not be
@@ -51,12 +43,12 @@ public partial class OnlinePaymentPage : ContentPage
 			{
 				ColumnDefinitions =
 				{
-					new ColumnDefinition(GridLength.Star),
-					new ColumnDefinition(GridLength.Star)
+					new ColumnDefinition { Width = GridLength.Star },
+					new ColumnDefinition { Width = GridLength.Star }
 				},
 				RowDefinitions =
 				{
-					new RowDefinition(GridLength.Auto)
+					new RowDefinition { Height = GridLength.Auto }
 				},
 				VerticalOptions = LayoutOptions.FillAndExpand,
 				HorizontalOptions = LayoutOptions.FillAndExpand

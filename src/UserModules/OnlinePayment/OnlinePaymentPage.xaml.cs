@@ -1,8 +1,10 @@
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 
 using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
+using Xamarin.Forms;
 
-public partial class OnlinePaymentPage : ContentPage
+public partial class OnlinePaymentPage : ContentPageBase<OnlinePaymentForm>
 {
 	/// <summary>
 	/// Holds this page so bindings can read the page's BindingContext as a source.
@@ -27,7 +29,7 @@ public partial class OnlinePaymentPage : ContentPage
 			Text = text,
 			FontSize = 16d,
 			FontAttributes = FontAttributes.Bold,
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			HorizontalOptions = LayoutOptions.FillAndExpand,
 			VerticalOptions = LayoutOptions.Center,
 			CornerRadius = 0,
@@ -41,6 +43,50 @@ public partial class OnlinePaymentPage : ContentPage
 		// must expose these names; text color alone is bound to AppSettings.Current.
 		button.SetBinding(VisualElement.OpacityProperty, new Binding(opacityPath));
 		return button;
+	}
+
+	/// <summary>
+	/// One payment of the history, as OnlinePaymentPage.xaml draws it: the order number, which
+	/// opens and closes the details, the receipt's download icon, and the details.
+	/// </summary>
+	private ViewCell LoadPaymentHistoryTemplate()
+	{
+		var orderLabel = new Label { HorizontalOptions = LayoutOptions.StartAndExpand };
+		orderLabel.SetBinding(Label.TextProperty, new Binding("OrderId"));
+		var expandTap = new TapGestureRecognizer();
+		expandTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ExpandCollapseClickCommand", source: onlinePaymentPage));
+		expandTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
+		orderLabel.GestureRecognizers.Add(expandTap);
+
+		var downloadImage = new FFImageLoading.Forms.CachedImage { Source = "download.png", WidthRequest = 25, HeightRequest = 25 };
+		downloadImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("DownloadIconVisibility"));
+		var downloadTap = new TapGestureRecognizer();
+		downloadTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.DownloadCommand", source: onlinePaymentPage));
+		downloadTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
+		downloadImage.GestureRecognizers.Add(downloadTap);
+
+		var amountLabel = new Label();
+		amountLabel.SetBinding(Label.TextProperty, new Binding("Amount", stringFormat: "Total {0}"));
+		var statusLabel = new Label { HorizontalOptions = LayoutOptions.EndAndExpand };
+		statusLabel.SetBinding(Label.TextProperty, new Binding("PaymentFullStatus"));
+		var moduleLabel = new Label();
+		moduleLabel.SetBinding(Label.TextProperty, new Binding("PaymentModule", stringFormat: "Payment Module : {0}"));
+		var dateLabel = new Label();
+		dateLabel.SetBinding(Label.TextProperty, new Binding("FormattedTransactionDate"));
+		var details = new StackLayout
+		{
+			Children = { new StackLayout { Orientation = StackOrientation.Horizontal, Children = { amountLabel, statusLabel } }, moduleLabel, dateLabel }
+		};
+		details.SetBinding(VisualElement.IsVisibleProperty, new Binding("DetailsVisibility"));
+
+		return new ViewCell
+		{
+			View = new StackLayout
+			{
+				Padding = new Thickness(10, 10, 10, 5),
+				Children = { new StackLayout { Orientation = StackOrientation.Horizontal, Children = { orderLabel, downloadImage } }, details }
+			}
+		};
 	}
 
 	/// <summary>
@@ -66,11 +112,11 @@ public partial class OnlinePaymentPage : ContentPage
 			Margin = new Thickness(0, 0, 0, 0)
 		};
 		rootGrid.SetValue(VisualElement.BackgroundColorProperty, GetStaticResource("BorderColor"));
-		rootGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		rootGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		rootGrid.RowDefinitions.Add(new RowDefinition(GridLength.Star));
-		rootGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		rootGrid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Star));
+		rootGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		rootGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		rootGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+		rootGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		rootGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 		rootGrid.Resources = new ResourceDictionary
 		{
 			{ "OnlinePaymentBoldLabels", boldLabelStyle }
@@ -83,7 +129,7 @@ public partial class OnlinePaymentPage : ContentPage
 		var headerView = new ContentView
 		{
 			VerticalOptions = LayoutOptions.StartAndExpand,
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		headerView.SetValue(TemplatedView.ControlTemplateProperty, GetStaticResource("BeamHeader"));
 		Grid.SetRow(headerView, 0);
@@ -160,7 +206,7 @@ public partial class OnlinePaymentPage : ContentPage
 			Padding = new Thickness(5, 7, 5, 7),
 			CornerRadius = 5f,
 			IsClippedToBounds = true,
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			HeightRequest = 60d,
 			Margin = new Thickness(0, 10, 0, 10),
 			HasShadow = false
@@ -190,7 +236,7 @@ public partial class OnlinePaymentPage : ContentPage
 		};
 		invoiceListView.SetBinding(ListView.ItemsSourceProperty, new Binding("InvoiceDetailsList", BindingMode.TwoWay));
 		Grid.SetRow(invoiceListView, 1);
-		invoiceListView.ItemTemplate = new DataTemplate(LoadInvoiceDetailsTemplate);
+		invoiceListView.ItemTemplate = new DataTemplate(CreatePaymentDetailsCell);
 		pendingInvoiceContent.Children.Add(invoiceListView);
 
 		pendingInvoiceScroll.Content = pendingInvoiceContent;
@@ -216,7 +262,7 @@ public partial class OnlinePaymentPage : ContentPage
 			CornerRadius = 5f,
 			HasShadow = false,
 			IsClippedToBounds = true,
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		noPaymentHistoryFrame.SetValue(Frame.BorderColorProperty, GetStaticResource("BorderColor"));
 

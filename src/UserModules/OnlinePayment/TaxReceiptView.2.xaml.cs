@@ -1,13 +1,11 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class TaxReceiptView : ContentPage
+public partial class TaxReceiptView
 {
-    public TaxReceiptView()
-    {
-        InitializeComponent();
-    }
-
     private static DataTemplate CreateCostCategoryTemplate()
     {
         // The factory runs once per cell, so each row gets its own grid and labels.
@@ -22,22 +20,22 @@ public partial class TaxReceiptView : ContentPage
         {
             ColumnDefinitions =
             {
-                new ColumnDefinition(new GridLength(0.2, GridUnitType.Star)),
-                new ColumnDefinition(new GridLength(0.5, GridUnitType.Star)),
-                new ColumnDefinition(new GridLength(0.3, GridUnitType.Star))
+                new ColumnDefinition { Width = new GridLength(0.2, GridUnitType.Star) },
+                new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) },
+                new ColumnDefinition { Width = new GridLength(0.3, GridUnitType.Star) }
             },
             ColumnSpacing = 10,
             RowDefinitions =
             {
-                new RowDefinition(new GridLength(60))
+                new RowDefinition { Height = new GridLength(60) }
             }
         };
 
-        grid.Add(CreateCellLabel(new Binding("Index")), 0, 0);
-        grid.Add(CreateCellLabel(new Binding("CostCategoryGroupName")), 1, 0);
+        grid.Children.Add(CreateCellLabel(new Binding("Index")), 0, 0);
+        grid.Children.Add(CreateCellLabel(new Binding("CostCategoryGroupName")), 1, 0);
         // F2 always gives two decimals in the current culture, so a Total of 1234.5 shows as
         // 1234.50.
-        grid.Add(CreateCellLabel(new Binding("Total", stringFormat: "{0:F2}")), 2, 0);
+        grid.Children.Add(CreateCellLabel(new Binding("Total", stringFormat: "{0:F2}")), 2, 0);
 
         return new ViewCell { View = grid };
     }

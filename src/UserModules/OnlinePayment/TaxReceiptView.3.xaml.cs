@@ -1,25 +1,14 @@
 using pelriTia.MobileApp.Controls;
 using pelriTia.MobileApp.Forms;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 
 /// <summary>
 /// Tax receipt view class
 /// </summary>
-public partial class TaxReceiptView : ContentPage
+public partial class TaxReceiptView
 {
-    #region Initialization
-
-    /// <summary>
-    ///     Default Constructor
-    /// </summary>
-    public TaxReceiptView()
-    {
-        InitializeComponent();
-    }
-
-    #endregion
-
     #region Templates
 
     /// <summary>
@@ -95,9 +84,9 @@ public partial class TaxReceiptView : ContentPage
             CornerRadius = 5,
             HasShadow = false,
             Padding = new Thickness(10, 5, 10, 5),
-            BorderColor = GetResource("BorderColor") as Color,
+            BorderColor = (Color)GetResource("BorderColor"),
             IsClippedToBounds = true,
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             Content = grid
         };
 

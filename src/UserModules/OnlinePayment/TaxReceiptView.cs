@@ -1,23 +1,23 @@
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using Xamarin.Forms;
 
-public partial class TaxReceiptView : ContentPage {
+public partial class TaxReceiptView {
     private sealed partial class hm {
+        private object[] parentValues;
+
         internal object LoadDataTemplate() {
             // Star widths split the space 2:5:3 after spacing: 300 wide minus 2×10 leaves 280,
             // giving 56, 140 and 84.
             var headerGrid = new Grid
             {
-                ColumnDefinitions = new ColumnDefinitionCollection(
-                    new ColumnDefinition(new GridLength(0.2, GridUnitType.Star)),
-                    new ColumnDefinition(new GridLength(0.5, GridUnitType.Star)),
-                    new ColumnDefinition(new GridLength(0.3, GridUnitType.Star))),
+                ColumnDefinitions = new ColumnDefinitionCollection {
+                    new ColumnDefinition { Width = new GridLength(0.2, GridUnitType.Star) },
+                    new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) },
+                    new ColumnDefinition { Width = new GridLength(0.3, GridUnitType.Star) } },
                 ColumnSpacing = 10.0,
-                RowDefinitions = new RowDefinitionCollection(
-                    new RowDefinition(GridLength.Auto),
-                    new RowDefinition(GridLength.Auto))
+                RowDefinitions = new RowDefinitionCollection {
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto } }
             };
 
             var serialLabel = new Label
@@ -73,7 +73,7 @@ public partial class TaxReceiptView : ContentPage {
             var separator = new BoxView
             {
                 HeightRequest = 1.0,
-                BackgroundColor = Colors.LightGray
+                BackgroundColor = Color.LightGray
             };
             Grid.SetColumn(separator, 0);
             Grid.SetRow(separator, 1);

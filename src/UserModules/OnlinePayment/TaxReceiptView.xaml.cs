@@ -1,10 +1,10 @@
-using Microsoft.Maui.Layouts;
 using System.Runtime.CompilerServices;
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Controls;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Models;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
+using Xamarin.Forms;
 #if ANDROID
 using pelriTia.MobileApp.Platforms.Android;
 using Android.Print;
@@ -12,7 +12,7 @@ using Android.Webkit;
 #endif
 namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 
-public partial class TaxReceiptView : ContentPage
+public partial class TaxReceiptView : ContentPageBase<TaxReceiptForm>
 {
 	private TaxReceiptView taxReceiptView;
 	private Frame PrintButtonFrame;
@@ -34,13 +34,13 @@ public partial class TaxReceiptView : ContentPage
 
 		var pageGrid = new Grid
 		{
-			ColumnDefinitions = { new ColumnDefinition(GridLength.Star) },
+			ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } },
 			RowDefinitions =
 			{
-				new RowDefinition(GridLength.Auto),
-				new RowDefinition(GridLength.Auto),
-				new RowDefinition(GridLength.Star),
-				new RowDefinition(GridLength.Auto)
+				new RowDefinition { Height = GridLength.Auto },
+				new RowDefinition { Height = GridLength.Auto },
+				new RowDefinition { Height = GridLength.Star },
+				new RowDefinition { Height = GridLength.Auto }
 			},
 			Margin = new Thickness(0, 0, 0, 10)
 		};
@@ -56,7 +56,7 @@ public partial class TaxReceiptView : ContentPage
 		header.SetValue(TemplatedView.ControlTemplateProperty, GetStaticResource("BeamHeader"));
 		Grid.SetRow(header, 0);
 		Grid.SetColumn(header, 0);
-		header.BackgroundColor = Colors.White;
+		header.BackgroundColor = Color.White;
 		pageGrid.Children.Add(header);
 
 		// Print button
@@ -64,10 +64,10 @@ public partial class TaxReceiptView : ContentPage
 		{
 			HasShadow = false,
 			Padding = new Thickness(5),
-			BorderColor = Colors.LightGray,
+			BorderColor = Color.LightGray,
 			VerticalOptions = LayoutOptions.StartAndExpand,
 			HorizontalOptions = LayoutOptions.EndAndExpand,
-			BackgroundColor = Colors.Transparent,
+			BackgroundColor = Color.Transparent,
 			Margin = new Thickness(10),
 			CornerRadius = 5f
 		};
@@ -84,7 +84,6 @@ public partial class TaxReceiptView : ContentPage
 			Padding = new Thickness(0)
 		};
 		var printTap = new TapGestureRecognizer();
-		printTap.Tapped += TapGestureRecognizer_OnTapped;
 		printTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
 		printLayout.GestureRecognizers.Add(printTap);
 		printLayout.Children.Add(new CachedImage
@@ -142,7 +141,7 @@ public partial class TaxReceiptView : ContentPage
 		// Parent details
 		var detailsFrame = new Frame
 		{
-			BorderColor = Colors.LightGray,
+			BorderColor = Color.LightGray,
 			HasShadow = false,
 			Padding = new Thickness(10),
 			Margin = new Thickness(10)
@@ -157,14 +156,14 @@ public partial class TaxReceiptView : ContentPage
 		{
 			RowDefinitions =
 			{
-				new RowDefinition(GridLength.Auto),
-				new RowDefinition(GridLength.Auto),
-				new RowDefinition(GridLength.Auto)
+				new RowDefinition { Height = GridLength.Auto },
+				new RowDefinition { Height = GridLength.Auto },
+				new RowDefinition { Height = GridLength.Auto }
 			},
 			ColumnDefinitions =
 			{
-				new ColumnDefinition(GridLength.Auto),
-				new ColumnDefinition(GridLength.Auto)
+				new ColumnDefinition { Width = GridLength.Auto },
+				new ColumnDefinition { Width = GridLength.Auto }
 			},
 			RowSpacing = 10,
 			ColumnSpacing = 20,
@@ -215,8 +214,8 @@ public partial class TaxReceiptView : ContentPage
 		// Online reference
 		var referenceFrame = new Frame
 		{
-			BackgroundColor = Colors.LightGray,
-			BorderColor = Colors.LightGray,
+			BackgroundColor = Color.LightGray,
+			BorderColor = Color.LightGray,
 			Padding = new Thickness(10),
 			Margin = new Thickness(10, 0, 10, 0),
 			VerticalOptions = LayoutOptions.Start,
@@ -235,7 +234,7 @@ public partial class TaxReceiptView : ContentPage
 		var invoiceFrame = new Frame
 		{
 			Padding = new Thickness(0),
-			BorderColor = Colors.LightGray,
+			BorderColor = Color.LightGray,
 			HasShadow = false,
 			Margin = new Thickness(10)
 		};
@@ -253,8 +252,8 @@ public partial class TaxReceiptView : ContentPage
 		subDetailList.SetBinding(VisualElement.HeightRequestProperty, new Binding("SelectedPaymentHistory.ListViewHeight"));
 		subDetailList.RowHeight = 60;
 		subDetailList.SetBinding(VisualElement.IsVisibleProperty, new Binding("SelectedPaymentHistory.AdmissionAndReRegistrationListVisibility"));
-		subDetailList.HeaderTemplate = new DataTemplate(LoadInvoiceSubDetailHeader);
-		subDetailList.ItemTemplate = new DataTemplate(LoadInvoiceSubDetailItem);
+		subDetailList.HeaderTemplate = new DataTemplate(new hm().LoadDataTemplate);
+		subDetailList.ItemTemplate = new DataTemplate(CreateCostCategoryCell);
 		invoiceLayout.Children.Add(subDetailList);
 
 		var paymentInvoiceList = new ListView(ListViewCachingStrategy.RecycleElementAndDataTemplate)
@@ -269,7 +268,7 @@ public partial class TaxReceiptView : ContentPage
 		paymentInvoiceList.SetValue(VisualElement.BackgroundColorProperty, GetStaticResource("ListViewBackgroundColor"));
 		paymentInvoiceList.SetBinding(VisualElement.IsVisibleProperty, new Binding("SelectedPaymentHistory.OtherListVisibility"));
 		paymentInvoiceList.SetBinding(VisualElement.HeightRequestProperty, new Binding("SelectedPaymentHistory.ListViewHeight"));
-		paymentInvoiceList.ItemTemplate = new DataTemplate(LoadPaymentInvoiceItem);
+		paymentInvoiceList.ItemTemplate = new DataTemplate(CreateTaxReceiptCell);
 		invoiceLayout.Children.Add(paymentInvoiceList);
 
 		invoiceFrame.Content = invoiceLayout;
@@ -364,7 +363,7 @@ public partial class TaxReceiptView : ContentPage
 		Grid.SetRow(backButton, 3);
 		Grid.SetColumn(backButton, 0);
 		backButton.HorizontalOptions = LayoutOptions.StartAndExpand;
-		backButton.TextColor = Colors.White;
+		backButton.TextColor = Color.White;
 		backButton.CornerRadius = 10;
 		backButton.Margin = new Thickness(10);
 		backButton.HeightRequest = 40;

@@ -343,9 +343,9 @@ namespace pelriTia.MobileApp
                     map.CreateMap<DataCollectionFieldsView, BindableDataCollectionFieldsView>().ReverseMap();
                     map.CreateMap<DataCollectionFormView, BindableDataCollectionFormView>().ReverseMap();
 
-                    map.CreateMap<BindableInvoiceDetails, InvoiceDetails>().ReverseMap();
+                    map.CreateMap<BindableInvoiceDetails, InvoiceDetails>().ForMember(d => d.InvoiceSubDetailsList, o => o.MapFrom(s => s.BindableInvoiceSubDetailsList)).ReverseMap();
                     map.CreateMap<BindableOnlinePaymentInvoiceSubDetails, OnlinePaymentInvoiceSubDetails>().ReverseMap();
-                    map.CreateMap<BindableReceiptDetailView, ReceiptDetailView>().ReverseMap();
+                    map.CreateMap<BindableReceiptDetailView, ReceiptDetailView>().ForMember(d => d.InvoiceSubDetailList, o => o.MapFrom(s => s.BindableInvoiceSubDetailList)).ReverseMap();
 
                     map.CreateMap<BindableAgendaView, AgendaView>().ReverseMap();
                     map.CreateMap<BindableCalendarView, CalendarView>().ReverseMap();

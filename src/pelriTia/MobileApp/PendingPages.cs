@@ -57,8 +57,6 @@ namespace pelriTia.MobileApp.Forms
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
-    public class CardDetailsForm : ViewModelBase { }
-    public class PaymentWebViewForm : ViewModelBase { }
     public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
     public class OnlineLessonForm : ViewModelBase { }
@@ -134,16 +132,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
     public class MiscellaneousPaymentForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.OnlinePayment
-{
-    public class OnlinePaymentForm : ViewModelBase { }
-    public class TaxReceiptForm : ViewModelBase { }
-    public class ConfirmPaymentForm : ViewModelBase { }
-    public class BillingDetailsForm : ViewModelBase { }
-    public class TransactionFailedForm : ViewModelBase { }
-    public class PaymentCancelForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.QuickPayment
 {
     public class QuickPaymentForm : ViewModelBase { }
@@ -204,8 +192,6 @@ namespace pelriTia.MobileApp.Views
     public class SurveyPage { }
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
-    public class CardDetails { }
-    public class PaymentWebView { }
     public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
     public class OnlineLessonPage { }
@@ -280,16 +266,6 @@ namespace pelriTia.MobileApp.Views.UserModules.MessageFromSchool
 namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
 {
     public class MiscellaneousPaymentPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
-{
-    public class OnlinePaymentPage { }
-    public class TaxReceiptView { }
-    public class ConfirmPaymentPage { }
-    public class BillingDetailsPage { }
-    public class TransactionFailedPage { }
-    public class PaymentCancelPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.QuickPayment

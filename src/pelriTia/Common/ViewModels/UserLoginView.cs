@@ -17,6 +17,7 @@ namespace pelriTia.Common.ViewModels
         public string SettingsMenuImageUrl { get; set; }
         public string ThemeColor { get; set; }
         public string BgColor { get; set; }
+        public string OnlinePaymentCurrencyCode { get; set; }
         public List<StudentPickListItem> StudentList { get; set; }
         public List<ModuleStructureView> MenuStructureList { get; set; }
     }

@@ -26,6 +26,7 @@ namespace pelriTia.MobileApp.Forms
         public int UserRefId { get; set; }
         public bool IsParent { get; set; }
         public string SettingsMenuImageUrl { get; set; }
+        public string OnlinePaymentCurrencyCode { get; set; }
         public IList<BindableModuleStructureView> MenuStructureList { get; set; } = new List<BindableModuleStructureView>();
         public IList<BindableStudentPickListItem> StudentList { get; set; } = new List<BindableStudentPickListItem>();
 

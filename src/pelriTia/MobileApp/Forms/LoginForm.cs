@@ -96,6 +96,7 @@ namespace pelriTia.MobileApp.Forms
                 settings.UserRefId = result.UserRefId;
                 settings.IsParent = result.IsParent;
                 settings.SettingsMenuImageUrl = result.SettingsMenuImageUrl;
+                settings.OnlinePaymentCurrencyCode = result.OnlinePaymentCurrencyCode;
                 settings.StudentList = Mapper.Map<List<BindableStudentPickListItem>>(result.StudentList ?? new List<Portal.ViewModels.StudentPickListItem>());
                 settings.SelectedStudent = settings.StudentList.FirstOrDefault();
                 settings.MenuStructureList = Mapper.Map<List<BindableModuleStructureView>>(result.MenuStructureList ?? new List<ModuleStructureView>());

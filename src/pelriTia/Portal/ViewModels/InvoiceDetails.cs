@@ -1,6 +1,20 @@
+using System.Collections.Generic;
+
 namespace pelriTia.Portal.ViewModels
 {
     public class InvoiceDetails
     {
+        public string InvoiceNumber { get; set; }
+        public string HeaderText { get; set; }
+        public string AcademicYear { get; set; }
+        public string MerchantName { get; set; }
+        public decimal TotalAmount { get; set; }
+        public decimal TotalVATAmount { get; set; }
+        public decimal MinimumAmount { get; set; }
+        public int MinimumAmountPercentage { get; set; }
+        public string StudentNameAndGrade { get; set; }
+        public string GroupName { get; set; }
+        public decimal Amount { get; set; }
+        public List<OnlinePaymentInvoiceSubDetails> InvoiceSubDetailsList { get; set; }
     }
 }
