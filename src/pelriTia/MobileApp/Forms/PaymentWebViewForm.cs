@@ -1,5 +1,4 @@
 using System;
-using System.Threading.Tasks;
 using AutoMapper;
 using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
 using pelriTia.MobileApp.Helpers;
