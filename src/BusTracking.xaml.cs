@@ -1,14 +1,12 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Timers;
-using Xamarin.Essentials;
 using System.Text.Json;
 
 using pelriTia.MobileApp.Forms;
 
 using AutoMapper;
 using Akavache;
-using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json.Linq;
 using System.Reactive.Linq;

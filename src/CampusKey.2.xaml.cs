@@ -4,8 +4,6 @@ using Xamarin.Forms;
 using System.Xml.Serialization;
 using pelriTia.MobileApp.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Essentials;
-using pelriTia.MobileApp.ViewModels;
 using pelriTia.MobileApp.CustomRenderers;
 using pelriTia.MobileApp.PageModels;
 using System.Reactive.Linq;
@@ -13,7 +11,6 @@ using ReactiveUI.XamForms;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CampusKey : ContentPageBase<CampusKeyForm>
     {
         public CampusKey()
@@ -41,11 +38,11 @@ namespace pelriTia.MobileApp.Views
                     // Clearing the selection before navigating lets the same row be tapped again
                     // on return.
                     beamListView.SelectedItem = null;
-                    var pageModel = new CampusKeyTransactionForm();
+                    var pageModel = new CampusKeyDetailsForm();
                     pageModel.StatementLine = selectedStatementLine;
                     // The page model is built here and handed to navigation, so the detail page
                     // receives the tapped line directly.
-                    await App.NavigationService.PushAsync(nameof(CampusKeyTransaction), pageModel);
+                    await App.NavigationService.PushAsync(nameof(CampusKeyDetails), pageModel);
                 }
             });
         }

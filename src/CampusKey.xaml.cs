@@ -1,5 +1,4 @@
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Localize;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -8,11 +7,6 @@ namespace pelriTia.MobileApp.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CampusKey : ContentPageBase<CampusKeyForm>
     {
-        public CampusKey()
-        {
-            InitializeComponent();
-        }
-
         protected override bool OnBackButtonPressed()
         {
             // A missing or non-ViewModelBase binding context gives null, which skips the menu step

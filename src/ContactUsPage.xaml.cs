@@ -29,5 +29,18 @@ namespace pelriTia.MobileApp.Views
 
     public class ContentPageBase<TViewModel> : ReactiveUI.XamForms.ReactiveContentPage<TViewModel> where TViewModel : class
     {
+        TViewModel _boundViewModel;
+
+        /// <summary>Called once for each view model that the page is given.</summary>
+        protected virtual void ViewModelBound(TViewModel viewModel)
+        {
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (ViewModel != null && ViewModel != _boundViewModel)
+                ViewModelBound(_boundViewModel = ViewModel);
+        }
     }
 }

@@ -1,13 +1,13 @@
 using System;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
-
-using CommunityToolkit.Maui.Views;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.PopUpViews;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class EditDailyLimitPopup : CommunityToolkit.Maui.Views.Popup
+public partial class EditDailyLimitPopup : PopupPage
 {
     public EditDailyLimitPopup()
 	{
@@ -22,7 +22,7 @@ public partial class EditDailyLimitPopup : CommunityToolkit.Maui.Views.Popup
     void MenuClosedClick(object sender, EventArgs eventArgs)
     {
         // Dismisses without saving.
-        Close();
+        PopupNavigation.Instance.RemovePageAsync(this);
     }
 
 }

@@ -11,6 +11,7 @@ namespace pelriTia.MobileApp
         public static bool IsInitialized { get; set; }
         public static string DeviceID { get; set; } = string.Empty;
         public static string RefreshedToken { get; set; } = string.Empty;
+        public static NavigationService NavigationService { get; } = new NavigationService();
         #endregion
 
         #region Constructors

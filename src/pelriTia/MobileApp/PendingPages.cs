@@ -14,10 +14,6 @@ namespace pelriTia.MobileApp.Forms
         public bool ShowReminderData { get; set; }
     }
     public class AgendaDetailForm : ViewModelBase { }
-    public class CampusKeyForm : ViewModelBase { }
-    public class CampusKeyDetailsForm : ViewModelBase { }
-    public class BusTrackingForm : ViewModelBase { }
-    public class BusTrackingDetailForm : ViewModelBase { }
     public class FinancialStatusForm : ViewModelBase { }
     public class ReportCardForm : ViewModelBase { }
     public class MessageFromSchoolForm : ViewModelBase { }
@@ -157,10 +153,6 @@ namespace pelriTia.MobileApp.Views
 {
     public class NewsDetail { }
     public class AgendaDetail { }
-    public class CampusKey { }
-    public class CampusKeyDetails { }
-    public class BusTracking { }
-    public class BusTrackingDetailPage { }
     public class FinancialStatusPage { }
     public class ReportCardPage { }
     public class MessageFromSchool { }
