@@ -64,7 +64,9 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""Communication"", ""ModuleName"": ""Communication"" },
                                            { ""ModuleCode"": ""MessageFromSchool"", ""ModuleName"": ""Message From School"" },
                                            { ""ModuleCode"": ""financialstatus"", ""ModuleName"": ""Financial Status"" },
-                                           { ""ModuleCode"": ""reportcards"", ""ModuleName"": ""Report Cards"" } ] } },
+                                           { ""ModuleCode"": ""reportcards"", ""ModuleName"": ""Report Cards"" },
+                                           { ""ModuleCode"": ""cashlesscampus"", ""ModuleName"": ""Cashless Campus"" },
+                                           { ""ModuleCode"": ""bustracking"", ""ModuleName"": ""Bus Tracking"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

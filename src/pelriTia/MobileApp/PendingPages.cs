@@ -5,10 +5,6 @@ using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Forms
 {
-    public class CampusKeyForm : ViewModelBase { }
-    public class CampusKeyDetailsForm : ViewModelBase { }
-    public class BusTrackingForm : ViewModelBase { }
-    public class BusTrackingDetailForm : ViewModelBase { }
     public class AttendanceForm : ViewModelBase
     {
         public void GetAttendanceType() { }
@@ -110,10 +106,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Resources
 
 namespace pelriTia.MobileApp.Views
 {
-    public class CampusKey { }
-    public class CampusKeyDetails { }
-    public class BusTracking { }
-    public class BusTrackingDetailPage { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
     public class TeacherAppointment { }

@@ -16,5 +16,9 @@ namespace pelriTia.Portal.ViewModels
         public string GroupName { get; set; }
         public decimal Amount { get; set; }
         public List<OnlinePaymentInvoiceSubDetails> InvoiceSubDetailsList { get; set; }
+        public string ItemDescription { get; set; }
+        public int Quantity { get; set; }
+        public decimal Price { get; set; }
+        public decimal BalanceAmount { get; set; }
     }
 }
