@@ -1,4 +1,5 @@
 using pelriTia.MobileApp.Behaviours;
+using pelriTia.MobileApp.Behaviours.Individual;
 using pelriTia.MobileApp.CustomRenderers;
 using pelriTia.MobileApp.Forms;
 using ReactiveUI.XamForms;
@@ -9,14 +10,8 @@ using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DailyMarksPage : ContentPageBase<DailyMarksForm> 
     {
-        public DailyMarksPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Throws if the key is missing from application resources or holds another type.
         /// </summary>
@@ -44,12 +39,13 @@ namespace pelriTia.MobileApp.Views
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 RowSpacing = 0
             };
-            contentGrid.Resources = new ResourceDictionary
+            Resources = new ResourceDictionary
             {
                 { "SelectedItemConverter", selectedItemConverter },
                 { "ReverseBoolValueConverter", reverseBoolValueConverter },
                 { "LevelNoToColorConverter", new LevelNoToColorConverter() },
-                { "LevelNoToIntendConverter", new LevelNoToIntendConverter() }
+                { "LevelNoToIntendConverter", new LevelNoToIntendConverter() },
+                { "IntToBoolValueConverter", new IntToBoolValueConverter() }
             };
             contentGrid.BackgroundColor = AppResource<Color>("BorderColor");
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
@@ -164,7 +160,7 @@ namespace pelriTia.MobileApp.Views
             listHeader.Children.Add(effortsLabel);
 
             marksListView.Header = listHeader;
-            marksListView.ItemTemplate = new DataTemplate(new MarksItemTemplate { root = this }.LoadDataTemplate);
+            marksListView.ItemTemplate = new DataTemplate(new MarksCellTemplate { root = this }.LoadDataTemplate);
 
             var itemSelectedBehavior = new EventToCommandBehavior();
             itemSelectedBehavior.SetValue(EventToCommandBehavior.EventNameProperty, "ItemSelected");
@@ -208,11 +204,6 @@ namespace pelriTia.MobileApp.Views
             var rootGrid = new Grid();
             rootGrid.Children.Add(contentGrid);
             Content = rootGrid;
-        }
-
-        void SwipeGestureListview_SwipeRight(object sender, System.EventArgs e)
-        {
-           
         }
     }
 }

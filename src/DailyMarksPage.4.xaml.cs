@@ -9,11 +9,12 @@ using iOS = Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace pelriTia.MobileApp.Views
 {
-  [XamlCompilation(XamlCompilationOptions.Compile)]
   public partial class DailyMarksPage : ContentPageBase<DailyMarksForm>
   {
     private sealed partial class MarksCellTemplate
     {
+      internal DailyMarksPage root;
+
       /// <summary>
       /// Builds one row per parent mark: a bordered header frame with title, result, letter, arrow
       /// and effort, over a list of sub-courses. Called once per realized cell by the DataTemplate.
@@ -145,8 +146,7 @@ namespace pelriTia.MobileApp.Views
           Style = (Style)FindResource("TitleLabelStyle"),
           VerticalOptions = LayoutOptions.CenterAndExpand
         };
-        // Bound to the same Result as resultLabel but without the two-decimal format.
-        effortLabel.SetBinding(Label.TextProperty, new Binding("ParentMarksData.ResultModel.Result"));
+        effortLabel.SetBinding(Label.TextProperty, new Binding("ParentMarksData.EffortsResultModel.Result"));
         // Visibility comes from the page, so one page flag hides the effort column in every row.
         effortLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsEffortVisible", source: root));
         Grid.SetRow(effortLabel, 0);
@@ -173,10 +173,9 @@ namespace pelriTia.MobileApp.Views
         subCourseList.SetValue(iOS.ListView.SeparatorStyleProperty, iOS.SeparatorStyle.FullWidth);
         subCourseList.SetBinding(VisualElement.IsVisibleProperty, new Binding("ParentMarksData.IsExpandMode"));
 
-        // The nested template shares root so its own bindings and resource lookups resolve against
-        // the same page.
-        var subCourseTemplate = new SubCourseCellTemplate { root = root };
-        subCourseList.ItemTemplate = new DataTemplate(subCourseTemplate.LoadDataTemplate);
+        // The sub-course rows are the page's element template, whose bindings and resources are
+        // the page's.
+        subCourseList.ItemTemplate = (DataTemplate)root.LoadDataTemplate();
         layout.Children.Add(subCourseList);
 
         cell.View = layout;

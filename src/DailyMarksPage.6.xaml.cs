@@ -1,5 +1,4 @@
 using System;
-using pelriTia.MobileApp.Enums;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using pelriTia.MobileApp.Forms;
@@ -9,7 +8,6 @@ using ReactiveUI;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DailyMarksPage : ContentPageBase<DailyMarksForm>
     {
         public DailyMarksPage()
@@ -38,7 +36,7 @@ namespace pelriTia.MobileApp.Views
                 // and coloured by level. If a resource is missing or of another type, `as` passes
                 // null and the binding has no converter.
                 labelModel.SetBinding(View.MarginProperty, new Binding("LevelNo", converter: Resources["LevelNoToIntendConverter"] as IValueConverter));
-                labelModel.Style = Resources["DescriptionLabelStyle"] as Style;
+                labelModel.Style = AppResource<Style>("DescriptionLabelStyle");
                 labelModel.SetBinding(Label.TextColorProperty, new Binding("LevelNo", converter: Resources["LevelNoToColorConverter"] as IValueConverter));
                 var StdnName = new Span();
                 StdnName.SetBinding(Span.TextProperty, new Binding("ElementName"));
@@ -61,7 +59,7 @@ namespace pelriTia.MobileApp.Views
                 labelModel.FormattedText = formattext;
                 grid.Children.Add(labelModel, 1, 0);
 
-                var label = new Label { HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, Style = Resources["DescriptionLabelStyle"] as Style };
+                var label = new Label { HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.CenterAndExpand, Style = AppResource<Style>("DescriptionLabelStyle") };
                 // Exactly one of these two triggers sets the text. When UseTextBox is true, the
                 // numeric result is shown with two decimals, so 7.5 appears as "7.50". When it is
                 // false, the letter grade is shown instead.
@@ -85,7 +83,7 @@ namespace pelriTia.MobileApp.Views
                 // to read IsEffortVisible from the page's form and applies one value to every row.
                 gpaEnteredLabel.SetBinding(View.IsVisibleProperty, new Binding("BindingContext.IsEffortVisible", source: this));
                 gpaEnteredLabel.SetBinding(Label.TextProperty, new Binding("EffortsResultModel.Result"));
-                gpaEnteredLabel.Style = Resources["DescriptionLabelStyle"] as Style;
+                gpaEnteredLabel.Style = AppResource<Style>("DescriptionLabelStyle");
                 grid.Children.Add(gpaEnteredLabel, 3, 0);
                 
                 return new ViewCell

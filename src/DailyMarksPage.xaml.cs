@@ -8,11 +8,6 @@ namespace pelriTia.MobileApp.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DailyMarksPage : ContentPageBase<DailyMarksForm>
     {
-        public DailyMarksPage()
-        {
-            InitializeComponent();
-        }
-
         void SwipeGestureListview_SwipeRight(System.Object sender, System.EventArgs e)
         {
             // Receivers must subscribe with string as the sender type and this exact message name.

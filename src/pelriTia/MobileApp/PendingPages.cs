@@ -29,9 +29,7 @@ namespace pelriTia.MobileApp.Forms
     }
     public class AttendancePageFilterForm : ViewModelBase { }
     public class TeacherAppointmentForm : ViewModelBase { }
-    public class ConductForm : ViewModelBase { }
     public class CircularDetailForm : ViewModelBase { }
-    public class ConductDetailForm : ViewModelBase { }
     public class FamilyAppointmentForm : ViewModelBase { }
     public class AppointmentCommentForm : ViewModelBase { }
     public class FamilyAppointmentDetailForm : ViewModelBase { }
@@ -40,8 +38,6 @@ namespace pelriTia.MobileApp.Forms
     {
         public void InitializePage() { }
     }
-    public class DailyMarksFilterForm : ViewModelBase { }
-    public class DailyMarksForm : ViewModelBase { }
     public class MessageFromSchoolFilterForm : ViewModelBase { }
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
@@ -54,7 +50,6 @@ namespace pelriTia.MobileApp.Forms
     public class TopupHistoryForm : ViewModelBase { }
     public class CertificatesForm : ViewModelBase { }
     public class TeacherEvaluationForm : ViewModelBase { }
-    public class ConductSearchForm : ViewModelBase { }
     public class FatherDetailsForm : ViewModelBase { }
     public class MotherDetailsForm : ViewModelBase { }
     public class GeneralDetailsForm : ViewModelBase { }
@@ -168,16 +163,12 @@ namespace pelriTia.MobileApp.Views
     public class AttendancePage { }
     public class AttendancePageFilter { }
     public class TeacherAppointment { }
-    public class ConductPage { }
     public class CircularDetail { }
-    public class ConductDetailPage { }
     public class FamilyAppointment { }
     public class AppointmentComment { }
     public class FamilyAppointmentDetail { }
     public class StudentAttendance { }
     public class StudentAttendanceFilterPage { }
-    public class DailyMarksFilter { }
-    public class DailyMarksPage { }
     public class MessageFromSchoolFilterPage { }
     public class SurveyPage { }
     public class DataCollectionPage { }
@@ -190,7 +181,6 @@ namespace pelriTia.MobileApp.Views
     public class PortalTopupHistoryPage { }
     public class CertificatesPage { }
     public class TeacherEvaluationPage { }
-    public class ConductSearchPage { }
     public class FatherDetailsPage { }
     public class MotherDetailsPage { }
     public class GeneralDetailsPage { }
@@ -294,7 +284,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Resources
 namespace pelriTia.MobileApp.Forms.UserModules.Attendance { }
 namespace pelriTia.MobileApp.Forms.UserModules.CampusKey { }
 namespace pelriTia.MobileApp.Forms.UserModules.Certificates { }
-namespace pelriTia.MobileApp.Forms.UserModules.Conduct { }
 namespace pelriTia.MobileApp.Forms.UserModules.DigitalPass { }
 namespace pelriTia.MobileApp.Forms.UserModules.FinancialStatus { }
 namespace pelriTia.MobileApp.Forms.UserModules.OnlineLesson { }
@@ -302,7 +291,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.TeacherEvaluation { }
 namespace pelriTia.MobileApp.Views.UserModules { }
 namespace pelriTia.MobileApp.Views.UserModules.CampusKey { }
 namespace pelriTia.MobileApp.Views.UserModules.Certificates { }
-namespace pelriTia.MobileApp.Views.UserModules.Conduct { }
 namespace pelriTia.MobileApp.Views.UserModules.DigitalPass { }
 namespace pelriTia.MobileApp.Views.UserModules.OnlineLesson { }
 namespace pelriTia.MobileApp.Views.UserModules.TeacherEvaluation { }

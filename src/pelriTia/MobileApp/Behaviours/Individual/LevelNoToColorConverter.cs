@@ -1,13 +1,13 @@
 using System;
 using System.Globalization;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// Maps outline level 1 to 3 to a text colour hex string.
     /// </summary>
-    public class LevelNoToColorConverter : Microsoft.Maui.Controls.IValueConverter
+    public class LevelNoToColorConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

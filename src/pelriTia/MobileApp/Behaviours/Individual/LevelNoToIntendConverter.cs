@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
@@ -9,7 +8,7 @@ namespace pelriTia.MobileApp.Behaviours.Individual
     /// Indents outline items 20 units per level below the first, so level 3 gets a left margin of
     /// 40.
     /// </summary>
-    public class LevelNoToIntendConverter : Microsoft.Maui.Controls.IValueConverter
+    public class LevelNoToIntendConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
