@@ -87,6 +87,7 @@ namespace pelriTia.MobileApp.Forms
             ExpandClickCommand = new Command<BindableDailyMarksParentChild>(ExpandCollapseClicked);
             ListTappedCommand = new Command<BindableDailyMarksParentChild>(ListTapped);
             SearchClickCommand = new Command(SearchClicked);
+            MessagingCenter.Subscribe<string>("", "ListViewRightSwipeDailyMarks", async (argumentDailyMarks) => { await SideMenuClicked(); });
             GetStudentData();
         }
 

@@ -27,8 +27,8 @@ namespace pelriTia.MobileApp.Behaviours.Individual
                         break;
                 }
             }
-            // Levels outside 1 to 3 and null return an empty string rather than a colour.
-            return stringColor;
+            // Levels outside 1 to 3 and null keep the label's default colour.
+            return string.IsNullOrEmpty(stringColor) ? Color.Default : Color.FromHex(stringColor);
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
