@@ -66,7 +66,9 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""financialstatus"", ""ModuleName"": ""Financial Status"" },
                                            { ""ModuleCode"": ""reportcards"", ""ModuleName"": ""Report Cards"" },
                                            { ""ModuleCode"": ""cashlesscampus"", ""ModuleName"": ""Cashless Campus"" },
-                                           { ""ModuleCode"": ""bustracking"", ""ModuleName"": ""Bus Tracking"" } ] } },
+                                           { ""ModuleCode"": ""bustracking"", ""ModuleName"": ""Bus Tracking"" },
+                                           { ""ModuleCode"": ""conduct"", ""ModuleName"": ""Conduct"" },
+                                           { ""ModuleCode"": ""dailymarks"", ""ModuleName"": ""Daily Marks"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

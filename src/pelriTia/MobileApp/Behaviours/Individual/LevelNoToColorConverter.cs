@@ -1,13 +1,13 @@
 using System;
 using System.Globalization;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// Maps outline level 1 to 3 to a text colour hex string.
     /// </summary>
-    public class LevelNoToColorConverter : Microsoft.Maui.Controls.IValueConverter
+    public class LevelNoToColorConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -27,8 +27,8 @@ namespace pelriTia.MobileApp.Behaviours.Individual
                         break;
                 }
             }
-            // Levels outside 1 to 3 and null return an empty string rather than a colour.
-            return stringColor;
+            // Levels outside 1 to 3 and null keep the label's default colour.
+            return string.IsNullOrEmpty(stringColor) ? Color.Default : Color.FromHex(stringColor);
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
