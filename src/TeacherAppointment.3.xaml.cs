@@ -4,14 +4,8 @@ using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Views
     {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeacherAppointment : ContentPageBase<TeacherAppointmentForm>
         {
-        public TeacherAppointment()
-            {
-            InitializeComponent();
-            }
-
         /// <summary>
         /// Page-level resources take precedence; when a key is absent there, the application
         /// dictionary's indexer is used, which throws if the key exists in neither.

@@ -1,4 +1,5 @@
 using pelriTia.MobileApp.Forms;
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
@@ -14,16 +15,9 @@ namespace pelriTia.MobileApp.Views
         /// </summary>
         public TeacherAppointment()
         {
-            // The tab view exists only after InitializeComponent, so the push-notification check
-            // must follow it.
             InitializeComponent();
-            if (AppSettings.Current.IsAppointmentFromPushNotifications)
-            {
-                this.beamAppointmentTab.SelectNext();
-                // Clearing the flag makes the jump happen once per push notification; without the
-                // reset, every later opening of this page would also skip ahead a tab.
-                AppSettings.Current.IsAppointmentFromPushNotifications = false;
-            }
+            // The teachers are the list's group headers, each with its booked appointments.
+            teacherAppointmentList.GroupHeaderTemplate = new DataTemplate(CreateTeacherCell);
         }
 
         /// <summary>

@@ -61,7 +61,9 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""eventsholidays"", ""ModuleName"": ""Events & Holidays"" },
                                            { ""ModuleCode"": ""TimeTable"", ""ModuleName"": ""Time Table"" },
                                            { ""ModuleCode"": ""Exams"", ""ModuleName"": ""Exams"" },
-                                           { ""ModuleCode"": ""Communication"", ""ModuleName"": ""Communication"" } ] } },
+                                           { ""ModuleCode"": ""Communication"", ""ModuleName"": ""Communication"" },
+                                           { ""ModuleCode"": ""teacherappointment"", ""ModuleName"": ""Teacher Appointment"" },
+                                           { ""ModuleCode"": ""familyappointment"", ""ModuleName"": ""Family Appointment"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

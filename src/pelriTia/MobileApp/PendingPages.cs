@@ -28,13 +28,9 @@ namespace pelriTia.MobileApp.Forms
         public void GetAttendanceGroup() { }
     }
     public class AttendancePageFilterForm : ViewModelBase { }
-    public class TeacherAppointmentForm : ViewModelBase { }
     public class ConductForm : ViewModelBase { }
     public class CircularDetailForm : ViewModelBase { }
     public class ConductDetailForm : ViewModelBase { }
-    public class FamilyAppointmentForm : ViewModelBase { }
-    public class AppointmentCommentForm : ViewModelBase { }
-    public class FamilyAppointmentDetailForm : ViewModelBase { }
     public class StudentAttendanceForm : ViewModelBase { }
     public class StudentAttendanceFilterForm : ViewModelBase
     {
@@ -167,13 +163,9 @@ namespace pelriTia.MobileApp.Views
     public class StatementHistoryDetails { }
     public class AttendancePage { }
     public class AttendancePageFilter { }
-    public class TeacherAppointment { }
     public class ConductPage { }
     public class CircularDetail { }
     public class ConductDetailPage { }
-    public class FamilyAppointment { }
-    public class AppointmentComment { }
-    public class FamilyAppointmentDetail { }
     public class StudentAttendance { }
     public class StudentAttendanceFilterPage { }
     public class DailyMarksFilter { }

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Akavache;
 using pelriTia.Common.Helpers;
 using pelriTia.Common.Helpers.Extensions;
-using pelriTia.MobileApp.Forms.UserModules.Appointment.BindableAppointmentView;
 using pelriTia.MobileApp.Helpers;
 using pelriTia.Portal.ViewModels;
 using ReactiveUI;

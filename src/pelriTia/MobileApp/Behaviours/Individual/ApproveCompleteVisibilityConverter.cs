@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using pelriTia.Portal.ViewModels;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
@@ -9,7 +9,7 @@ namespace pelriTia.MobileApp.Behaviours.Individual
     /// Decides approve and complete button visibility for a booking; the parameter picks which
     /// button.
     /// </summary>
-    public class ApproveCompleteVisibilityConverter : Microsoft.Maui.Controls.IValueConverter
+    public class ApproveCompleteVisibilityConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -1,0 +1,20 @@
+using System;
+using System.Globalization;
+
+namespace pelriTia.Common.Helpers.Extensions
+{
+    public static class DateExtensions
+    {
+        /// <summary>The date as the portal's date fields take it (2026-12-21).</summary>
+        public static string ToPickerDateFormatted(this DateTime value)
+        {
+            return value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The date and time the text holds (a time alone is today at that time).</summary>
+        public static DateTime ToDateTime(this string value)
+        {
+            return DateTime.Parse(value, CultureInfo.InvariantCulture);
+        }
+    }
+}
