@@ -14,18 +14,18 @@ namespace pelriTia.MobileApp.Tests
             Answer("api/Appointment/StudentAppointments", @"[ { ""answer"": [ { ""AppointmentBookingId"": 71, ""TeacherId"": 12, ""TeacherName"": ""Mr. Karim Nasser"",
                 ""StudentName"": ""Sara Ahmed"", ""StudentCourses"": ""Science"", ""BookingDateTimeFormatted"": ""18 Dec 2026 09:00 AM"", ""AppointmentStatus"": ""Approved"" } ] } ]");
             Answer("api/Appointment/FamilyAppointments", @"[ { ""when"": { ""userRefId"": ""501"" }, ""answer"": [
-                { ""AppointmentBookingId"": 81, ""TeacherName"": ""Ms. Layla Hassan"", ""StudentName"": ""Sara Ahmed"", ""StatusText"": ""Pending"", ""BookingDateTimeFormatted"": ""18 Dec 2026 09:00 AM"" },
+                { ""AppointmentBookingId"": 81, ""TeacherName"": ""Ms. Layla Hassan"", ""StudentName"": ""Sara Ahmed"", ""StatusText"": ""Pending"", ""BookingDateTimeFormatted"": ""18 Dec 2026 09:00 AM"", ""IsActionButtonVisible"": true },
                 { ""AppointmentBookingId"": 82, ""TeacherName"": ""Mr. Karim Nasser"", ""StudentName"": ""Omar Ahmed"", ""StatusText"": ""Approved"", ""IsApproved"": true,
                   ""IsActionButtonVisible"": true, ""ActionButtonText"": ""Complete"", ""ParentComments"": ""About the project."" } ] } ]");
             Answer("api/Appointment/SaveTeacherComments", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Your comment has been saved."" } } ]");
             Answer("api/Appointment/SaveParentComments", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Your comment has been saved."" } } ]");
             LogIn();
             WaitFor<HomeForm>();
-            Do("tap Menu");
         }
 
         void OpenTeacherAppointment()
         {
+            Do("tap Menu");
             Do("tap Teacher Appointment");
             WaitFor<TeacherAppointmentForm>();
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("# Mr. Karim Nasser | Science | [ Request ]")), Phone.Screen);
@@ -60,6 +60,18 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
+        public void ATeacherAppointmentNotificationOpensTheChildsTeachers()
+        {
+            Answer("api/PushNotification/UserPushNotifications", @"[ { ""answer"": [ { ""NotificationModuleName"": ""TeacherAppointment"", ""NotificationType"": ""T"",
+                ""NotificationMessage"": ""Your appointment is approved"", ""UserRefId"": 101, ""NotificationCount"": 1 } ] } ]");
+            Do("open PushNotificationListForm");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Your appointment is approved")), Phone.Screen);
+            Do("tap Your appointment is approved");
+            WaitFor<TeacherAppointmentForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("# Ms. Layla Hassan | Mathematics | [ Request ]")), Phone.Screen);
+        }
+
+        [Fact]
         public void AnAppointmentsCommentIsRefusedEmptyAndPostedWhenWritten()
         {
             OpenTeacherAppointment();
@@ -80,9 +92,11 @@ namespace pelriTia.MobileApp.Tests
         [Fact]
         public void TheFamilyListOpensAnAppointmentWhoseCommentIsSaved()
         {
+            Do("tap Menu");
             Do("tap Family Appointment");
             WaitFor<FamilyAppointmentForm>();
-            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- Omar Ahmed | Approved")), Phone.Screen);
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- Omar Ahmed | Approved | Complete")), Phone.Screen);
+            Assert.Contains("- Sara Ahmed | 18 Dec 2026 09:00 AM | Pending | Approve", Phone.Screen);
             Do("tap Omar Ahmed");
             WaitFor<FamilyAppointmentDetailForm>();
             Assert.Contains("Teacher Name\nMr. Karim Nasser", Phone.Screen);
