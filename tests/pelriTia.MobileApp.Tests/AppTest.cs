@@ -68,7 +68,9 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""cashlesscampus"", ""ModuleName"": ""Cashless Campus"" },
                                            { ""ModuleCode"": ""bustracking"", ""ModuleName"": ""Bus Tracking"" },
                                            { ""ModuleCode"": ""conduct"", ""ModuleName"": ""Conduct"" },
-                                           { ""ModuleCode"": ""dailymarks"", ""ModuleName"": ""Daily Marks"" } ] } },
+                                           { ""ModuleCode"": ""dailymarks"", ""ModuleName"": ""Daily Marks"" },
+                                           { ""ModuleCode"": ""teacherappointment"", ""ModuleName"": ""Teacher Appointment"" },
+                                           { ""ModuleCode"": ""familyappointment"", ""ModuleName"": ""Family Appointment"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

@@ -11,10 +11,6 @@ namespace pelriTia.MobileApp.Forms
         public void GetAttendanceGroup() { }
     }
     public class AttendancePageFilterForm : ViewModelBase { }
-    public class TeacherAppointmentForm : ViewModelBase { }
-    public class FamilyAppointmentForm : ViewModelBase { }
-    public class AppointmentCommentForm : ViewModelBase { }
-    public class FamilyAppointmentDetailForm : ViewModelBase { }
     public class StudentAttendanceForm : ViewModelBase { }
     public class StudentAttendanceFilterForm : ViewModelBase
     {
@@ -103,10 +99,6 @@ namespace pelriTia.MobileApp.Views
 {
     public class AttendancePage { }
     public class AttendancePageFilter { }
-    public class TeacherAppointment { }
-    public class FamilyAppointment { }
-    public class AppointmentComment { }
-    public class FamilyAppointmentDetail { }
     public class StudentAttendance { }
     public class StudentAttendanceFilterPage { }
     public class SurveyPage { }
