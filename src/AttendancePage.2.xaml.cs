@@ -1,4 +1,6 @@
 using System;
+using System.Reactive.Linq;
+using ReactiveUI;
 using FFImageLoading.Forms;
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.CustomRenderers;
@@ -10,7 +12,6 @@ using IosPage = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AttendancePage : ContentPageBase<AttendanceForm>
     {
         public AttendancePage()
@@ -24,7 +25,7 @@ namespace pelriTia.MobileApp.Views
 
         private void BindData()
         {
-            ViewModel.GetAttendancePage();
+            this.WhenAnyValue(x => x.ViewModel).Where(viewModel => viewModel != null).Take(1).Subscribe(viewModel => viewModel.GetAttendancePage());
         }
 
         private void InitializeComponent()
@@ -168,7 +169,7 @@ namespace pelriTia.MobileApp.Views
                 BackgroundColor = GetResource<Color>("ListViewBackgroundColor"),
                 HeightRequest = 80,
                 ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Vertical) { Span = 3 },
-                ItemTemplate = new DataTemplate(LoadChartPercentageItemTemplate)
+                ItemTemplate = CreateLegendItemTemplate()
             };
             percentageCollection.SetBinding(ItemsView.ItemsSourceProperty, new Binding("ChartDataPercentageList", BindingMode.TwoWay));
             percentageStack.Children.Add(percentageCollection);

@@ -1,7 +1,4 @@
 using pelriTia.MobileApp.Forms;
-using pelriTia.Portal.ViewModels.UserModules.Attedance;
-using pelriTia.MobileApp.Renderers;
-using pelriTia.Common.Framework;
 #if __IOS__
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 #endif
@@ -11,14 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AttendancePage : ContentPageBase<AttendanceForm>
 	{
-	    public AttendancePage( )
-		{
-			InitializeComponent();
-		}
-
 		private DataTemplate CreateLegendItemTemplate()
 		{
 			return new DataTemplate(() =>

@@ -1,24 +1,14 @@
-using Akavache.Deflate;
-using pelriTia.MobileApp.CommonUtilities.CustomComponents;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Forms.TimeSheet;
 using Newtonsoft.Json;
 using System.Reactive.Linq;
-using TEditor;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static pelriTia.MobileApp.CommonUtilities.EnumVariables;
 
 namespace pelriTia.MobileApp.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AttendancePage : ContentPageBase<AttendanceForm>
     {
-        public AttendancePage()
-        {
-            InitializeComponent();
-        }
-
         protected override bool OnBackButtonPressed()
         {
             // If BindingContext is not a ViewModelBase, the cast yields null and nothing happens

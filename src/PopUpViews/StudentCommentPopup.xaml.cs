@@ -1,7 +1,7 @@
-using CommunityToolkit.Maui.Views;
+using Rg.Plugins.Popup.Pages;
 
 namespace pelriTia.MobileApp.Views.PopUpViews;
-public partial class StudentCommentPopup : Popup
+public partial class StudentCommentPopup : PopupPage
 {
 	public StudentCommentPopup()
 	{

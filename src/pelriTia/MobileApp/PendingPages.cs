@@ -22,12 +22,6 @@ namespace pelriTia.MobileApp.Forms
     public class ReportCardForm : ViewModelBase { }
     public class MessageFromSchoolForm : ViewModelBase { }
     public class StatementHistoryDetailsForm : ViewModelBase { }
-    public class AttendanceForm : ViewModelBase
-    {
-        public void GetAttendanceType() { }
-        public void GetAttendanceGroup() { }
-    }
-    public class AttendancePageFilterForm : ViewModelBase { }
     public class TeacherAppointmentForm : ViewModelBase { }
     public class ConductForm : ViewModelBase { }
     public class CircularDetailForm : ViewModelBase { }
@@ -35,11 +29,6 @@ namespace pelriTia.MobileApp.Forms
     public class FamilyAppointmentForm : ViewModelBase { }
     public class AppointmentCommentForm : ViewModelBase { }
     public class FamilyAppointmentDetailForm : ViewModelBase { }
-    public class StudentAttendanceForm : ViewModelBase { }
-    public class StudentAttendanceFilterForm : ViewModelBase
-    {
-        public void InitializePage() { }
-    }
     public class DailyMarksFilterForm : ViewModelBase { }
     public class DailyMarksForm : ViewModelBase { }
     public class MessageFromSchoolFilterForm : ViewModelBase { }
@@ -165,8 +154,6 @@ namespace pelriTia.MobileApp.Views
     public class ReportCardPage { }
     public class MessageFromSchool { }
     public class StatementHistoryDetails { }
-    public class AttendancePage { }
-    public class AttendancePageFilter { }
     public class TeacherAppointment { }
     public class ConductPage { }
     public class CircularDetail { }
@@ -174,8 +161,6 @@ namespace pelriTia.MobileApp.Views
     public class FamilyAppointment { }
     public class AppointmentComment { }
     public class FamilyAppointmentDetail { }
-    public class StudentAttendance { }
-    public class StudentAttendanceFilterPage { }
     public class DailyMarksFilter { }
     public class DailyMarksPage { }
     public class MessageFromSchoolFilterPage { }
