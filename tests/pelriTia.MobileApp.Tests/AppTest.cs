@@ -61,7 +61,8 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""eventsholidays"", ""ModuleName"": ""Events & Holidays"" },
                                            { ""ModuleCode"": ""TimeTable"", ""ModuleName"": ""Time Table"" },
                                            { ""ModuleCode"": ""Exams"", ""ModuleName"": ""Exams"" },
-                                           { ""ModuleCode"": ""Communication"", ""ModuleName"": ""Communication"" } ] } },
+                                           { ""ModuleCode"": ""Communication"", ""ModuleName"": ""Communication"" },
+                                           { ""ModuleCode"": ""attendance"", ""ModuleName"": ""Student Attendance"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();
