@@ -31,6 +31,9 @@ namespace pelriTia.MobileApp.Forms
         private bool _isNoRecordMsg;
         private bool _isPeriodVisible;
         private bool _attendanceDetailsVisible;
+        // The types and terms that the side menu asks for before the page loads the attendance.
+        private Task _typesLoaded = Task.CompletedTask;
+        private Task _termsLoaded = Task.CompletedTask;
 
         #endregion Variable(s)
 
@@ -125,7 +128,12 @@ namespace pelriTia.MobileApp.Forms
         #region Public Method(s)
 
         /// <summary>The attendance types to narrow the details to, after "All".</summary>
-        public async void GetAttendanceType()
+        public void GetAttendanceType()
+        {
+            _typesLoaded = LoadAttendanceTypes();
+        }
+
+        private async Task LoadAttendanceTypes()
         {
             try
             {
@@ -142,7 +150,12 @@ namespace pelriTia.MobileApp.Forms
         }
 
         /// <summary>The terms of the selected child, the groups of dates that the filter offers.</summary>
-        public async void GetAttendanceGroup()
+        public void GetAttendanceGroup()
+        {
+            _termsLoaded = LoadTerms();
+        }
+
+        private async Task LoadTerms()
         {
             try
             {
@@ -161,6 +174,7 @@ namespace pelriTia.MobileApp.Forms
         {
             try
             {
+                await Task.WhenAll(_typesLoaded, _termsLoaded);
                 AttendancePageData = await ApiHelper.GetObject<AttendanceResponseViewModel>(string.Format(TextResource.StudentAttendanceApiUrl,
                     AppSettings.Current.SelectedStudent?.ItemId, SelectedTerm?.ItemId, FromDate.ToString("yyyy-MM-dd"), ToDate.ToString("yyyy-MM-dd")),
                     false, true, true, ApiHelper.CacheTypeParam.CachingDisabled) ?? new AttendanceResponseViewModel();

@@ -131,6 +131,7 @@ namespace pelriTia.MobileApp.Forms
                 foreach (var entry in bindableEntries)
                 {
                     entry.AttendanceCommentList = comments;
+                    entry.SelectedTime = TimeSpan.TryParse(entry.LateTime, out var lateTime) ? lateTime : TimeSpan.Zero;
                     entry.SelectedComment = comments.FirstOrDefault(c => c.ItemId == entry.AttendanceCommentId?.ToString());
                     SetType(entry, _typeList.FirstOrDefault(t => t.ItemId == entry.AttendanceTypeId) ?? _typeList.FirstOrDefault());
                 }
@@ -186,6 +187,8 @@ namespace pelriTia.MobileApp.Forms
             entry.SelectedType = type;
             entry.AttendanceTypeId = type?.ItemId;
             entry.IsTimeVisible = type?.ItemId == LateTypeId;
+            if (entry.IsTimeVisible && entry.SelectedTime == TimeSpan.Zero)
+                entry.SelectedTime = new TimeSpan(DateTime.Now.Hour, DateTime.Now.Minute, 0);
         }
 
         /// <summary>
