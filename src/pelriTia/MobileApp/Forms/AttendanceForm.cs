@@ -133,40 +133,10 @@ namespace pelriTia.MobileApp.Forms
             _typesLoaded = LoadAttendanceTypes();
         }
 
-        private async Task LoadAttendanceTypes()
-        {
-            try
-            {
-                var types = await ApiHelper.GetObject<List<BindableAttendanceTypeView>>(TextResource.AttendanceTypeListApiUrl, false, false, false,
-                    ApiHelper.CacheTypeParam.CachingDisabled) ?? new List<BindableAttendanceTypeView>();
-                _typeList = types.Prepend(new BindableAttendanceTypeView { ItemName = TextResource.AttendanceAllTypesText }).ToList();
-                SelectedType = _typeList[0];
-                ShowDetails();
-            }
-            catch (Exception ex)
-            {
-                HelperMethods.DisplayException(ex, PageTitle);
-            }
-        }
-
         /// <summary>The terms of the selected child, the groups of dates that the filter offers.</summary>
         public void GetAttendanceGroup()
         {
             _termsLoaded = LoadTerms();
-        }
-
-        private async Task LoadTerms()
-        {
-            try
-            {
-                TermList = await ApiHelper.GetObject<List<PickListItem>>(string.Format(TextResource.AttendanceTermListApiUrl,
-                    AppSettings.Current.SelectedStudent?.ItemId), false, false, false, ApiHelper.CacheTypeParam.CachingDisabled) ?? new List<PickListItem>();
-                SelectedTerm = TermList.FirstOrDefault();
-            }
-            catch (Exception ex)
-            {
-                HelperMethods.DisplayException(ex, PageTitle);
-            }
         }
 
         /// <summary>Loads the selected child's attendance for the term and dates chosen.</summary>
@@ -213,6 +183,36 @@ namespace pelriTia.MobileApp.Forms
         #endregion Command/Button Clicked(s)
 
         #region Private Method(s)
+
+        private async Task LoadAttendanceTypes()
+        {
+            try
+            {
+                var types = await ApiHelper.GetObject<List<BindableAttendanceTypeView>>(TextResource.AttendanceTypeListApiUrl, false, false, false,
+                    ApiHelper.CacheTypeParam.CachingDisabled) ?? new List<BindableAttendanceTypeView>();
+                _typeList = types.Prepend(new BindableAttendanceTypeView { ItemName = TextResource.AttendanceAllTypesText }).ToList();
+                SelectedType = _typeList[0];
+                ShowDetails();
+            }
+            catch (Exception ex)
+            {
+                HelperMethods.DisplayException(ex, PageTitle);
+            }
+        }
+
+        private async Task LoadTerms()
+        {
+            try
+            {
+                TermList = await ApiHelper.GetObject<List<PickListItem>>(string.Format(TextResource.AttendanceTermListApiUrl,
+                    AppSettings.Current.SelectedStudent?.ItemId), false, false, false, ApiHelper.CacheTypeParam.CachingDisabled) ?? new List<PickListItem>();
+                SelectedTerm = TermList.FirstOrDefault();
+            }
+            catch (Exception ex)
+            {
+                HelperMethods.DisplayException(ex, PageTitle);
+            }
+        }
 
         /// <summary>The present days and each type of the days not present, as shares of the working days.</summary>
         private void ShowChart()
