@@ -157,7 +157,20 @@ namespace PhoneHost
         /// <summary>Waits until the UI loop has been idle a moment (at most maxMs).</summary>
         public void WaitForIdle(int maxMs = 3000)
         {
-            loop.WaitForIdle(40, maxMs);
+            // Idle is also: no busy indicator on the screen (the app shows one while it waits for
+            // the portal), as a user waits for it to go.
+            var clock = Stopwatch.StartNew();
+            do
+            {
+                loop.WaitForIdle(40, maxMs);
+            }
+            while (!stopped && clock.ElapsedMilliseconds < maxMs && Run(() => PopupNavigation.Instance.PopupStack.Any(p => p.GetType().Name == "ProcessingIndicatorPage")) && Sleep(20));
+        }
+
+        static bool Sleep(int ms)
+        {
+            Thread.Sleep(ms);
+            return true;
         }
 
         /// <summary>The screen as text (computed on the UI thread).</summary>

@@ -70,7 +70,8 @@ namespace pelriTia.MobileApp.Tests
                                            { ""ModuleCode"": ""conduct"", ""ModuleName"": ""Conduct"" },
                                            { ""ModuleCode"": ""dailymarks"", ""ModuleName"": ""Daily Marks"" },
                                            { ""ModuleCode"": ""teacherappointment"", ""ModuleName"": ""Teacher Appointment"" },
-                                           { ""ModuleCode"": ""familyappointment"", ""ModuleName"": ""Family Appointment"" } ] } },
+                                           { ""ModuleCode"": ""familyappointment"", ""ModuleName"": ""Family Appointment"" },
+                                           { ""ModuleCode"": ""attendance"", ""ModuleName"": ""Student Attendance"" } ] } },
               { ""answer"": { ""Success"": false, ""Message"": ""The user name or password is incorrect."" } } ]");
             Answer("api/Account/Logout", "[ { \"answer\": true } ]");
             StartApp();

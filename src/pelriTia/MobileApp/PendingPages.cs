@@ -5,17 +5,6 @@ using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Forms
 {
-    public class AttendanceForm : ViewModelBase
-    {
-        public void GetAttendanceType() { }
-        public void GetAttendanceGroup() { }
-    }
-    public class AttendancePageFilterForm : ViewModelBase { }
-    public class StudentAttendanceForm : ViewModelBase { }
-    public class StudentAttendanceFilterForm : ViewModelBase
-    {
-        public void InitializePage() { }
-    }
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
@@ -97,10 +86,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Resources
 
 namespace pelriTia.MobileApp.Views
 {
-    public class AttendancePage { }
-    public class AttendancePageFilter { }
-    public class StudentAttendance { }
-    public class StudentAttendanceFilterPage { }
     public class SurveyPage { }
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
