@@ -1,14 +1,13 @@
 #nullable disable
 using System.Collections.Generic;
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using InputKitCheckBox = InputKit.Shared.Controls.CheckBox;
+using Xamarin.Forms;
+using InputKitCheckBox = Xamarin.Forms.CheckBox;
 
 namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement;
 
-public partial class ChequeReplacementPage : ContentPage
+public partial class ChequeReplacementPage
 {
   private ViewCell CreatePendingChequeCell()
   {

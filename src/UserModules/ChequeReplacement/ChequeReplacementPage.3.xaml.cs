@@ -1,12 +1,14 @@
 #pragma warning disable 1591
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Internals;
-using Microsoft.Maui.Controls.Xaml;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement {
-    public partial class ChequeReplacementPage : global::Microsoft.Maui.Controls.ContentPage {
-        private sealed partial class js {
+    public partial class ChequeReplacementPage {
+        private sealed partial class BouncedPdcTemplateLoader {
+            internal NameScope _scope0, _scope6, _scope35, _scope110, _scope148, _scope166;
+            internal object[] parentValues;
+
             internal object LoadDataTemplate() {
                 var cell = new ViewCell();
                 var cellScope = new NameScope();
@@ -55,7 +57,7 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement {
                 // command is expected to update it.
                 BindBounceCheckBox(androidCheckBox, CheckBox.IsCheckedProperty, CheckBox.ColorProperty);
 
-                var iosCheckBox = new global::InputKit.Shared.Controls.CheckBox {
+                var iosCheckBox = new CheckBox {
                     HorizontalOptions = LayoutOptions.StartAndExpand,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     HeightRequest = 30,
@@ -64,7 +66,7 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement {
                     Scale = 0.8,
                     Margin = new Thickness(2, 0, 0, 0),
                 };
-                BindBounceCheckBox(iosCheckBox, global::InputKit.Shared.Controls.CheckBox.IsCheckedProperty, global::InputKit.Shared.Controls.CheckBox.ColorProperty);
+                BindBounceCheckBox(iosCheckBox, CheckBox.IsCheckedProperty, CheckBox.ColorProperty);
 
                 // Only the Android and iOS entries are set, so on any other platform no checkbox
                 // value is supplied for this row.
@@ -87,10 +89,10 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement {
                 var arrowLayout = new StackLayout { VerticalOptions = LayoutOptions.CenterAndExpand };
                 arrowLayout.GestureRecognizers.Add(CreateCommandTap(cellScope, "chequeReplacementPage", "BindingContext.BounceExpandCollapseClickCommand"));
 
-                var arrowImage = new global::FFImageLoading.Maui.CachedImage {
+                var arrowImage = new global::FFImageLoading.Forms.CachedImage {
                     Margin = new Thickness(10, 0, 10, 0),
                 };
-                arrowImage.SetBinding(global::FFImageLoading.Maui.CachedImage.SourceProperty, new Binding("ArrowImageSource"));
+                arrowImage.SetBinding(global::FFImageLoading.Forms.CachedImage.SourceProperty, new Binding("ArrowImageSource"));
                 arrowImage.HorizontalOptions = LayoutOptions.EndAndExpand;
                 arrowImage.VerticalOptions = LayoutOptions.CenterAndExpand;
                 arrowImage.Scale = 0.8;

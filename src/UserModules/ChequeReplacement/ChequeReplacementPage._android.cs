@@ -1,15 +1,17 @@
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Internals;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
 {
-    public partial class ChequeReplacementPage : ContentPage
+    public partial class ChequeReplacementPage
     {
-        private sealed partial class jt
+        private sealed partial class PdcHistoryTemplateLoader
         {
+            internal NameScope _scope0, _scope6, _scope35, _scope304, _scope327, _scope345;
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 // The page is looked up once per template instance and shared by all three tap
@@ -18,7 +20,7 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
 
                 // The checkbox is created hidden and is never made visible here, yet it still
                 // occupies the first slot of the header row.
-                var checkBox = new InputKit.Shared.Controls.CheckBox
+                var checkBox = new CheckBox
                 {
                     HorizontalOptions = LayoutOptions.Start,
                     VerticalOptions = LayoutOptions.Center,
@@ -71,7 +73,7 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
                 {
                     CornerRadius = 5f,
                     HasShadow = false,
-                    BorderColor = FindResource("BorderColor") as Microsoft.Maui.Graphics.Color,
+                    BorderColor = (Color)FindResource("BorderColor"),
                     Padding = new Thickness(6),
                     IsClippedToBounds = true,
                     Content = headerLayout
@@ -167,7 +169,7 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
                 {
                     CornerRadius = 5f,
                     HasShadow = false,
-                    BorderColor = FindResource("BorderColor") as Microsoft.Maui.Graphics.Color,
+                    BorderColor = (Color)FindResource("BorderColor"),
                     Padding = new Thickness(6),
                     Content = detailsLayout
                 };
@@ -246,10 +248,8 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
                 {
                     foreach (var value in parentValues)
                     {
-                        // Only providers whose resources already exist are queried, which avoids
-                        // forcing creation of an empty dictionary; the first provider holding the
-                        // key wins.
-                        if (value is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out var resource))
+                        // The first parent element holding the key wins.
+                        if (value is VisualElement provider && provider.Resources.TryGetValue(key, out var resource))
                             return resource;
                     }
                 }

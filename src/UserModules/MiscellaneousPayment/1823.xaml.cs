@@ -1,14 +1,13 @@
 using System.Collections.Generic;
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment;
 
 [XamlFilePath("Views/UserModules/MiscellaneousPayment/MiscellaneousPaymentPage.xaml")]
-public partial class MiscellaneousPaymentPage : ContentPage {
+public partial class MiscellaneousPaymentPage {
     /// <summary>
     /// Builds one list row: a header frame that stays visible and a details frame whose visibility
     /// is bound to DetailsVisibility. Every binding without an explicit source resolves against the
@@ -54,7 +53,7 @@ public partial class MiscellaneousPaymentPage : ContentPage {
         // Theme colour comes from AppSettings.Current, not the row item, so every row shares it.
         androidCheckBox.SetBinding(CheckBox.ColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
 
-        var iosCheckBox = new InputKit.Shared.Controls.CheckBox {
+        var iosCheckBox = new CheckBox {
             HorizontalOptions = LayoutOptions.StartAndExpand,
             VerticalOptions = LayoutOptions.CenterAndExpand,
             InputTransparent = true,
@@ -63,9 +62,9 @@ public partial class MiscellaneousPaymentPage : ContentPage {
         };
         iosCheckBox.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsCheckBoxEnabled"));
         iosCheckBox.SetBinding(VisualElement.OpacityProperty, new Binding("CheckBoxOpacity"));
-        iosCheckBox.SetBinding(InputKit.Shared.Controls.CheckBox.IsCheckedProperty, new Binding("IsCheckBoxChecked"));
+        iosCheckBox.SetBinding(CheckBox.IsCheckedProperty, new Binding("IsCheckBoxChecked"));
         iosCheckBox.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsCheckBoxVisible"));
-        iosCheckBox.SetBinding(InputKit.Shared.Controls.CheckBox.ColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
+        iosCheckBox.SetBinding(CheckBox.ColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
 
         // Only Android and iOS are listed; on any other platform no entry matches and the cell
         // gets no check box from this selector.
@@ -90,7 +89,7 @@ public partial class MiscellaneousPaymentPage : ContentPage {
             Aspect = Aspect.AspectFit,
             DownsampleToViewSize = true
         };
-        downloadImage.SetValue(CachedImage.SourceProperty, new FFImageLoading.Maui.ImageSourceConverter().ConvertFromInvariantString("download.png"));
+        downloadImage.SetValue(CachedImage.SourceProperty, new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("download.png"));
         downloadImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("DownloadIconVisibility"));
         downloadImage.GestureRecognizers.Add(CreateTapGesture(beamHistoryListview, "BindingContext.DownloadCommand"));
         headerLayout.Children.Add(downloadImage);

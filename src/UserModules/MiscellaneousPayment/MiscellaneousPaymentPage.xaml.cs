@@ -1,12 +1,19 @@
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
 {
-    public partial class MiscellaneousPaymentPage : ContentPage
+    public partial class MiscellaneousPaymentPage : ContentPageBase<MiscellaneousPaymentForm>
     {
+        private MiscellaneousPaymentPage miscellaneousPaymentPage;
+        private ListView beamHistoryListview;
+
+        public MiscellaneousPaymentPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the page in code; named elements are registered in the page's name scope so
         /// lookups by name resolve.
@@ -15,8 +22,8 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
         [System.Diagnostics.CodeAnalysis.MemberNotNull("beamHistoryListview")]
         private void InitializeComponent()
         {
-            var nameScope = Microsoft.Maui.Controls.Internals.NameScope.GetNameScope(this) ?? new Microsoft.Maui.Controls.Internals.NameScope();
-            Microsoft.Maui.Controls.Internals.NameScope.SetNameScope(this, nameScope);
+            var nameScope = Xamarin.Forms.Internals.NameScope.GetNameScope(this) ?? new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
             nameScope.RegisterName("miscellaneousPaymentPage", this);
             if (StyleId == null)
                 StyleId = "miscellaneousPaymentPage";
@@ -30,13 +37,13 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
             var rootGrid = new Grid
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                RowDefinitions = new RowDefinitionCollection(
-                    new RowDefinition(GridLength.Auto),
-                    new RowDefinition(GridLength.Auto),
-                    new RowDefinition(GridLength.Star),
-                    new RowDefinition(GridLength.Auto)),
-                ColumnDefinitions = new ColumnDefinitionCollection(
-                    new ColumnDefinition(GridLength.Star)),
+                RowDefinitions = new RowDefinitionCollection {
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Star },
+                    new RowDefinition { Height = GridLength.Auto } },
+                ColumnDefinitions = new ColumnDefinitionCollection {
+                    new ColumnDefinition { Width = GridLength.Star } },
                 Margin = new Thickness(0, 0, 0, 0),
                 Resources = new ResourceDictionary()
             };
@@ -50,7 +57,7 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
             var header = new ContentView();
             header.SetValue(TemplatedView.ControlTemplateProperty, resources["BeamHeader"]);
             header.VerticalOptions = LayoutOptions.StartAndExpand;
-            header.BackgroundColor = Colors.White;
+            header.BackgroundColor = Color.White;
             Grid.SetRow(header, 0);
             Grid.SetColumn(header, 0);
             rootGrid.Children.Add(header);
@@ -77,7 +84,7 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
                 IsClippedToBounds = true
             };
             errorMessageFrame.SetValue(Frame.BorderColorProperty, resources["BorderColor"]);
-            errorMessageFrame.BackgroundColor = Colors.White;
+            errorMessageFrame.BackgroundColor = Color.White;
             var errorMessageLabel = new Label();
             errorMessageLabel.SetBinding(Label.TextProperty, "DescriptionMessage");
             errorMessageLabel.SetValue(VisualElement.StyleProperty, resources["DescriptionLabelStyle"]);
@@ -98,7 +105,7 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
                 IsClippedToBounds = true
             };
             noInvoiceFrame.SetValue(Frame.BorderColorProperty, resources["BorderColor"]);
-            noInvoiceFrame.BackgroundColor = Colors.White;
+            noInvoiceFrame.BackgroundColor = Color.White;
             var noInvoiceLabel = new Label();
             noInvoiceLabel.SetBinding(Label.TextProperty, "NoDataFound");
             noInvoiceLabel.SetValue(VisualElement.StyleProperty, resources["DescriptionLabelStyle"]);
@@ -126,9 +133,7 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
             beamHistoryListview.SeparatorVisibility = SeparatorVisibility.None;
             beamHistoryListview.SelectionMode = ListViewSelectionMode.None;
             beamHistoryListview.Margin = new Thickness(0, 0, 0, 0);
-            var itemTemplateLoader = new ProformaItemTemplateLoader();
-            itemTemplateLoader.root = this;
-            beamHistoryListview.ItemTemplate = new DataTemplate(itemTemplateLoader.LoadDataTemplate);
+            beamHistoryListview.ItemTemplate = new DataTemplate(LoadDataTemplate);
             listLayout.Children.Add(beamHistoryListview);
             contentLayout.Children.Add(listLayout);
 
@@ -196,7 +201,7 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
             var payNowButton = new Button { Text = "Pay Now" };
             payNowButton.SetBinding(VisualElement.BackgroundColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
             payNowButton.HorizontalOptions = LayoutOptions.EndAndExpand;
-            payNowButton.TextColor = Colors.White;
+            payNowButton.TextColor = Color.White;
             payNowButton.CornerRadius = 5;
             payNowButton.Margin = new Thickness(0);
             payNowButton.SetValue(VisualElement.StyleProperty, resources["TitleLabelStyle"]);

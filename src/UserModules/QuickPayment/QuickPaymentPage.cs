@@ -1,12 +1,10 @@
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Internals;
-using Microsoft.Maui.Graphics;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace pelriTia.MobileApp.Views.UserModules.QuickPayment;
 
-public partial class QuickPaymentPage : ContentPage
+public partial class QuickPaymentPage
 {
     /// <summary>
     /// Builds the page in code; "quickpayment" and "beamHistoryListview" are registered in the name
@@ -45,9 +43,9 @@ public partial class QuickPaymentPage : ContentPage
             Resources = new ResourceDictionary { { "OnlinePaymentBoldLabels", boldLabelStyle } },
             RowDefinitions =
             {
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Star),
-                new RowDefinition(GridLength.Auto),
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Star },
+                new RowDefinition { Height = GridLength.Auto },
             },
         };
         mainGrid.SetValue(VisualElement.BackgroundColorProperty, appResources["BorderColor"]);
@@ -66,13 +64,13 @@ public partial class QuickPaymentPage : ContentPage
         {
             ControlTemplate = (ControlTemplate)appResources["BeamHeader"],
             VerticalOptions = LayoutOptions.Start,
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
         });
         headerStack.Children.Add(new ContentView
         {
             ControlTemplate = (ControlTemplate)appResources["BeamStudentSelection"],
             VerticalOptions = LayoutOptions.Start,
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
         });
         mainGrid.Children.Add(headerStack);
 
@@ -88,7 +86,7 @@ public partial class QuickPaymentPage : ContentPage
             CornerRadius = 0f,
             Margin = new Thickness(10d, 10d, 10d, 0d),
             Padding = new Thickness(20d, 10d, 20d, 10d),
-            BorderColor = Colors.Transparent,
+            BorderColor = Color.Transparent,
         };
         var paymentStack = new StackLayout();
 
@@ -99,14 +97,14 @@ public partial class QuickPaymentPage : ContentPage
             RowSpacing = 8d,
             RowDefinitions =
             {
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
             },
             ColumnDefinitions =
             {
-                new ColumnDefinition(GridLength.Star),
+                new ColumnDefinition { Width = GridLength.Star },
             },
         };
 
@@ -140,7 +138,7 @@ public partial class QuickPaymentPage : ContentPage
         var reasonFrame = new Frame
         {
             HasShadow = false,
-            BorderColor = Colors.LightGray,
+            BorderColor = Color.LightGray,
             Margin = new Thickness(0d, 0d, 0d, 0d),
             Padding = new Thickness(10d, 0d, 0d, 0d),
             HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -179,7 +177,7 @@ public partial class QuickPaymentPage : ContentPage
         var amountFrame = new Frame
         {
             HasShadow = false,
-            BorderColor = Colors.LightGray,
+            BorderColor = Color.LightGray,
             Margin = new Thickness(0d, 0d, 0d, 0d),
             Padding = new Thickness(10d, 0d, 0d, 0d),
             HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -196,12 +194,12 @@ public partial class QuickPaymentPage : ContentPage
             ColumnSpacing = 10d,
             RowDefinitions =
             {
-                new RowDefinition(new GridLength(50d)),
+                new RowDefinition { Height = new GridLength(50d) },
             },
             ColumnDefinitions =
             {
-                new ColumnDefinition(GridLength.Star),
-                new ColumnDefinition(GridLength.Star),
+                new ColumnDefinition { Width = GridLength.Star },
+                new ColumnDefinition { Width = GridLength.Star },
             },
         };
 
@@ -212,7 +210,7 @@ public partial class QuickPaymentPage : ContentPage
             Text = "Payment History",
             HorizontalOptions = LayoutOptions.FillAndExpand,
             VerticalOptions = LayoutOptions.Center,
-            TextColor = Colors.White,
+            TextColor = Color.White,
             CornerRadius = 5,
             FontAttributes = FontAttributes.Bold,
             FontSize = 16d,
@@ -232,7 +230,7 @@ public partial class QuickPaymentPage : ContentPage
             Text = "Pay Now",
             HorizontalOptions = LayoutOptions.FillAndExpand,
             VerticalOptions = LayoutOptions.Center,
-            TextColor = Colors.White,
+            TextColor = Color.White,
             CornerRadius = 5,
             FontAttributes = FontAttributes.Bold,
             FontSize = 16d,
@@ -273,10 +271,8 @@ public partial class QuickPaymentPage : ContentPage
         historyListView.SetValue(VisualElement.BackgroundColorProperty, appResources["ListViewBackgroundColor"]);
 
         var historyItemTemplate = new DataTemplate();
-        var historyItemTemplateLoader = new HistoryItemTemplateLoader();
-        historyItemTemplateLoader.parentValues = new object[] { historyItemTemplate, historyListView, historyStack, contentStack, mainGrid, rootGrid, this };
-        historyItemTemplateLoader.root = this;
-        historyItemTemplate.LoadTemplate = historyItemTemplateLoader.LoadDataTemplate;
+        var historyItemTemplateLoader = new PaymentHistoryTemplate(this);
+        ((Xamarin.Forms.Internals.IDataTemplate)historyItemTemplate).LoadTemplate = historyItemTemplateLoader.LoadDataTemplate;
         historyListView.ItemTemplate = historyItemTemplate;
 
         historyStack.Children.Add(historyListView);

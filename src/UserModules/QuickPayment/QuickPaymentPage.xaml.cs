@@ -1,14 +1,20 @@
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using pelriTia.MobileApp.Forms.UserModules.QuickPayment;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.QuickPayment {
     
     
-    public partial class QuickPaymentPage : ContentPage {
-        
+    public partial class QuickPaymentPage : ContentPageBase<QuickPaymentForm> {
+
+        private QuickPaymentPage quickpayment;
+        private ListView beamHistoryListview;
+
+        public QuickPaymentPage() {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the row cell for the payment history list in code; each cell's bindings resolve
         /// against one payment item, while its commands bind to the page's named elements.
@@ -32,7 +38,7 @@ namespace pelriTia.MobileApp.Views.UserModules.QuickPayment {
                 var summaryFrame = new Frame {
                     CornerRadius = 5F,
                     HasShadow = false,
-                    BorderColor = FindResource("BorderColor") as Color,
+                    BorderColor = (Color)FindResource("BorderColor"),
                     Padding = new Thickness(6D),
                     IsClippedToBounds = true
                 };
@@ -97,7 +103,7 @@ namespace pelriTia.MobileApp.Views.UserModules.QuickPayment {
                 var detailsFrame = new Frame {
                     CornerRadius = 5F,
                     HasShadow = false,
-                    BorderColor = FindResource("BorderColor") as Color,
+                    BorderColor = (Color)FindResource("BorderColor"),
                     Padding = new Thickness(6D)
                 };
                 // The details frame is shown only by DetailsVisibility, which the expand/collapse

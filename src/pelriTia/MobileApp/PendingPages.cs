@@ -26,7 +26,6 @@ namespace pelriTia.MobileApp.Forms
     public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
     public class OnlineLessonForm : ViewModelBase { }
-    public class TopupHistoryForm : ViewModelBase { }
     public class CertificatesForm : ViewModelBase { }
     public class TeacherEvaluationForm : ViewModelBase { }
     public class FatherDetailsForm : ViewModelBase { }
@@ -52,11 +51,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
     public class BooksReservationForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.ChequeReplacement
-{
-    public class ChequeReplacementForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.CovidTest
 {
     public class TestDetailsForm : ViewModelBase { }
@@ -72,16 +66,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Medical
 {
     public class MedicalForm : ViewModelBase { }
     public class MedicalSearchForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
-{
-    public class MiscellaneousPaymentForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.QuickPayment
-{
-    public class QuickPaymentForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.Registration
@@ -115,7 +99,6 @@ namespace pelriTia.MobileApp.Views
     public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
     public class OnlineLessonPage { }
-    public class PortalTopupHistoryPage { }
     public class CertificatesPage { }
     public class TeacherEvaluationPage { }
     public class FatherDetailsPage { }
@@ -141,11 +124,6 @@ namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
     public class BooksReservationPage { }
 }
 
-namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
-{
-    public class ChequeReplacementPage { }
-}
-
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest
 {
     public class TestDetails { }
@@ -161,16 +139,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
 {
     public class MedicalPage { }
     public class MedicalSearchPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
-{
-    public class MiscellaneousPaymentPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.QuickPayment
-{
-    public class QuickPaymentPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.Registration

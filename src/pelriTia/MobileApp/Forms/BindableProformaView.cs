@@ -1,0 +1,44 @@
+using System;
+using ReactiveUI;
+
+namespace pelriTia.MobileApp.Forms
+{
+    /// <summary>A miscellaneous fee the school asks for (a proforma invoice), to be picked and paid.</summary>
+    public class BindableProformaView : BindableViewBase
+    {
+        #region Public property
+
+        public string ProformaId { get; set; }
+        public string Description { get; set; }
+        public string StudentName { get; set; }
+        public DateTime ExpiryDate { get; set; }
+        public decimal Amount { get; set; }
+        public decimal VatAmount { get; set; }
+        public decimal TotalAmount { get; set; }
+        public string FilePath { get; set; }
+
+        public bool DownloadIconVisibility => !string.IsNullOrEmpty(FilePath);
+
+        bool _isCheckBoxChecked;
+        public bool IsCheckBoxChecked
+        {
+            get => _isCheckBoxChecked;
+            set => this.RaiseAndSetIfChanged(ref _isCheckBoxChecked, value);
+        }
+
+        bool _detailsVisibility;
+        public bool DetailsVisibility
+        {
+            get => _detailsVisibility;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _detailsVisibility, value);
+                this.RaisePropertyChanged(nameof(ArrowImageSource));
+            }
+        }
+
+        public string ArrowImageSource => DetailsVisibility ? "up_arrow.png" : "down_arrow.png";
+
+        #endregion
+    }
+}
