@@ -11,7 +11,6 @@ namespace pelriTia.MobileApp.Forms
     public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
     public class OnlineLessonForm : ViewModelBase { }
-    public class TopupHistoryForm : ViewModelBase { }
     public class CertificatesForm : ViewModelBase { }
     public class TeacherEvaluationForm : ViewModelBase { }
     public class FatherDetailsForm : ViewModelBase { }
@@ -37,11 +36,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
     public class BooksReservationForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.ChequeReplacement
-{
-    public class ChequeReplacementForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.CovidTest
 {
     public class TestDetailsForm : ViewModelBase { }
@@ -57,16 +51,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Medical
 {
     public class MedicalForm : ViewModelBase { }
     public class MedicalSearchForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
-{
-    public class MiscellaneousPaymentForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.QuickPayment
-{
-    public class QuickPaymentForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.Registration
@@ -92,7 +76,6 @@ namespace pelriTia.MobileApp.Views
     public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
     public class OnlineLessonPage { }
-    public class PortalTopupHistoryPage { }
     public class CertificatesPage { }
     public class TeacherEvaluationPage { }
     public class FatherDetailsPage { }
@@ -118,11 +101,6 @@ namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
     public class BooksReservationPage { }
 }
 
-namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
-{
-    public class ChequeReplacementPage { }
-}
-
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest
 {
     public class TestDetails { }
@@ -138,16 +116,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
 {
     public class MedicalPage { }
     public class MedicalSearchPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
-{
-    public class MiscellaneousPaymentPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.QuickPayment
-{
-    public class QuickPaymentPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.Registration
