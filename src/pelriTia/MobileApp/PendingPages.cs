@@ -21,10 +21,7 @@ namespace pelriTia.MobileApp.Forms
     public class DataCollectionMainForm : ViewModelBase { }
     public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
-    public class OnlineLessonForm : ViewModelBase { }
     public class TopupHistoryForm : ViewModelBase { }
-    public class CertificatesForm : ViewModelBase { }
-    public class TeacherEvaluationForm : ViewModelBase { }
     public class FatherDetailsForm : ViewModelBase { }
     public class MotherDetailsForm : ViewModelBase { }
     public class GeneralDetailsForm : ViewModelBase { }
@@ -40,7 +37,6 @@ namespace pelriTia.MobileApp.Forms
     public class KGFamilySummaryForm : ViewModelBase { }
     public class KGGeneralInformationForm : ViewModelBase { }
     public class KGInformationforKGForm : ViewModelBase { }
-    public class DigitalPassForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
@@ -106,10 +102,7 @@ namespace pelriTia.MobileApp.Views
     public class DataCollectionMainPage { }
     public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
-    public class OnlineLessonPage { }
     public class PortalTopupHistoryPage { }
-    public class CertificatesPage { }
-    public class TeacherEvaluationPage { }
     public class FatherDetailsPage { }
     public class MotherDetailsPage { }
     public class GeneralDetailsPage { }
@@ -125,7 +118,6 @@ namespace pelriTia.MobileApp.Views
     public class KGFamilySummaryPage { }
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
-    public class DigitalPassPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
@@ -183,14 +175,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Resources
 // Namespaces that AppBootsrapper imports and that hold nothing in the build yet.
 namespace pelriTia.MobileApp.Forms.UserModules.Attendance { }
 namespace pelriTia.MobileApp.Forms.UserModules.CampusKey { }
-namespace pelriTia.MobileApp.Forms.UserModules.Certificates { }
-namespace pelriTia.MobileApp.Forms.UserModules.DigitalPass { }
 namespace pelriTia.MobileApp.Forms.UserModules.FinancialStatus { }
-namespace pelriTia.MobileApp.Forms.UserModules.OnlineLesson { }
-namespace pelriTia.MobileApp.Forms.UserModules.TeacherEvaluation { }
 namespace pelriTia.MobileApp.Views.UserModules { }
 namespace pelriTia.MobileApp.Views.UserModules.CampusKey { }
-namespace pelriTia.MobileApp.Views.UserModules.Certificates { }
-namespace pelriTia.MobileApp.Views.UserModules.DigitalPass { }
-namespace pelriTia.MobileApp.Views.UserModules.OnlineLesson { }
-namespace pelriTia.MobileApp.Views.UserModules.TeacherEvaluation { }
