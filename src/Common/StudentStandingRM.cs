@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Xamarin.Forms;
+
 namespace pelriTia.MobileApp.Views.Common;
 public class StudentStandingRM
 {

@@ -1,11 +1,11 @@
-using CommunityToolkit.Maui.Views;
-using Microsoft.Maui.Graphics;
-using Microsoft.Maui.Layouts;
+using System;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using pelriTia.MobileApp.Forms;
 
 namespace pelriTia.MobileApp.Views.PopUpViews
 {
-    public partial class AppUpdatePopup : Popup
+    public partial class AppUpdatePopup : PopupPage
     {
         public AppUpdatePopup()
         {
@@ -20,7 +20,7 @@ namespace pelriTia.MobileApp.Views.PopUpViews
         {
 
             AppSettings.IsUpdateSkipped = true;
-            Close();
+            PopupNavigation.Instance.RemovePageAsync(this);
         }
     }
 }

@@ -1,8 +1,10 @@
-using CommunityToolkit.Maui.Views;
+using System;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 
 namespace pelriTia.MobileApp.Views.PopUpViews;
 
-public partial class NetworkAlertPopup : Popup
+public partial class NetworkAlertPopup : PopupPage
 {
     public NetworkAlertPopup()
     {
@@ -14,6 +16,6 @@ public partial class NetworkAlertPopup : Popup
     /// </summary>
     void OKButton_Clicked(object sender, EventArgs e)
     {
-        Close();
+        PopupNavigation.Instance.RemovePageAsync(this);
     }
 }

@@ -5,7 +5,7 @@ using Plugin.Media.Abstractions;
 using System;
 using FFImageLoading.Transformations;
 using DynamicData.Kernel;
-using pelriTia.MobileApp.Helper;
+using pelriTia.MobileApp.Helpers;
 using pelriTia.MobileApp.Forms;
 using DLToolkit.Forms.Controls;
 

@@ -18,6 +18,9 @@ namespace pelriTia.MobileApp.Forms
 
         public static AppSettings Current { get; set; } = new AppSettings();
 
+        /// <summary>Set when the user puts off an update that is not forced.</summary>
+        public static bool IsUpdateSkipped { get; set; }
+
         #region Public property
 
         public string ApiUrl { get; set; } = Environment.GetEnvironmentVariable(ApiUrlVariable);

@@ -5,6 +5,7 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using pelriTia.MobileApp.Views;
+using pelriTia.MobileApp.Views.PopUpViews;
 using Rg.Plugins.Popup.Services;
 
 namespace pelriTia.MobileApp.Helpers
@@ -67,7 +68,18 @@ namespace pelriTia.MobileApp.Helpers
                 var request = new HttpRequestMessage(method, new Uri(new Uri(baseUrl), relativeUrl));
                 if (!string.IsNullOrEmpty(App.RefreshedToken))
                     request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", App.RefreshedToken);
-                using (var response = await _client.SendAsync(request))
+                HttpResponseMessage answer;
+                try
+                {
+                    answer = await _client.SendAsync(request);
+                }
+                catch (HttpRequestException)
+                {
+                    // No answer at all: the portal cannot be reached.
+                    await PopupNavigation.Instance.PushAsync(new NetworkAlertPopup());
+                    throw;
+                }
+                using (var response = answer)
                 {
                     var content = await response.Content.ReadAsStringAsync();
                     if (!response.IsSuccessStatusCode)

@@ -16,5 +16,11 @@ namespace pelriTia.Common.Helpers.Extensions
         {
             return DateTime.Parse(value, CultureInfo.InvariantCulture);
         }
+
+        /// <summary>The date a bound value holds: a date as it is, else its text read as a date.</summary>
+        public static DateTime ToDateTime(this object value)
+        {
+            return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
+        }
     }
 }

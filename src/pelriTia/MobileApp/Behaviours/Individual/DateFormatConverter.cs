@@ -1,14 +1,14 @@
 using pelriTia.Common.Helpers.Extensions;
 using System;
 using System.Globalization;
-using Microsoft.Maui.Controls;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours.Individual
 {
     /// <summary>
     /// Formats a date as parameter plus a long date, e.g. "Due Monday, March 04, 2024".
     /// </summary>
-    public class DateFormatConverter : Microsoft.Maui.Controls.IValueConverter
+    public class DateFormatConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
