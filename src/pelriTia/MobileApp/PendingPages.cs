@@ -10,9 +10,6 @@ namespace pelriTia.MobileApp.Forms
     public class DataCollectionMainForm : ViewModelBase { }
     public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
-    public class OnlineLessonForm : ViewModelBase { }
-    public class CertificatesForm : ViewModelBase { }
-    public class TeacherEvaluationForm : ViewModelBase { }
     public class FatherDetailsForm : ViewModelBase { }
     public class MotherDetailsForm : ViewModelBase { }
     public class GeneralDetailsForm : ViewModelBase { }
@@ -28,7 +25,6 @@ namespace pelriTia.MobileApp.Forms
     public class KGFamilySummaryForm : ViewModelBase { }
     public class KGGeneralInformationForm : ViewModelBase { }
     public class KGInformationforKGForm : ViewModelBase { }
-    public class DigitalPassForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
@@ -75,9 +71,6 @@ namespace pelriTia.MobileApp.Views
     public class DataCollectionMainPage { }
     public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
-    public class OnlineLessonPage { }
-    public class CertificatesPage { }
-    public class TeacherEvaluationPage { }
     public class FatherDetailsPage { }
     public class MotherDetailsPage { }
     public class GeneralDetailsPage { }
@@ -93,7 +86,6 @@ namespace pelriTia.MobileApp.Views
     public class KGFamilySummaryPage { }
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
-    public class DigitalPassPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
@@ -136,14 +128,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Resources
 // Namespaces that AppBootsrapper imports and that hold nothing in the build yet.
 namespace pelriTia.MobileApp.Forms.UserModules.Attendance { }
 namespace pelriTia.MobileApp.Forms.UserModules.CampusKey { }
-namespace pelriTia.MobileApp.Forms.UserModules.Certificates { }
-namespace pelriTia.MobileApp.Forms.UserModules.DigitalPass { }
 namespace pelriTia.MobileApp.Forms.UserModules.FinancialStatus { }
-namespace pelriTia.MobileApp.Forms.UserModules.OnlineLesson { }
-namespace pelriTia.MobileApp.Forms.UserModules.TeacherEvaluation { }
 namespace pelriTia.MobileApp.Views.UserModules { }
 namespace pelriTia.MobileApp.Views.UserModules.CampusKey { }
-namespace pelriTia.MobileApp.Views.UserModules.Certificates { }
-namespace pelriTia.MobileApp.Views.UserModules.DigitalPass { }
-namespace pelriTia.MobileApp.Views.UserModules.OnlineLesson { }
-namespace pelriTia.MobileApp.Views.UserModules.TeacherEvaluation { }
