@@ -35,6 +35,9 @@ namespace PhoneHost
         {
             if (!(webView.Source is UrlWebViewSource source) || !Uri.TryCreate(source.Url, UriKind.Absolute, out Uri address))
                 return;
+            // A web view starts loading once the page that holds it is shown, not while it is being
+            // put on the screen.
+            await Task.Yield();
             for (int hops = 0; hops < 10; hops++)
             {
                 var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, address.ToString());
