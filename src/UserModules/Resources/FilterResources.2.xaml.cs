@@ -1,17 +1,9 @@
-using FFImageLoading.Maui;
-using pelriTia.MobileApp.Forms;
-using Mopups.PreBaked.PageModels;
-using Mopups.Services;
-using Mopups.Utilities;
+using FFImageLoading.Forms;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources;
-public partial class FilterResources : ContentPage
+public partial class FilterResources
 {
-    public FilterResources()
-    {
-        InitializeComponent();
-    }
-
     /// <summary>
     /// Looks in the page's resources first, then the application's, so a page-level entry overrides
     /// an app-wide one with the same key; returns null when neither has it.
@@ -119,7 +111,7 @@ public partial class FilterResources : ContentPage
         dataLabel.SetBinding(Label.TextProperty, new Binding("Data", converter: (IValueConverter)FindResource("HtmlTagRemoverConverter")));
         // Text and visibility come from the same Data value: the text is stripped of HTML tags and
         // the label is hidden according to visiblityConverter.
-        dataLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("Data", converter: (IValueConverter)FindResource("visiblityConverter")));
+        dataLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("Data", converter: (IValueConverter)FindResource("VisiblityConverter")));
         Grid.SetRow(dataLabel, 0);
         Grid.SetColumn(dataLabel, 0);
         Grid.SetColumnSpan(dataLabel, 2);

@@ -1,12 +1,15 @@
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
-using pelriTia.Portal.ViewModels;
+using pelriTia.MobileApp.Forms.UserModules.Resources;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources;
 
-public partial class FilterResources : ContentPage
+public partial class FilterResources : ContentPageBase<ResourcesFilterForm>
 {
+	private FilterResources attendancePageFilter;
+	private ListView listView;
 
 	public FilterResources()
 
@@ -35,7 +38,7 @@ public partial class FilterResources : ContentPage
 		var header = new ContentView
 		{
 			ControlTemplate = (ControlTemplate)FindStaticResource("BeamHeader"),
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		rootLayout.Children.Add(header);
 
@@ -46,12 +49,12 @@ public partial class FilterResources : ContentPage
 			HorizontalOptions = LayoutOptions.FillAndExpand,
 			VerticalOptions = LayoutOptions.FillAndExpand
 		};
-		contentGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		contentGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		contentGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		contentGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		contentGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		contentGrid.RowDefinitions.Add(new RowDefinition(GridLength.Star));
+		contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
 		// Term selection
 		var termGrid = new Grid
@@ -59,15 +62,15 @@ public partial class FilterResources : ContentPage
 			HeightRequest = 40,
 			Margin = new Thickness(0, 5, 0, 0),
 			HorizontalOptions = LayoutOptions.FillAndExpand,
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		Grid.SetRow(termGrid, 2);
 		var termPicker = new Picker
 		{
 			Title = "All Terms",
 			Style = (Style)FindStaticResource("PickerFontStyle"),
-			BackgroundColor = Colors.White,
-			TextColor = Colors.Gray
+			BackgroundColor = Color.White,
+			TextColor = Color.Gray
 		};
 		termPicker.SetBinding(Picker.ItemsSourceProperty, new Binding("TermList", BindingMode.TwoWay));
 		termPicker.SetBinding(Picker.SelectedItemProperty, new Binding("SelectedTerm", BindingMode.TwoWay));
@@ -84,22 +87,22 @@ public partial class FilterResources : ContentPage
 			CornerRadius = 5,
 			HasShadow = false,
 			Padding = new Thickness(5),
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			VerticalOptions = LayoutOptions.FillAndExpand,
 			HorizontalOptions = LayoutOptions.FillAndExpand,
-			BorderColor = Colors.Transparent
+			BorderColor = Color.Transparent
 		};
 		Grid.SetRow(dateFrame, 0);
 		var dateGrid = new Grid
 		{
 			RowSpacing = 10
 		};
-		dateGrid.ColumnDefinitions.Add(new ColumnDefinition(new GridLength(0.47, GridUnitType.Star)));
-		dateGrid.ColumnDefinitions.Add(new ColumnDefinition(new GridLength(0.06, GridUnitType.Star)));
-		dateGrid.ColumnDefinitions.Add(new ColumnDefinition(new GridLength(0.47, GridUnitType.Star)));
-		dateGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		dateGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
-		dateGrid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
+		dateGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.47, GridUnitType.Star) });
+		dateGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.06, GridUnitType.Star) });
+		dateGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.47, GridUnitType.Star) });
+		dateGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		dateGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+		dateGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
 		var fromDateLabel = CreateDateTitleLabel("From Date");
 		Grid.SetColumn(fromDateLabel, 0);
@@ -130,7 +133,7 @@ public partial class FilterResources : ContentPage
 		Grid.SetColumnSpan(dateErrorLabel, 3);
 		dateErrorLabel.SetBinding(IsVisibleProperty, new Binding("DateErrorMessageVisibility"));
 		dateErrorLabel.Margin = new Thickness(5, 0, 0, 0);
-		dateErrorLabel.TextColor = Colors.Red;
+		dateErrorLabel.TextColor = Color.Red;
 		dateGrid.Children.Add(dateErrorLabel);
 
 		dateFrame.Content = dateGrid;
@@ -142,15 +145,15 @@ public partial class FilterResources : ContentPage
 			HeightRequest = 40,
 			Margin = new Thickness(0, 5, 0, 0),
 			HorizontalOptions = LayoutOptions.FillAndExpand,
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		Grid.SetRow(courseGrid, 1);
 		var coursePicker = new Picker
 		{
 			Title = "All Courses",
 			Style = (Style)FindStaticResource("PickerFontStyle"),
-			BackgroundColor = Colors.White,
-			TextColor = Colors.Gray
+			BackgroundColor = Color.White,
+			TextColor = Color.Gray
 		};
 		coursePicker.SetBinding(Picker.ItemsSourceProperty, new Binding("CourseList", BindingMode.TwoWay));
 		coursePicker.SetBinding(Picker.SelectedItemProperty, new Binding("SelectedCourse", BindingMode.TwoWay));
@@ -165,7 +168,7 @@ public partial class FilterResources : ContentPage
 		var searchButton = new Button
 		{
 			Text = "Search",
-			TextColor = Colors.White,
+			TextColor = Color.White,
 			CornerRadius = 5,
 			Margin = new Thickness(0, 5, 0, 0)
 		};
@@ -188,7 +191,7 @@ public partial class FilterResources : ContentPage
 			CornerRadius = 5,
 			HasShadow = false,
 			BorderColor = (Color)FindStaticResource("BorderColor"),
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		var noRecordLabel = new Label();
 		noRecordLabel.SetBinding(Label.TextProperty, new Binding("NoDataFound", BindingMode.TwoWay));
@@ -257,7 +260,7 @@ public partial class FilterResources : ContentPage
 		var datePicker = new DatePicker();
 		datePicker.SetBinding(DatePicker.DateProperty, new Binding(datePath));
 		datePicker.Style = (Style)FindStaticResource("DatePickerFontStyle");
-		datePicker.BackgroundColor = Colors.White;
+		datePicker.BackgroundColor = Color.White;
 		datePicker.VerticalOptions = LayoutOptions.Center;
 		layout.Children.Add(datePicker);
 		layout.Children.Add(new CachedImage

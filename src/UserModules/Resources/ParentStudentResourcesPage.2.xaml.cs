@@ -1,28 +1,14 @@
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
-using Microsoft.Maui.Graphics;
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Controls;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Services;
-using pelriTia.MobileApp.ViewModels.StudentModules.Resources;
-using pelriTia.MobileApp.ViewModels;
-using pelriTia.MobileApp.ViewModels.StudentModules.Assignments;
-using pelriTia.MobileApp.Repository;
-using pelriTia.MobileApp.ViewModels.CommonModules;
 using pelriTia.MobileApp.Helpers;
+using Xamarin.Forms;
 namespace pelriTia.MobileApp.Views.UserModules.Resources;
 
-public partial class ParentStudentResourcesPage : ContentPage
+public partial class ParentStudentResourcesPage
 {
 	private ParentStudentResourcesPage resourcesPage;
 	private ListView listView;
-
-	public ParentStudentResourcesPage()
-	{
-		this.InitializeComponent ();
-	}
 
 	private void InitializeComponent ()
 	{
@@ -44,20 +30,20 @@ public partial class ParentStudentResourcesPage : ContentPage
 		resources.Add ("IntToBoolValueConverter", new IntToBoolValueConverter ());
 		var entryFontStyle = new Style (typeof (NoUnderlineEntry));
 		entryFontStyle.Setters.Add (new Setter { Property = Entry.FontSizeProperty, Value = 14d });
-		entryFontStyle.Setters.Add (new Setter { Property = Entry.TextColorProperty, Value = Colors.Gray });
+		entryFontStyle.Setters.Add (new Setter { Property = Entry.TextColorProperty, Value = Color.Gray });
 		resources.Add ("EntryFontStyle", entryFontStyle);
 
 		// The rows are header, student picker, the list area that takes all leftover height, and
 		// the footer. Child Grid.SetRow indexes below depend on this order.
 		var mainGrid = new Grid {
 			VerticalOptions = LayoutOptions.FillAndExpand,
-			RowDefinitions = new RowDefinitionCollection (
-				new RowDefinition (GridLength.Auto),
-				new RowDefinition (GridLength.Auto),
-				new RowDefinition (GridLength.Star),
-				new RowDefinition (GridLength.Auto)),
-			ColumnDefinitions = new ColumnDefinitionCollection (
-				new ColumnDefinition (GridLength.Star)),
+			RowDefinitions = new RowDefinitionCollection {
+				new RowDefinition { Height = GridLength.Auto },
+				new RowDefinition { Height = GridLength.Auto },
+				new RowDefinition { Height = GridLength.Star },
+				new RowDefinition { Height = GridLength.Auto } },
+			ColumnDefinitions = new ColumnDefinitionCollection {
+				new ColumnDefinition { Width = GridLength.Star } },
 			Resources = resources
 		};
 		mainGrid.SetValue (VisualElement.BackgroundColorProperty, FindAppResource ("BorderColor"));
@@ -71,7 +57,7 @@ public partial class ParentStudentResourcesPage : ContentPage
 
 		var header = new ContentView {
 			VerticalOptions = LayoutOptions.StartAndExpand,
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		header.SetValue (TemplatedView.ControlTemplateProperty, FindAppResource ("BeamHeader"));
 		Grid.SetRow (header, 0);
@@ -103,11 +89,11 @@ public partial class ParentStudentResourcesPage : ContentPage
 		searchFrame.SetBinding (VisualElement.IsVisibleProperty, new Binding ("IsNoRecordMsg", converter: reverseBoolValueConverter));
 
 		var searchGrid = new Grid {
-			RowDefinitions = new RowDefinitionCollection (
-				new RowDefinition (GridLength.Auto)),
-			ColumnDefinitions = new ColumnDefinitionCollection (
-				new ColumnDefinition (GridLength.Star),
-				new ColumnDefinition (new GridLength (0.1, GridUnitType.Star))),
+			RowDefinitions = new RowDefinitionCollection {
+				new RowDefinition { Height = GridLength.Auto } },
+			ColumnDefinitions = new ColumnDefinitionCollection {
+				new ColumnDefinition { Width = GridLength.Star },
+				new ColumnDefinition { Width = new GridLength (0.1, GridUnitType.Star) } },
 			VerticalOptions = LayoutOptions.CenterAndExpand
 		};
 
@@ -158,7 +144,7 @@ public partial class ParentStudentResourcesPage : ContentPage
 			CornerRadius = 5,
 			HasShadow = false,
 			IsClippedToBounds = true,
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		noRecordFrame.SetValue (Frame.BorderColorProperty, FindAppResource ("BorderColor"));
 		var noRecordLabel = new Label {
@@ -189,7 +175,7 @@ public partial class ParentStudentResourcesPage : ContentPage
 		// A pull sets IsRefreshing to true through the two-way default of this property. The
 		// spinner stays until the view model sets it back to false.
 		listView.SetBinding (ListView.RefreshCommandProperty, new Binding ("RefreshedCommand"));
-		listView.ItemTemplate = new DataTemplate (CreateResourceItemTemplate);
+		listView.ItemTemplate = new DataTemplate (new AttachmentTemplateSelector (this).LoadDataTemplate);
 		contentLayout.Children.Add (listView);
 		mainGrid.Children.Add (contentLayout);
 
@@ -202,7 +188,7 @@ public partial class ParentStudentResourcesPage : ContentPage
 
 		var searchButton = new Button {
 			Text = "Search",
-			TextColor = Colors.White,
+			TextColor = Color.White,
 			Margin = new Thickness (20, 0, 20, 5),
 			CornerRadius = 5,
 			HorizontalOptions = LayoutOptions.FillAndExpand

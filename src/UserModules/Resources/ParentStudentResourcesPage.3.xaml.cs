@@ -1,12 +1,10 @@
-using FFImageLoading.Maui;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using FFImageLoading.Forms;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources
 {
 
-    public partial class ParentStudentResourcesPage : ContentPage
+    public partial class ParentStudentResourcesPage
     {
 
         private sealed partial class AttachmentTemplateSelector
@@ -119,7 +117,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Resources
                 // converter: one strips HTML tags for display, the other decides whether the label
                 // shows at all.
                 descriptionLabel.SetBinding(Label.TextProperty, new Binding("Data", converter: (IValueConverter)Application.Current.Resources["HtmlTagRemoverConverter"]));
-                descriptionLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("Data", converter: (IValueConverter)Application.Current.Resources["visiblityConverter"]));
+                descriptionLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("Data", converter: (IValueConverter)Application.Current.Resources["VisiblityConverter"]));
                 Grid.SetRow(descriptionLabel, 0);
                 Grid.SetColumn(descriptionLabel, 0);
                 Grid.SetColumnSpan(descriptionLabel, 2);

@@ -1,26 +1,11 @@
 using pelriTia.MobileApp.Forms;
-using System;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
-using Microsoft.Maui.Controls.PlatformConfiguration;
-using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
-using Microsoft.Maui.Controls.Internals;
-using Microsoft.Maui.Graphics;
-using System.CodeDom.Compiler;
+using pelriTia.MobileApp.Forms.UserModules.Resources;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources;
 
-[global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("Views/UserModules/Resources/ParentStudentResourcesPage.xaml")]
-public partial class ParentStudentResourcesPage : global::Microsoft.Maui.Controls.ContentPage
+public partial class ParentStudentResourcesPage : ContentPageBase<ParentStudentResourcesForm>
 {
-
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Maui.Controls.SourceGen", "1.0.0.0")]
-	private global::Microsoft.Maui.Controls.ContentPage resourcesPage;
-
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Maui.Controls.SourceGen", "1.0.0.0")]
-	private global::Microsoft.Maui.Controls.ListView listView;
-
 	public ParentStudentResourcesPage()
 	{
 		this.InitializeComponent();
@@ -33,16 +18,6 @@ public partial class ParentStudentResourcesPage : global::Microsoft.Maui.Control
 
 	public void ForceNativeTableUpdate(ListView listView)
 	{
-		// Before the handler is attached there is no native view yet, so the refresh is skipped.
-		if (listView.Handler != null)
-		{
-			if (listView.Handler.PlatformView is AndroidX.RecyclerView.Widget.RecyclerView nativeListView)
-			{
-				// Forces the Android RecyclerView to rebind every row so expanded or collapsed
-				// sections redraw at their new size.
-				nativeListView?.GetAdapter()?.NotifyDataSetChanged();
-			}
-		}
 	}
 
 	protected override bool OnBackButtonPressed()

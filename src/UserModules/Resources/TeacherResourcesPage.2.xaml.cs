@@ -3,19 +3,14 @@ using pelriTia.MobileApp.Behaviours.Individual;
 using pelriTia.MobileApp.Controls;
 using pelriTia.MobileApp.Forms;
 using pelriTia.Portal.ViewModels;
-using Microsoft.Maui.Layouts;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources;
 
-public partial class TeacherResourcesPage : ContentPage
+public partial class TeacherResourcesPage
 {
     private TeacherResourcesPage teacherResourcesPage;
     private StackLayout BeamFooterView;
-
-    public TeacherResourcesPage()
-    {
-        InitializeComponent();
-    }
 
     /// <summary>
     /// Throws if the key is missing from the application's resource dictionary, so every key used
@@ -33,7 +28,7 @@ public partial class TeacherResourcesPage : ContentPage
 
         var entryFontStyle = new Style(typeof(NoUnderlineEntry));
         entryFontStyle.Setters.Add(new Setter { Property = Entry.FontSizeProperty, Value = 14d });
-        entryFontStyle.Setters.Add(new Setter { Property = Entry.TextColorProperty, Value = Colors.Gray });
+        entryFontStyle.Setters.Add(new Setter { Property = Entry.TextColorProperty, Value = Color.Gray });
 
         var resources = new ResourceDictionary
         {
@@ -50,7 +45,7 @@ public partial class TeacherResourcesPage : ContentPage
         SetBinding(BackgroundColorProperty, new Binding("Settings.BgColor", source: AppSettings.Current));
         NavigationPage.SetHasNavigationBar(this, false);
 
-        var rootGrid = new Grid { BackgroundColor = Colors.White };
+        var rootGrid = new Grid { BackgroundColor = Color.White };
 
         var absoluteLayout = new AbsoluteLayout();
         var swipeGesture = new SwipeGestureRecognizer { Direction = SwipeDirection.Right };
@@ -62,19 +57,19 @@ public partial class TeacherResourcesPage : ContentPage
             Resources = resources,
             RowDefinitions =
             {
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Star),
-                new RowDefinition(GridLength.Auto)
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Star },
+                new RowDefinition { Height = GridLength.Auto }
             }
         };
-        AbsoluteLayout.SetLayoutBounds(mainGrid, new Rect(1, 1, 1, 1));
+        AbsoluteLayout.SetLayoutBounds(mainGrid, new Rectangle(1, 1, 1, 1));
         AbsoluteLayout.SetLayoutFlags(mainGrid, AbsoluteLayoutFlags.All);
         mainGrid.SetValue(BackgroundColorProperty, Resource("BorderColor"));
 
         var header = new ContentView
         {
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             VerticalOptions = LayoutOptions.CenterAndExpand
         };
         header.SetValue(TemplatedView.ControlTemplateProperty, Resource("BeamHeader"));
@@ -97,11 +92,11 @@ public partial class TeacherResourcesPage : ContentPage
 
         var searchGrid = new Grid
         {
-            RowDefinitions = { new RowDefinition(GridLength.Auto) },
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto } },
             ColumnDefinitions =
             {
-                new ColumnDefinition(GridLength.Star),
-                new ColumnDefinition(new GridLength(0.1, GridUnitType.Star))
+                new ColumnDefinition { Width = GridLength.Star },
+                new ColumnDefinition { Width = new GridLength(0.1, GridUnitType.Star) }
             }
         };
 
@@ -156,7 +151,7 @@ public partial class TeacherResourcesPage : ContentPage
             IsClippedToBounds = true
         };
         noRecordFrame.SetValue(Frame.BorderColorProperty, Resource("BorderColor"));
-        noRecordFrame.BackgroundColor = Colors.White;
+        noRecordFrame.BackgroundColor = Color.White;
 
         var noRecordLabel = new Label();
         noRecordLabel.SetBinding(Label.TextProperty, new Binding("NoDataFound", BindingMode.TwoWay));
@@ -183,7 +178,7 @@ public partial class TeacherResourcesPage : ContentPage
         resourceList.IsPullToRefreshEnabled = true;
         resourceList.SetBinding(ListView.IsRefreshingProperty, new Binding("IsRefreshing"));
         resourceList.SetBinding(ListView.RefreshCommandProperty, new Binding("RefreshedCommand"));
-        resourceList.ItemTemplate = new DataTemplate(LoadDataTemplate);
+        resourceList.ItemTemplate = new DataTemplate(new ResourceCellTemplate(this).LoadDataTemplate);
         mainGrid.Children.Add(resourceList);
 
         var footerView = new StackLayout { VerticalOptions = LayoutOptions.EndAndExpand };
@@ -205,7 +200,7 @@ public partial class TeacherResourcesPage : ContentPage
         };
         addButton.SetBinding(Button.CommandProperty, new Binding("AddNewResourceCommand"));
         AbsoluteLayout.SetLayoutFlags(addButton, AbsoluteLayoutFlags.All);
-        AbsoluteLayout.SetLayoutBounds(addButton, new Rect(1, 1, 50, 50));
+        AbsoluteLayout.SetLayoutBounds(addButton, new Rectangle(1, 1, 50, 50));
         addButton.SetBinding(BackgroundColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
         footerView.Children.Add(addButton);
 

@@ -1,13 +1,10 @@
-using FFImageLoading.Maui;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using FFImageLoading.Forms;
 using System.Collections.Generic;
-using ContentPage = Microsoft.Maui.Controls.ContentPage;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources
 {
-	public partial class TeacherResourcesPage : ContentPage
+	public partial class TeacherResourcesPage
 	{
 		private sealed partial class ResourceCellTemplate
 		{
@@ -114,7 +111,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Resources
 					Margin = new Thickness(10, 5, 0, 0),
 					HasShadow = false,
 					IsClippedToBounds = true,
-					BorderColor = Colors.Transparent,
+					BorderColor = Color.Transparent,
 					HorizontalOptions = LayoutOptions.EndAndExpand,
 					Padding = new Thickness(10, 1, 10, 1),
 					Content = statusLabel
@@ -128,7 +125,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Resources
 					VerticalOptions = LayoutOptions.EndAndExpand
 				};
 				dateLabel.SetBinding(Label.TextProperty, new Binding("Date"));
-				dateLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("FormattedComplaintDate", converter: (IValueConverter)FindResource("visiblityConverter")));
+				dateLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("FormattedComplaintDate", converter: (IValueConverter)FindResource("VisiblityConverter")));
 
 				var dateLayout = new StackLayout
 				{

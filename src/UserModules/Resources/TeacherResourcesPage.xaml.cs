@@ -1,7 +1,9 @@
 using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.Resources;
+using Xamarin.Forms;
 namespace pelriTia.MobileApp.Views.UserModules.Resources;
 
-public partial class TeacherResourcesPage : ContentPage
+public partial class TeacherResourcesPage : ContentPageBase<TeacherResourcesForm>
 {
     public TeacherResourcesPage()
     {

@@ -23,7 +23,6 @@ namespace pelriTia.MobileApp.Forms
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
-    public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
     public class OnlineLessonForm : ViewModelBase { }
     public class TopupHistoryForm : ViewModelBase { }
@@ -92,13 +91,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Registration
     public class KGInformationForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.Resources
-{
-    public class TeacherResourcesForm : ViewModelBase { }
-    public class ResourcesFilterForm : ViewModelBase { }
-    public class ParentStudentResourcesForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Views
 {
     public class AttendancePage { }
@@ -112,7 +104,6 @@ namespace pelriTia.MobileApp.Views
     public class SurveyPage { }
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
-    public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
     public class OnlineLessonPage { }
     public class PortalTopupHistoryPage { }
@@ -181,12 +172,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Registration
     public class KGInformationPage { }
 }
 
-namespace pelriTia.MobileApp.Views.UserModules.Resources
-{
-    public class TeacherResourcesPage { }
-    public class FilterResources { }
-    public class ParentStudentResourcesPage { }
-}
 
 // Namespaces that AppBootsrapper imports and that hold nothing in the build yet.
 namespace pelriTia.MobileApp.Forms.UserModules.Attendance { }

@@ -2,5 +2,7 @@ namespace pelriTia.Portal.ViewModels
 {
     public class ResourceAttachmentView
     {
+        public string FileName { get; set; }
+        public string FilePath { get; set; }
     }
 }
