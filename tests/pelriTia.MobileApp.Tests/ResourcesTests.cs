@@ -89,6 +89,30 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
+        public void AResourceOpensForChangeWithItsIdAndADeletionShowsThePortalsMessageAndReloads()
+        {
+            OpenTeacherResources();
+            Answer("api/Resources/SaveResource", @"[ { ""answer"": { ""Success"": false, ""Message"": ""The title is already used."" } } ]");
+            Answer("api/Resources/DeleteResource", @"[ { ""when"": { ""resourceId"": ""1"" }, ""answer"": { ""Success"": true, ""Message"": ""The resource has been deleted."" } } ]");
+            Do("tap edit.png");
+            WaitFor<AddNewResourcesForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Select Course: Mathematics")), Phone.Screen);
+            Assert.Contains("Title: Fractions worksheet", Phone.Screen);
+            Do("tap Save");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("The title is already used.")), Phone.Screen);
+            Do("tap OK");
+            WaitFor<AddNewResourcesForm>();
+            Assert.Equal("1", Requests("api/Resources/SaveResource").Single().Query["resourceId"]);
+
+            Do("back");
+            WaitFor<TeacherResourcesForm>();
+            Do("tap delete_bin_icon.png");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("The resource has been deleted.")), Phone.Screen);
+            Do("tap OK");
+            Assert.True(Phone.WaitUntil(() => Requests("api/Resources/TeacherResources").Count == 2));
+        }
+
+        [Fact]
         public void TheChildsResourcesShowTheirDetailsOnATapAndTheAttachmentOpens()
         {
             OpenParentResources();
