@@ -8,7 +8,6 @@ namespace pelriTia.MobileApp.Forms
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
-    public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
     public class FatherDetailsForm : ViewModelBase { }
     public class MotherDetailsForm : ViewModelBase { }
@@ -57,19 +56,11 @@ namespace pelriTia.MobileApp.Forms.UserModules.Registration
     public class KGInformationForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.Resources
-{
-    public class TeacherResourcesForm : ViewModelBase { }
-    public class ResourcesFilterForm : ViewModelBase { }
-    public class ParentStudentResourcesForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Views
 {
     public class SurveyPage { }
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
-    public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
     public class FatherDetailsPage { }
     public class MotherDetailsPage { }
@@ -118,12 +109,6 @@ namespace pelriTia.MobileApp.Views.UserModules.Registration
     public class KGInformationPage { }
 }
 
-namespace pelriTia.MobileApp.Views.UserModules.Resources
-{
-    public class TeacherResourcesPage { }
-    public class FilterResources { }
-    public class ParentStudentResourcesPage { }
-}
 
 // Namespaces that AppBootsrapper imports and that hold nothing in the build yet.
 namespace pelriTia.MobileApp.Forms.UserModules.Attendance { }
