@@ -1,26 +1,13 @@
-using pelriTia.Common.Framework.Forms.Controls;
-using pelriTia.Common.Framework.Forms.Pages;
-using pelriTia.MobileApp.DependencyServices;
-using pelriTia.MobileApp.Forms.Base;
-using pelriTia.MobileApp.Utilities;
-using pelriTia.Portal.ViewModels.Client;
-using pelriTia.Portal.ViewModels.Common;
-using pelriTia.Portal.ViewModels.Common.Constants;
-using pelriTia.Portal.ViewModels.Converter.Client;
-using pelriTia.Portal.ViewModels.Common.RequestParameters;
-using pelriTia.Common.Framework.Extensions.ErrorHandler;
-using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Views.UserModules.OrderBookModule;
+using pelriTia.MobileApp.Forms.UserModules.BooksReservation;
 
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
 {
-    public partial class BooksReservationPage : ContentPage
+    public partial class BooksReservationPage : ContentPageBase<BooksReservationForm>
     {
         #region Constructor
 
-        public BooksReservationPage(BooksReservationViewModel viewModel)
+        public BooksReservationPage(BooksReservationForm viewModel) : this()
         {
-            InitializeComponent();
             // Item cells reach CheckBoxCheckedCommand and IsListviewEnabled through the list
             // view's BindingContext, so they need this view model.
             BindingContext = viewModel;
@@ -41,14 +28,13 @@ namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
 
             // Throws if BindingContext was replaced with another type; if it was cleared, the next
             // line throws instead.
-            var context = (BooksReservationViewModel)BindingContext;
+            var context = (BooksReservationForm)BindingContext;
 
             #endregion
 
             #region Update view model
 
-            // Runs on every appearance, including returning to this page from another one, so the
-            // page's data is refreshed each time, not only on first open.
+            // Runs on every appearance, including returning to this page from the collection date.
             context.OnAppearingCommand.Execute(null);
 
             #endregion

@@ -1,30 +1,33 @@
-using FFImageLoading.Maui;
+using System;
+using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
-using pelriTia.Common.Framework.LanguageResource;
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.BooksReservation;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.BooksReservation;
 
-public partial class BooksReservationPage : ContentPage
+public partial class BooksReservationPage : ContentPageBase<BooksReservationForm>
 {
     private BooksReservationPage booksReservationPage;
     private ScrollView booksListView;
-    private ListView listView;
 
     /// <summary>
-    /// Builds the whole layout in code, so InitializeComponent must run first: the later steps use
-    /// booksListView, booksReservationPage and listView, which it assigns.
+    /// Builds the whole layout in code, so InitializeLayout must run first: the later steps use
+    /// booksListView and booksReservationPage, which it assigns. The books list (listView, with its
+    /// book rows) comes from BooksReservationPage.xaml.
     /// </summary>
     public BooksReservationPage()
     {
         InitializeComponent();
+        InitializeLayout();
         SetLabels();
         SetLanguageSupport();
         listView.ItemTapped += ListView_ItemTapped;
     }
 
-    private void InitializeComponent()
+    private void InitializeLayout()
     {
         var reverseBoolValueConverter = new ReverseBoolValueConverter();
         var visiblityConverter = new VisiblityConverter();
@@ -40,8 +43,8 @@ public partial class BooksReservationPage : ContentPage
         {
             VerticalOptions = LayoutOptions.FillAndExpand,
             HorizontalOptions = LayoutOptions.FillAndExpand,
-            RowDefinitions = { new RowDefinition(GridLength.Star), new RowDefinition(GridLength.Auto) },
-            ColumnDefinitions = { new ColumnDefinition(GridLength.Star) }
+            RowDefinitions = { new RowDefinition { Height = GridLength.Star }, new RowDefinition { Height = GridLength.Auto } },
+            ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } }
         };
 
         var swipeGesture = new SwipeGestureRecognizer { Direction = SwipeDirection.Right };
@@ -53,13 +56,13 @@ public partial class BooksReservationPage : ContentPage
             RowSpacing = 5,
             RowDefinitions =
             {
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Star)
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Star }
             },
-            ColumnDefinitions = { new ColumnDefinition(GridLength.Star) },
+            ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } },
             Resources = resources
         };
 
@@ -67,9 +70,9 @@ public partial class BooksReservationPage : ContentPage
         var header = new ContentView
         {
             ControlTemplate = GetResource<ControlTemplate>("BeamHeader"),
-            BackgroundColor = Colors.White
+            BackgroundColor = Color.White
         };
-        contentGrid.Add(header, 0, 0);
+        contentGrid.Children.Add(header, 0, 0);
 
         // Messages
         var messageStack = new StackLayout
@@ -94,7 +97,7 @@ public partial class BooksReservationPage : ContentPage
             IsClippedToBounds = true,
             HeightRequest = 40,
             BorderColor = GetResource<Color>("BorderColor"),
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             Content = headerMessageLabel
         };
         messageStack.Children.Add(headerMessageFrame);
@@ -105,7 +108,7 @@ public partial class BooksReservationPage : ContentPage
             Style = GetResource<Style>("TitleLabelStyle"),
             VerticalTextAlignment = TextAlignment.Center,
             HorizontalTextAlignment = TextAlignment.Start,
-            TextColor = Colors.White
+            TextColor = Color.White
         };
         var skippedFrame = new Frame
         {
@@ -119,15 +122,15 @@ public partial class BooksReservationPage : ContentPage
         };
         skippedFrame.SetBinding(IsVisibleProperty, new Binding("SkipButtonVisibility", converter: reverseBoolValueConverter));
         messageStack.Children.Add(skippedFrame);
-        contentGrid.Add(messageStack, 0, 1);
+        contentGrid.Children.Add(messageStack, 0, 1);
 
         // Selected student
         var studentGrid = new Grid
         {
             ColumnSpacing = 12,
             RowSpacing = 0,
-            RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto) },
-            ColumnDefinitions = { new ColumnDefinition(GridLength.Auto), new ColumnDefinition(GridLength.Star) }
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto } },
+            ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Auto }, new ColumnDefinition { Width = GridLength.Star } }
         };
 
         var studentImage = new CachedImage
@@ -141,7 +144,7 @@ public partial class BooksReservationPage : ContentPage
         };
         studentImage.SetBinding(CachedImage.SourceProperty, new Binding("SelectedStudentForBooksReservation.ImageData", converter: GetResource<IValueConverter>("ImageUrlToSourceConverter")));
         studentImage.Transformations.Add(new CircleTransformation());
-        studentGrid.Add(studentImage, 0, 0);
+        studentGrid.Children.Add(studentImage, 0, 0);
         Grid.SetRowSpan(studentImage, 2);
 
         var studentDetailsStack = new StackLayout
@@ -171,7 +174,7 @@ public partial class BooksReservationPage : ContentPage
         studentIdLabel.SetBinding(Label.TextProperty, new Binding("SelectedStudentForBooksReservation.AlternateId", stringFormat: "ID:{0}"));
         studentDetailsStack.Children.Add(studentIdLabel);
 
-        studentGrid.Add(studentDetailsStack, 1, 0);
+        studentGrid.Children.Add(studentDetailsStack, 1, 0);
         Grid.SetRowSpan(studentDetailsStack, 2);
 
         var studentFrame = new Frame
@@ -184,7 +187,7 @@ public partial class BooksReservationPage : ContentPage
             Content = studentGrid
         };
         studentFrame.SetBinding(IsVisibleProperty, new Binding("SelectedStudentForBooksReservation.AlternateId", converter: visiblityConverter));
-        contentGrid.Add(studentFrame, 0, 2);
+        contentGrid.Children.Add(studentFrame, 0, 2);
 
         // Reserved date
         var reservedStack = new StackLayout();
@@ -195,7 +198,7 @@ public partial class BooksReservationPage : ContentPage
             Style = GetResource<Style>("TitleLabelStyle"),
             Margin = new Thickness(5, 0, 5, 0),
             HorizontalOptions = LayoutOptions.StartAndExpand,
-            TextColor = Colors.White
+            TextColor = Color.White
         };
         reservedStack.Children.Add(reservedCaptionLabel);
 
@@ -204,7 +207,7 @@ public partial class BooksReservationPage : ContentPage
             Style = GetResource<Style>("TitleLabelStyle"),
             Margin = new Thickness(5, 5, 5, 0),
             HorizontalOptions = LayoutOptions.StartAndExpand,
-            TextColor = Colors.White
+            TextColor = Color.White
         };
         reservedDateLabel.SetBinding(Label.TextProperty, "SelectedDateTime");
         reservedStack.Children.Add(reservedDateLabel);
@@ -221,7 +224,7 @@ public partial class BooksReservationPage : ContentPage
         };
         reservedFrame.SetBinding(IsVisibleProperty, "IsReserved");
         reservedFrame.SetBinding(BackgroundColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
-        contentGrid.Add(reservedFrame, 0, 3);
+        contentGrid.Children.Add(reservedFrame, 0, 3);
 
         // No records
         var noRecordStack = new StackLayout
@@ -245,11 +248,11 @@ public partial class BooksReservationPage : ContentPage
             HasShadow = false,
             IsClippedToBounds = true,
             BorderColor = GetResource<Color>("BorderColor"),
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             Content = noDataLabel
         };
         noRecordStack.Children.Add(noDataFrame);
-        contentGrid.Add(noRecordStack, 0, 4);
+        contentGrid.Children.Add(noRecordStack, 0, 4);
 
         // Books list
         booksListView = new ScrollView
@@ -259,23 +262,21 @@ public partial class BooksReservationPage : ContentPage
 
         var booksGrid = new Grid
         {
-            RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star) },
-            ColumnDefinitions = { new ColumnDefinition(GridLength.Star) }
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Star } },
+            ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } }
         };
 
-        listView = new ListView(ListViewCachingStrategy.RecycleElementAndDataTemplate)
-        {
-            HasUnevenRows = true,
-            Margin = new Thickness(10, 0, 10, 0),
-            BackgroundColor = GetResource<Color>("ListViewBackgroundColor"),
-            SeparatorVisibility = SeparatorVisibility.None,
-            VerticalScrollBarVisibility = ScrollBarVisibility.Never,
-            VerticalOptions = LayoutOptions.FillAndExpand
-        };
+        ((StackLayout)listView.Parent).Children.Remove(listView);
+        listView.HasUnevenRows = true;
+        listView.Margin = new Thickness(10, 0, 10, 0);
+        listView.BackgroundColor = GetResource<Color>("ListViewBackgroundColor");
+        listView.SeparatorVisibility = SeparatorVisibility.None;
+        listView.VerticalScrollBarVisibility = ScrollBarVisibility.Never;
+        listView.VerticalOptions = LayoutOptions.FillAndExpand;
         listView.SetBinding(IsEnabledProperty, "IsListviewEnabled");
         listView.SetBinding(ListView.ItemsSourceProperty, new Binding("BooksList", BindingMode.TwoWay));
         listView.SetBinding(HeightRequestProperty, "ListViewHeight");
-        booksGrid.Add(listView, 0, 0);
+        booksGrid.Children.Add(listView, 0, 0);
 
         var footerStack = new StackLayout
         {
@@ -315,7 +316,7 @@ public partial class BooksReservationPage : ContentPage
             CornerRadius = 4,
             HeightRequest = 30,
             Padding = new Thickness(5, 0, 5, 0),
-            TextColor = Colors.White,
+            TextColor = Color.White,
             HorizontalOptions = LayoutOptions.EndAndExpand
         };
         studentChangeButton.SetBinding(Button.TextProperty, new Binding("StudentChangeButtontext", BindingMode.TwoWay));
@@ -333,7 +334,7 @@ public partial class BooksReservationPage : ContentPage
         var skipStudentButton = new Button
         {
             Text = "Skip Student",
-            TextColor = Colors.White,
+            TextColor = Color.White,
             HorizontalOptions = LayoutOptions.EndAndExpand,
             CornerRadius = 4,
             WidthRequest = 100,
@@ -358,7 +359,7 @@ public partial class BooksReservationPage : ContentPage
         var collectionDateButton = new Button
         {
             Text = "Select Collection Date",
-            TextColor = Colors.White,
+            TextColor = Color.White,
             HorizontalOptions = LayoutOptions.EndAndExpand,
             CornerRadius = 4,
             WidthRequest = 160,
@@ -382,7 +383,7 @@ public partial class BooksReservationPage : ContentPage
         var saveButton = new Button
         {
             Text = "Save & Confirm",
-            TextColor = Colors.White,
+            TextColor = Color.White,
             HorizontalOptions = LayoutOptions.EndAndExpand,
             CornerRadius = 4,
             WidthRequest = 120,
@@ -395,11 +396,11 @@ public partial class BooksReservationPage : ContentPage
         saveStack.Children.Add(saveButton);
         footerStack.Children.Add(saveStack);
 
-        booksGrid.Add(footerStack, 0, 1);
+        booksGrid.Children.Add(footerStack, 0, 1);
         booksListView.Content = booksGrid;
-        contentGrid.Add(booksListView, 0, 4);
+        contentGrid.Children.Add(booksListView, 0, 4);
 
-        rootGrid.Add(contentGrid, 0, 0);
+        rootGrid.Children.Add(contentGrid, 0, 0);
 
         // Footer menu
         var footerMenuStack = new StackLayout
@@ -415,21 +416,21 @@ public partial class BooksReservationPage : ContentPage
             HorizontalOptions = LayoutOptions.FillAndExpand
         };
         footerMenuStack.Children.Add(footerMenu);
-        rootGrid.Add(footerMenuStack, 0, 1);
+        rootGrid.Children.Add(footerMenuStack, 0, 1);
 
         this.Content = rootGrid;
     }
 
     /// <summary>
-    /// Returns null when there is no app or the key is missing, or the value has a different type.
+    /// Returns null (a colour: the default) when there is no app or the key is missing, or the value has a different type.
     /// </summary>
-    private static T GetResource<T>(string key) where T : class
+    private static T GetResource<T>(string key)
     {
-        if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out var value))
+        if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out var value) && value is T resource)
         {
-            return value as T;
+            return resource;
         }
-        return null;
+        return default;
     }
 
     private void SetLanguageSupport()
@@ -441,7 +442,13 @@ public partial class BooksReservationPage : ContentPage
 
     private void SetLabels()
     {
-        this.Title = Convert.ToString(LanguageResource.ResourceManager.GetString("Action_BooksReservation_Header"));
+        this.Title = Convert.ToString(TextResource.ResourceManager.GetString("Action_BooksReservation_Header"));
+    }
+
+    /// <summary>A book's quantity changed: the total follows.</summary>
+    private void NoUnderlineEntry_TextChanged(object sender, TextChangedEventArgs e)
+    {
+        ViewModel?.UpdateTotalAmount();
     }
 
     /// <summary>

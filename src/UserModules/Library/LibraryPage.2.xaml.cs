@@ -1,8 +1,10 @@
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
+using pelriTia.MobileApp.Forms.UserModules.Library;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Library;
 
-public partial class LibraryPage : ContentPage{
+public partial class LibraryPage : ContentPageBase<LibraryForm>{
 
 
 
@@ -68,7 +70,7 @@ public partial class LibraryPage : ContentPage{
 
         var groupNameLabel = new Label
         {
-            TextColor = Colors.Red,
+            TextColor = Color.Red,
             Style = (Style)Application.Current.Resources["DescriptionLabelStyle"],
             HorizontalOptions = LayoutOptions.EndAndExpand,
             HorizontalTextAlignment = TextAlignment.End,

@@ -1,14 +1,16 @@
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Shapes;
-using Microsoft.Maui.Graphics;
 using pelriTia.MobileApp.Forms; // 데이터 타입과 namespace해당 namespace들 선언 필수
+using pelriTia.MobileApp.Forms.UserModules.Library;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Library
 {
 
-    public partial class LibraryPage : ContentPage
+    public partial class LibraryPage : ContentPageBase<LibraryForm>
     {
+        private LibraryPage libraryPage;
+        private ListView beamCurrentListview;
+        private ListView beamHistoryListview;
+
         public LibraryPage()
         {
             // This builds the whole tree and assigns the list view fields, so it must run before
@@ -37,14 +39,14 @@ namespace pelriTia.MobileApp.Views.UserModules.Library
                 Margin = new Thickness(0),
                 RowDefinitions =
                 {
-                    new RowDefinition(GridLength.Auto),
-                    new RowDefinition(GridLength.Auto),
-                    new RowDefinition(GridLength.Star),
-                    new RowDefinition(GridLength.Auto)
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Star },
+                    new RowDefinition { Height = GridLength.Auto }
                 },
                 ColumnDefinitions =
                 {
-                    new ColumnDefinition(GridLength.Star)
+                    new ColumnDefinition { Width = GridLength.Star }
                 }
             };
             mainGrid.SetValue(BackgroundColorProperty, FindResource("BorderColor"));
@@ -56,7 +58,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Library
             var header = new ContentView
             {
                 VerticalOptions = LayoutOptions.StartAndExpand,
-                BackgroundColor = Colors.White
+                BackgroundColor = Color.White
             };
             header.SetValue(TemplatedView.ControlTemplateProperty, FindResource("BeamHeader"));
             Grid.SetRow(header, 0);
@@ -79,12 +81,12 @@ namespace pelriTia.MobileApp.Views.UserModules.Library
                 Margin = new Thickness(0),
                 RowDefinitions =
                 {
-                    new RowDefinition(new GridLength(50))
+                    new RowDefinition { Height = new GridLength(50) }
                 },
                 ColumnDefinitions =
                 {
-                    new ColumnDefinition(GridLength.Star),
-                    new ColumnDefinition(GridLength.Star)
+                    new ColumnDefinition { Width = GridLength.Star },
+                    new ColumnDefinition { Width = GridLength.Star }
                 }
             };
 
@@ -104,7 +106,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Library
 
             contentStack.Children.Add(CreateNoRecordPanel("IsCurrent", "IsNoRecordLibrary"));
 
-            beamCurrentListview = CreateLibraryListView("LibraryList", "SelectedLibraryList", SeparatorVisibility.Default, new DataTemplate(LoadCurrentHoldingTemplate));
+            beamCurrentListview = CreateLibraryListView("LibraryList", "SelectedLibraryList", SeparatorVisibility.Default, new DataTemplate(LoadDataTemplate));
             var currentListStack = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand };
             currentListStack.SetBinding(IsVisibleProperty, new Binding("IsCurrent"));
             currentListStack.Children.Add(beamCurrentListview);
@@ -112,7 +114,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Library
 
             contentStack.Children.Add(CreateNoRecordPanel("IsHistory", "IsNoRecordHistory"));
 
-            beamHistoryListview = CreateLibraryListView("LibraryHistoryList", "SelectedHistoryLibraryList", SeparatorVisibility.None, new DataTemplate(LoadHistoryTemplate));
+            beamHistoryListview = CreateLibraryListView("LibraryHistoryList", "SelectedHistoryLibraryList", SeparatorVisibility.None, CreateHistoryItemTemplate());
             var historyListStack = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand };
             historyListStack.SetBinding(IsVisibleProperty, new Binding("IsHistory"));
             historyListStack.Children.Add(beamHistoryListview);
@@ -152,7 +154,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Library
                 FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Button)),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Center,
-                BackgroundColor = Colors.White,
+                BackgroundColor = Color.White,
                 CornerRadius = 0,
                 Margin = new Thickness(0, 10, 0, 0),
                 HeightRequest = 40,
@@ -184,7 +186,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Library
                 CornerRadius = 5,
                 HasShadow = false,
                 IsClippedToBounds = true,
-                BackgroundColor = Colors.White,
+                BackgroundColor = Color.White,
                 Content = message
             };
             frame.SetValue(Frame.BorderColorProperty, FindResource("BorderColor"));

@@ -1,33 +1,12 @@
-using System.Diagnostics.CodeAnalysis;
-using AutoMapper;
-using pelriTia.Common.Framework;
-using pelriTia.Common.Net.Connection;
-using pelriTia.Common.Net.Data;
-using pelriTia.Common.SharedData;
-using pelriTia.Common.Utility;
-using pelriTia.Portal.ViewModels.APICommon;
-using pelriTia.Portal.ViewModels.Library;
-using pelriTia.MobileApp.ApiAccess;
-using pelriTia.MobileApp.AppResources;
-using pelriTia.MobileApp.Common;
-using pelriTia.MobileApp.CustomControls;
-using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Translator;
-using pelriTia.MobileApp.Utility;
-using pelriTia.MobileApp.ViewModels.Library;
-using pelriTia.MobileApp.Views.Common.CustomControl;
-using Device = Microsoft.Maui.Controls.Device;
-using DeviceOrientation = Microsoft.Maui.Devices.DeviceOrientation;
-using FFImageLoading.Maui;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
-using System.Runtime.CompilerServices;
+using FFImageLoading.Forms;
+using pelriTia.MobileApp.Forms.UserModules.Library;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.UserModules.Library
 {
     [XamlFilePath("Views/UserModules/Library/LibraryPage.xaml")]
-    public partial class LibraryPage : ContentPage
+    public partial class LibraryPage : ContentPageBase<LibraryForm>
     {
         private object LookupStaticResource(string key)
         {

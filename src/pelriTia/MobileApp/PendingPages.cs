@@ -24,7 +24,6 @@ namespace pelriTia.MobileApp.Forms
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
     public class AddNewResourcesForm : ViewModelBase { }
-    public class CollectionDateSelectionForm : ViewModelBase { }
     public class OnlineLessonForm : ViewModelBase { }
     public class TopupHistoryForm : ViewModelBase { }
     public class CertificatesForm : ViewModelBase { }
@@ -47,11 +46,6 @@ namespace pelriTia.MobileApp.Forms
     public class DigitalPassForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
-{
-    public class BooksReservationForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.ChequeReplacement
 {
     public class ChequeReplacementForm : ViewModelBase { }
@@ -61,11 +55,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.CovidTest
 {
     public class TestDetailsForm : ViewModelBase { }
     public class AddTestDetailsForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.Library
-{
-    public class LibraryForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.Medical
@@ -113,7 +102,6 @@ namespace pelriTia.MobileApp.Views
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
     public class AddNewResourcePage { }
-    public class SelectCollectionDatePage { }
     public class OnlineLessonPage { }
     public class PortalTopupHistoryPage { }
     public class CertificatesPage { }
@@ -136,11 +124,6 @@ namespace pelriTia.MobileApp.Views
     public class DigitalPassPage { }
 }
 
-namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
-{
-    public class BooksReservationPage { }
-}
-
 namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
 {
     public class ChequeReplacementPage { }
@@ -150,11 +133,6 @@ namespace pelriTia.MobileApp.Views.UserModules.CovidTest
 {
     public class TestDetails { }
     public class AddTestDetails { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.Library
-{
-    public class LibraryPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.Medical

@@ -62,6 +62,10 @@ namespace pelriTia.MobileApp.Forms
         }
         #endregion
 
+        #region Common methods
+        public static readonly CommonMethods _commonMethods = new CommonMethods();
+        #endregion
+
         #region Constructors
 
         public ViewModelBase(IScreen hostscreen = null)
