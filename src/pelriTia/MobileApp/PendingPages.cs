@@ -8,7 +8,6 @@ namespace pelriTia.MobileApp.Forms
     public class SurveyForm : ViewModelBase { }
     public class DataCollectionForm : ViewModelBase { }
     public class DataCollectionMainForm : ViewModelBase { }
-    public class CollectionDateSelectionForm : ViewModelBase { }
     public class FatherDetailsForm : ViewModelBase { }
     public class MotherDetailsForm : ViewModelBase { }
     public class GeneralDetailsForm : ViewModelBase { }
@@ -26,20 +25,10 @@ namespace pelriTia.MobileApp.Forms
     public class KGInformationforKGForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.BooksReservation
-{
-    public class BooksReservationForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.CovidTest
 {
     public class TestDetailsForm : ViewModelBase { }
     public class AddTestDetailsForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.Library
-{
-    public class LibraryForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.Medical
@@ -61,7 +50,6 @@ namespace pelriTia.MobileApp.Views
     public class SurveyPage { }
     public class DataCollectionPage { }
     public class DataCollectionMainPage { }
-    public class SelectCollectionDatePage { }
     public class FatherDetailsPage { }
     public class MotherDetailsPage { }
     public class GeneralDetailsPage { }
@@ -79,20 +67,10 @@ namespace pelriTia.MobileApp.Views
     public class KGInformationforKGPage { }
 }
 
-namespace pelriTia.MobileApp.Views.UserModules.BooksReservation
-{
-    public class BooksReservationPage { }
-}
-
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest
 {
     public class TestDetails { }
     public class AddTestDetails { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.Library
-{
-    public class LibraryPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.Medical
