@@ -1,31 +1,21 @@
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Devices;
-using Microsoft.Maui.Layouts;
-using Microsoft.Maui.Networking;
+using Xamarin.Forms;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Services;
-using pelriTia.Portal.ViewModels;
-using pelriTia.MobileApp.Helpers;
+using pelriTia.MobileApp.Forms.UserModules.CovidTest;
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Controls;
-using Microsoft.Maui.Graphics;
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 
 
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest;
 
-public partial class AddTestDetails : ContentPage
+public partial class AddTestDetails : ContentPageBase<AddTestDetailsForm>
 {
-	public AddTestDetails() => InitializeComponent();
-
 	/// <summary>
 	/// Builds the whole page in code; bindings without an explicit source resolve against the
 	/// BindingContext set on the page, so nothing here works until that context is assigned.
 	/// </summary>
 	private void InitializeComponent()
 	{
-		AddTestDetailsPage = this;
 		SetBinding(BackgroundColorProperty, new Binding("Settings.BgColor", source: AppSettings.Current));
 		NavigationPage.SetHasNavigationBar(this, false);
 
@@ -33,21 +23,21 @@ public partial class AddTestDetails : ContentPage
 
 		var mainGrid = new Grid
 		{
-			RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star), new RowDefinition(GridLength.Auto) },
-			ColumnDefinitions = { new ColumnDefinition(GridLength.Star) }
+			RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Star }, new RowDefinition { Height = GridLength.Auto } },
+			ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } }
 		};
 		mainGrid.Resources = new ResourceDictionary
 		{
 			{ "AttachmentFileToImageSourceConverter", new AttachmentFileToImageSourceConverter() }
 		};
-		AbsoluteLayout.SetLayoutBounds(mainGrid, new Rect(1, 1, 1, 1));
+		AbsoluteLayout.SetLayoutBounds(mainGrid, new Rectangle(1, 1, 1, 1));
 		AbsoluteLayout.SetLayoutFlags(mainGrid, AbsoluteLayoutFlags.All);
 		mainGrid.SetValue(BackgroundColorProperty, FindStaticResource("BorderColor"));
 		mainGrid.GestureRecognizers.Add(CreateSideMenuSwipe());
 
-		var header = new ContentView { BackgroundColor = Colors.White };
+		var header = new ContentView { BackgroundColor = Color.White };
 		header.SetValue(TemplatedView.ControlTemplateProperty, FindStaticResource("BeamHeader"));
-		mainGrid.Add(header, 0, 0);
+		mainGrid.Children.Add(header, 0, 0);
 
 		var scrollView = new ScrollView
 		{
@@ -57,8 +47,8 @@ public partial class AddTestDetails : ContentPage
 
 		var scrollGrid = new Grid
 		{
-			ColumnDefinitions = { new ColumnDefinition(GridLength.Star) },
-			RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star) },
+			ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } },
+			RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Star } },
 			Margin = new Thickness(0)
 		};
 		scrollGrid.GestureRecognizers.Add(CreateSideMenuSwipe());
@@ -67,11 +57,11 @@ public partial class AddTestDetails : ContentPage
 		{
 			RowDefinitions =
 			{
-				new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto),
-				new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto)
+				new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto },
+				new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto }
 			},
 			VerticalOptions = LayoutOptions.FillAndExpand,
-			ColumnDefinitions = { new ColumnDefinition(GridLength.Star) },
+			ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star } },
 			RowSpacing = 5
 		};
 
@@ -85,24 +75,24 @@ public partial class AddTestDetails : ContentPage
 
 		var pickerGrid = new Grid
 		{
-			RowDefinitions = { new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto) },
+			RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto } },
 			Margin = new Thickness(0, 5, 0, 0),
 			RowSpacing = 5,
 			ColumnSpacing = 5,
-			ColumnDefinitions = { new ColumnDefinition(new GridLength(0.5, GridUnitType.Star)), new ColumnDefinition(new GridLength(0.5, GridUnitType.Star)) }
+			ColumnDefinitions = { new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) }, new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) } }
 		};
 
 		var personTypePicker = CreatePicker();
 		personTypePicker.SetBinding(Picker.ItemsSourceProperty, new Binding("PersonTypeList", BindingMode.TwoWay));
 		personTypePicker.ItemDisplayBinding = new Binding("ItemName");
 		personTypePicker.SetBinding(Picker.SelectedItemProperty, new Binding("SelectedPersonTested", BindingMode.TwoWay));
-		pickerGrid.Add(CreatePickerCell(personTypePicker, "IsPersonTypeListVisible"), 0, 0);
+		pickerGrid.Children.Add(CreatePickerCell(personTypePicker, "IsPersonTypeListVisible"), 0, 0);
 
 		var childPicker = CreatePicker();
 		childPicker.SetBinding(Picker.ItemsSourceProperty, new Binding("StudentList", source: AppSettings.Current));
 		childPicker.ItemDisplayBinding = new Binding("ItemName");
 		childPicker.SetBinding(Picker.SelectedItemProperty, new Binding("SelectedChild", BindingMode.TwoWay));
-		pickerGrid.Add(CreatePickerCell(childPicker, "IsChildListVisible"), 1, 0);
+		pickerGrid.Children.Add(CreatePickerCell(childPicker, "IsChildListVisible"), 1, 0);
 
 		personStack.Children.Add(pickerGrid);
 
@@ -110,7 +100,7 @@ public partial class AddTestDetails : ContentPage
 		{
 			Placeholder = "Person Name",
 			FontSize = Device.GetNamedSize(NamedSize.Small, typeof(NoUnderlineEntry)),
-			TextColor = Colors.Gray,
+			TextColor = Color.Gray,
 			IsEnabled = false
 		};
 		personNameEntry.SetBinding(Entry.TextProperty, new Binding("PersonTested"));
@@ -121,11 +111,11 @@ public partial class AddTestDetails : ContentPage
 			Margin = new Thickness(0, 5, 0, 0),
 			HeightRequest = 40,
 			HasShadow = false,
-			BorderColor = Colors.Transparent,
+			BorderColor = Color.Transparent,
 			Content = personNameEntry
 		});
 		personStack.Children.Add(CreateErrorLabel("IsPersonTestedErrorMessageVisible"));
-		formGrid.Add(personStack, 0, 0);
+		formGrid.Children.Add(personStack, 0, 0);
 
 		// Test result
 		var resultStack = new StackLayout
@@ -146,7 +136,7 @@ public partial class AddTestDetails : ContentPage
 		negativeOption.HorizontalOptions = LayoutOptions.CenterAndExpand;
 		resultOptions.Children.Add(negativeOption);
 		resultStack.Children.Add(resultOptions);
-		formGrid.Add(resultStack, 0, 1);
+		formGrid.Children.Add(resultStack, 0, 1);
 
 		// Test date
 		var dateStack = new StackLayout
@@ -164,7 +154,7 @@ public partial class AddTestDetails : ContentPage
 		};
 		var testDatePicker = new DatePicker
 		{
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			VerticalOptions = LayoutOptions.StartAndExpand
 		};
 		testDatePicker.SetBinding(DatePicker.DateProperty, new Binding("TestDate"));
@@ -175,7 +165,7 @@ public partial class AddTestDetails : ContentPage
 			HasShadow = false,
 			Padding = new Thickness(0),
 			IsClippedToBounds = true,
-			BorderColor = Colors.Transparent,
+			BorderColor = Color.Transparent,
 			Content = testDatePicker
 		});
 		dateRow.Children.Add(new CachedImage
@@ -188,7 +178,7 @@ public partial class AddTestDetails : ContentPage
 			HeightRequest = 30
 		});
 		dateStack.Children.Add(dateRow);
-		formGrid.Add(dateStack, 0, 2);
+		formGrid.Children.Add(dateStack, 0, 2);
 
 		// Test location
 		var locationStack = new StackLayout
@@ -199,7 +189,7 @@ public partial class AddTestDetails : ContentPage
 		locationStack.Children.Add(new Label { Text = "Test Location", FontAttributes = FontAttributes.Bold, Margin = new Thickness(0, 0, 0, 5) });
 
 		Frame locationFrame = null;
-		if (DeviceInfo.Platform == DevicePlatform.Android)
+		if (Device.RuntimePlatform == Device.Android)
 		{
 			var androidLocationEntry = new NoUnderlineEntry
 			{
@@ -212,7 +202,7 @@ public partial class AddTestDetails : ContentPage
 			androidLocationEntry.Behaviors.Add(textChangedBehavior);
 			locationFrame = CreateLocationFrame(new Thickness(5, 0, 5, 0), androidLocationEntry);
 		}
-		else if (DeviceInfo.Platform == DevicePlatform.iOS)
+		else if (Device.RuntimePlatform == Device.iOS)
 		{
 			var iosLocationEntry = new Entry
 			{
@@ -227,7 +217,7 @@ public partial class AddTestDetails : ContentPage
 			locationStack.Children.Add(locationFrame);
 		}
 		locationStack.Children.Add(CreateErrorLabel("IsLocationErrorMessageVisible"));
-		formGrid.Add(locationStack, 0, 3);
+		formGrid.Children.Add(locationStack, 0, 3);
 
 		// Upload test result
 		var uploadStack = new StackLayout
@@ -241,7 +231,7 @@ public partial class AddTestDetails : ContentPage
 		{
 			Text = "Select File",
 			Margin = new Thickness(0, 5, 0, 0),
-			TextColor = Colors.White,
+			TextColor = Color.White,
 			HorizontalOptions = LayoutOptions.StartAndExpand,
 			CornerRadius = 5,
 			Padding = new Thickness(10)
@@ -257,17 +247,17 @@ public partial class AddTestDetails : ContentPage
 			SelectionMode = SelectionMode.None,
 			VerticalOptions = LayoutOptions.FillAndExpand,
 			Margin = new Thickness(0, 5, 0, 0),
-			ItemTemplate = new DataTemplate(LoadAttachmentTemplate)
+			ItemTemplate = CreateAttachmentItemTemplate()
 		};
 		attachmentsView.SetValue(BackgroundColorProperty, FindStaticResource("BorderColor"));
 		attachmentsView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("AttachmentFiles", BindingMode.TwoWay));
 		attachmentsView.SetBinding(HeightRequestProperty, new Binding("AttachmentListViewHeight"));
 		uploadStack.Children.Add(attachmentsView);
-		formGrid.Add(uploadStack, 0, 4);
+		formGrid.Children.Add(uploadStack, 0, 4);
 
 		scrollGrid.Children.Add(formGrid);
 		scrollView.Content = scrollGrid;
-		mainGrid.Add(scrollView, 0, 1);
+		mainGrid.Children.Add(scrollView, 0, 1);
 
 		// Footer buttons
 		var buttonStack = new StackLayout
@@ -304,8 +294,8 @@ public partial class AddTestDetails : ContentPage
 		var picker = new Picker
 		{
 			Title = "Select",
-			BackgroundColor = Colors.White,
-			TextColor = Colors.Gray,
+			BackgroundColor = Color.White,
+			TextColor = Color.Gray,
 			VerticalOptions = LayoutOptions.Center,
 			HorizontalOptions = LayoutOptions.FillAndExpand
 		};
@@ -319,7 +309,7 @@ public partial class AddTestDetails : ContentPage
 		{
 			HeightRequest = 40,
 			Margin = new Thickness(0),
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			HorizontalOptions = LayoutOptions.FillAndExpand
 		};
 		// Each picker cell is shown or hidden as a whole, dropdown arrow included, so only one of
@@ -373,7 +363,7 @@ public partial class AddTestDetails : ContentPage
 			Margin = new Thickness(0),
 			HeightRequest = 40,
 			HasShadow = false,
-			BorderColor = Colors.Transparent,
+			BorderColor = Color.Transparent,
 			Content = entry
 		};
 	}
@@ -385,7 +375,7 @@ public partial class AddTestDetails : ContentPage
 			HorizontalOptions = LayoutOptions.StartAndExpand,
 			FontSize = 10,
 			Margin = new Thickness(0, 0, 0, 10),
-			TextColor = Colors.Red
+			TextColor = Color.Red
 		};
 		// Every error label shares one message text and differs only in which flag shows it.
 		label.SetBinding(Label.TextProperty, new Binding("MandatoryFieldErrorMessage"));
@@ -399,7 +389,7 @@ public partial class AddTestDetails : ContentPage
 		{
 			Text = text,
 			HorizontalOptions = LayoutOptions.CenterAndExpand,
-			TextColor = Colors.White,
+			TextColor = Color.White,
 			CornerRadius = 5,
 			Margin = new Thickness(5),
 			Padding = new Thickness(10),

@@ -1,23 +1,12 @@
-using CommunityToolkit.Maui.Converters;
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Core.Extensions;
-using CommunityToolkit.Maui.Core.Primitives;
-using CommunityToolkit.Maui.Views;
-using CommunityToolkit.Maui.Layouts;
-using CommunityToolkit.Maui.Storage;
-using CommunityToolkit.Maui.Alerts;
-using CommunityToolkit.Maui.Behaviors;
-using CommunityToolkit.Maui.Animations;
+using Xamarin.Forms;
 
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
+using FFImageLoading.Forms;
 
-using FFImageLoading.Maui;
+using pelriTia.MobileApp.Forms.UserModules.CovidTest;
 
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest;
 
-public partial class AddTestDetails : ContentPage
+public partial class AddTestDetails : ContentPageBase<AddTestDetailsForm>
 {
     private DataTemplate CreateAttachmentItemTemplate()
     {
@@ -63,18 +52,5 @@ public partial class AddTestDetails : ContentPage
 
             return grid;
         });
-    }
-
-    /// <summary>
-    /// Looks up the key in the page's own resources first, so a page entry overrides an
-    /// application-wide one with the same key; returns null when neither defines it.
-    /// </summary>
-    private object FindStaticResource(string key)
-    {
-        if (Resources != null && Resources.TryGetValue(key, out var value))
-            return value;
-        if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-            return value;
-        return null;
     }
 }

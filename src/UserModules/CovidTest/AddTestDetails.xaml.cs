@@ -1,6 +1,8 @@
+using pelriTia.MobileApp.Forms.UserModules.CovidTest;
+
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest;
 
-public partial class AddTestDetails : ContentPage
+public partial class AddTestDetails : ContentPageBase<AddTestDetailsForm>
 {
 	public AddTestDetails()
 	{

@@ -1,21 +1,18 @@
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
-using Microsoft.Maui;
-using System;
 using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.CovidTest;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest;
 
-public partial class TestDetails : ContentPage
+public partial class TestDetails : ContentPageBase<TestDetailsForm>
 {
     public TestDetails()
     {
 	    InitializeComponent();
 
         // Rows change height when an entry's details are shown or hidden; "ExpandCollapse"
-        // triggers a native refresh so the list re-measures them. The handler is never
-        // unsubscribed here.
-        Microsoft.Maui.Controls.MessagingCenter.Subscribe<string>("", "ExpandCollapse", (arg) =>
+        // has the list re-measure them. The handler is never unsubscribed here.
+        MessagingCenter.Subscribe<string>("", "ExpandCollapse", (arg) =>
         {
             ForceNativeTableUpdate(listview);
         });
@@ -35,13 +32,7 @@ public partial class TestDetails : ContentPage
 
     public void ForceNativeTableUpdate(ListView listView)
     {
-        if (listView.Handler != null)
-        {
-            // Only on Android is the platform view a RecyclerView; elsewhere the cast yields null
-            // and nothing is refreshed.
-            var nativeTable = listView.Handler.PlatformView as AndroidX.RecyclerView.Widget.RecyclerView;
-            var adapter = nativeTable?.GetAdapter();
-            adapter?.NotifyDataSetChanged();
-        }
+        // The Android RecyclerView refresh has no platform here: Xamarin.Forms re-measures the
+        // rows itself.
     }
 }

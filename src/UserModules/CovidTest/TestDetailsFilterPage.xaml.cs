@@ -1,4 +1,4 @@
-using pelriTia.MobileApp.Forms;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.CovidTest;
 

@@ -1,10 +1,11 @@
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.ViewModels.UserModules.Medical;
+using pelriTia.MobileApp.Forms.UserModules.Medical;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Medical;
 
-public partial class MedicalPage : ContentPage
+public partial class MedicalPage : ContentPageBase<MedicalForm>
 {
     /// <summary>
     /// Only the tab whose visibility flag is true shows its section; the other stays in the tree,
@@ -13,9 +14,8 @@ public partial class MedicalPage : ContentPage
     public MedicalPage()
     {
         InitializeComponent();
-        // The view model is set after the tree is built. Bindings without an explicit source pick
-        // it up from the page, so no binding needs to be re-created.
-        BindingContext = new MedicalVM();
+        // The router sets the form after the tree is built. Bindings without an explicit source
+        // pick it up from the page, so no binding needs to be re-created.
     }
 
     private static object FindResource(string key)
@@ -37,14 +37,14 @@ public partial class MedicalPage : ContentPage
             Margin = new Thickness(0, 0, 0, 0),
             RowDefinitions =
             {
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Auto),
-                new RowDefinition(GridLength.Star),
-                new RowDefinition(GridLength.Auto)
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Auto },
+                new RowDefinition { Height = GridLength.Star },
+                new RowDefinition { Height = GridLength.Auto }
             },
             ColumnDefinitions =
             {
-                new ColumnDefinition(GridLength.Star)
+                new ColumnDefinition { Width = GridLength.Star }
             }
         };
         rootGrid.SetValue(VisualElement.BackgroundColorProperty, FindResource("BorderColor"));
@@ -58,7 +58,7 @@ public partial class MedicalPage : ContentPage
         var header = new ContentView
         {
             VerticalOptions = LayoutOptions.StartAndExpand,
-            BackgroundColor = Colors.White
+            BackgroundColor = Color.White
         };
         header.SetValue(TemplatedView.ControlTemplateProperty, FindResource("BeamHeader"));
         Grid.SetRow(header, 0);
@@ -105,14 +105,14 @@ public partial class MedicalPage : ContentPage
             "IsIncidentsVisible",
             "IsIncidentsAndAilmentsNoDataFoundVisibility",
             "IncidantsAndAilmentsDataList",
-            new DataTemplate(LoadIncidentsItemTemplate));
+            CreateMedicalIncidentTemplate());
         contentLayout.Children.Add(incidentsLayout);
 
         var vaccinationLayout = CreateRecordsSection(
             "IsVaccinationVisible",
             "IsVaccinationNoDataFoundVisibility",
             "VaccinationRecordsList",
-            new DataTemplate(LoadVaccinationItemTemplate));
+            CreateVaccinationDataTemplate());
         contentLayout.Children.Add(vaccinationLayout);
 
         rootGrid.Children.Add(contentLayout);
@@ -129,7 +129,7 @@ public partial class MedicalPage : ContentPage
         {
             Text = "Search",
             CornerRadius = 5,
-            TextColor = Colors.White,
+            TextColor = Color.White,
             VerticalOptions = LayoutOptions.EndAndExpand,
             Margin = new Thickness(20, 0, 20, 10),
             HorizontalOptions = LayoutOptions.FillAndExpand
@@ -162,7 +162,7 @@ public partial class MedicalPage : ContentPage
         {
             Text = text,
             FontSize = 16,
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             HorizontalOptions = LayoutOptions.FillAndExpand,
             VerticalOptions = LayoutOptions.Center,
             CornerRadius = 0,
@@ -196,7 +196,7 @@ public partial class MedicalPage : ContentPage
             CornerRadius = 5f,
             HasShadow = false,
             IsClippedToBounds = true,
-            BackgroundColor = Colors.White
+            BackgroundColor = Color.White
         };
         noDataFrame.SetValue(Frame.BorderColorProperty, FindResource("BorderColor"));
 

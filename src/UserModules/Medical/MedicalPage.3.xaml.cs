@@ -1,34 +1,9 @@
-using B2C.Portal.Xamarin.Business.Models.RulesManager;
-using pelriTia.Portal.Xamarin.Business.Models;
-using pelriTia.MobileApp.Handlers;
-using pelriTia.MobileApp.Services;
-using pelriTia.MobileApp.Utility;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Compatibility;
-using Microsoft.Maui.Controls.Xaml;
-using Newtonsoft.Json;
-using System;
-using Grid = Microsoft.Maui.Controls.Grid;
-
-using pelriTia.Common.Framework.Business.Entities;
-using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Helpers;
-using pelriTia.MobileApp.PageModel.UserModules;
-using pelriTia.MobileApp.Services.UserModules;
-using pelriTia.MobileApp.ViewModels.UserModules;
-using pelriTia.Portal.ViewModels;
-using pelriTia.Portal.ViewModels.UserModules;
-using pelriTia.Portal.Xamarin.Business.Models.UserModules;
-using InputKit.Shared.Controls;
-using static pelriTia.Portal.Xamarin.Business.Enums;
-using static pelriTia.MobileApp.Utility.IRefreshView;
-using static pelriTia.Portal.ViewModels.Enums;
-using AdaptiveSizing = pelriTia.MobileApp.Utility.AdaptiveSizing;
-using GridLength = Microsoft.Maui.GridLength;
+using pelriTia.MobileApp.Forms.UserModules.Medical;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Medical
 {
-    public partial class MedicalPage : ContentPage
+    public partial class MedicalPage : ContentPageBase<MedicalForm>
     {
         private DataTemplate CreateMedicalIncidentTemplate()
         {
@@ -43,16 +18,16 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
                     RowSpacing = 5d,
                     RowDefinitions =
                     {
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto)
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto }
                     },
                     ColumnDefinitions =
                     {
-                        new ColumnDefinition(new GridLength(0.5, Microsoft.Maui.GridUnitType.Star)),
-                        new ColumnDefinition(new GridLength(0.5, Microsoft.Maui.GridUnitType.Star))
+                        new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) },
+                        new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) }
                     }
                 };
 
@@ -132,10 +107,10 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
                 {
                     CornerRadius = 5f,
                     HasShadow = false,
-                    Padding = new Microsoft.Maui.Thickness(10d),
+                    Padding = new Thickness(10d),
                     IsClippedToBounds = true,
-                    BackgroundColor = Microsoft.Maui.Graphics.Colors.White,
-                    Margin = new Microsoft.Maui.Thickness(10d, 5d, 10d, 0d)
+                    BackgroundColor = Color.White,
+                    Margin = new Thickness(10d, 5d, 10d, 0d)
                 };
                 // BorderColor is set with SetValue and not assigned to the property. This takes
                 // the untyped resource lookup result directly, and it passes null when the key is
@@ -145,7 +120,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
 
                 // The frame sits inside a StackLayout so that its Margin is kept as spacing
                 // between cards inside the ViewCell.
-                var stack = new Microsoft.Maui.Controls.StackLayout();
+                var stack = new StackLayout();
                 stack.Children.Add(frame);
 
                 return new ViewCell { View = stack };

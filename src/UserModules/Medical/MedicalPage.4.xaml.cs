@@ -1,11 +1,9 @@
-using pelriTia.MobileApp.Forms.MedicalPageModuleSource;
-using pelriTia.MobileApp.Widgets;
-using pelriTia.Portal.ViewModels.LMS;
-using pelriTia.Portal.ViewModels.Medical;
+using pelriTia.MobileApp.Forms.UserModules.Medical;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Medical;
 
-public partial class MedicalPage : ContentPage
+public partial class MedicalPage : ContentPageBase<MedicalForm>
 {
 
     /// <summary>
@@ -28,7 +26,7 @@ public partial class MedicalPage : ContentPage
                 HasShadow = false,
                 BorderColor = (Color)Application.Current.Resources["BorderColor"],
                 IsClippedToBounds = true,
-                BackgroundColor = Colors.White,
+                BackgroundColor = Color.White,
                 Margin = new Thickness(10, 5, 10, 0),
                 Padding = 10
             };

@@ -1,17 +1,9 @@
-using System;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
-
-using pelriTia.Common.Framework;
-using pelriTia.Portal.ViewModels;
-
-using InputKit.Shared.Controls;
-
+using pelriTia.MobileApp.Forms.UserModules.Medical;
+using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Views.UserModules.Medical
 {
-    public partial class MedicalSearchPage : ContentPage
+    public partial class MedicalSearchPage : ContentPageBase<MedicalSearchForm>
     {
         /// <summary>
         /// Builds one card per incident: group name across the top, treatment, then type and date
@@ -27,16 +19,16 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
                     RowSpacing = 5,
                     RowDefinitions =
                     {
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto),
-                        new RowDefinition(GridLength.Auto)
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = GridLength.Auto }
                     },
                     ColumnDefinitions =
                     {
-                        new ColumnDefinition(new GridLength(0.5, GridUnitType.Star)),
-                        new ColumnDefinition(new GridLength(0.5, GridUnitType.Star))
+                        new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) },
+                        new ColumnDefinition { Width = new GridLength(0.5, GridUnitType.Star) }
                     }
                 };
 
@@ -116,9 +108,9 @@ namespace pelriTia.MobileApp.Views.UserModules.Medical
                     CornerRadius = 5,
                     HasShadow = false,
                     Padding = new Thickness(10),
-                    BorderColor = LookupResource("BorderColor") as Color,
+                    BorderColor = (Color)LookupResource("BorderColor"),
                     IsClippedToBounds = true,
-                    BackgroundColor = Colors.White,
+                    BackgroundColor = Color.White,
                     Margin = new Thickness(0),
                     Content = grid
                 };

@@ -1,10 +1,12 @@
-using FFImageLoading.Maui;
+using FFImageLoading.Forms;
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
-using Microsoft.Maui.Controls.Internals;
+using pelriTia.MobileApp.Forms.UserModules.Medical;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace pelriTia.MobileApp.Views.UserModules.Medical;
-public partial class MedicalSearchPage : ContentPage
+public partial class MedicalSearchPage : ContentPageBase<MedicalSearchForm>
 {
 	private MedicalSearchPage conductSearchPage;
 
@@ -38,7 +40,7 @@ public partial class MedicalSearchPage : ContentPage
 		var headerView = new ContentView
 		{
 			ControlTemplate = (ControlTemplate)GetResource("BeamHeader"),
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		rootLayout.Children.Add(headerView);
 
@@ -61,10 +63,10 @@ public partial class MedicalSearchPage : ContentPage
 			CornerRadius = 5,
 			HasShadow = false,
 			Padding = new Thickness(5),
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			VerticalOptions = LayoutOptions.FillAndExpand,
 			HorizontalOptions = LayoutOptions.FillAndExpand,
-			BorderColor = Colors.Transparent
+			BorderColor = Color.Transparent
 		};
 		Grid.SetRow(dateFrame, 0);
 
@@ -109,7 +111,7 @@ public partial class MedicalSearchPage : ContentPage
 		var fromDatePicker = new DatePicker
 		{
 			Style = (Style)GetResource("DatePickerFontStyle"),
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			VerticalOptions = LayoutOptions.Center
 		};
 		fromDatePicker.SetBinding(DatePicker.DateProperty, new Binding("FromDate"));
@@ -134,7 +136,7 @@ public partial class MedicalSearchPage : ContentPage
 		var toDatePicker = new DatePicker
 		{
 			Style = (Style)GetResource("DatePickerFontStyle"),
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			VerticalOptions = LayoutOptions.Center
 		};
 		toDatePicker.SetBinding(DatePicker.DateProperty, new Binding("ToDate"));
@@ -155,7 +157,7 @@ public partial class MedicalSearchPage : ContentPage
 			HorizontalOptions = LayoutOptions.StartAndExpand,
 			FontSize = 10,
 			Margin = new Thickness(5, 0, 0, 0),
-			TextColor = Colors.Red
+			TextColor = Color.Red
 		};
 		Grid.SetRow(dateErrorLabel, 3);
 		Grid.SetColumn(dateErrorLabel, 0);
@@ -181,7 +183,7 @@ public partial class MedicalSearchPage : ContentPage
 		{
 			HeightRequest = 40,
 			Margin = new Thickness(0, 0, 0, 0),
-			BackgroundColor = Colors.White,
+			BackgroundColor = Color.White,
 			HorizontalOptions = LayoutOptions.FillAndExpand
 		};
 		Grid.SetRow(typeGrid, 2);
@@ -190,8 +192,8 @@ public partial class MedicalSearchPage : ContentPage
 		{
 			Title = "Select Type",
 			Style = (Style)GetResource("PickerFontStyle"),
-			BackgroundColor = Colors.White,
-			TextColor = Colors.Gray,
+			BackgroundColor = Color.White,
+			TextColor = Color.Gray,
 			ItemDisplayBinding = new Binding("ItemName"),
 			VerticalOptions = LayoutOptions.Center,
 			HorizontalOptions = LayoutOptions.FillAndExpand
@@ -218,7 +220,7 @@ public partial class MedicalSearchPage : ContentPage
 			VerticalOptions = LayoutOptions.EndAndExpand,
 			VerticalTextAlignment = TextAlignment.Start,
 			FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)),
-			TextColor = Colors.Red
+			TextColor = Color.Red
 		};
 		Grid.SetRow(typeErrorLabel, 3);
 		Grid.SetColumn(typeErrorLabel, 0);
@@ -229,7 +231,7 @@ public partial class MedicalSearchPage : ContentPage
 		var searchButton = new Button
 		{
 			Text = "Search",
-			TextColor = Colors.White,
+			TextColor = Color.White,
 			CornerRadius = 5,
 			Margin = new Thickness(0, 0, 0, 0),
 			HorizontalOptions = LayoutOptions.FillAndExpand
@@ -258,7 +260,7 @@ public partial class MedicalSearchPage : ContentPage
 			HasShadow = false,
 			IsClippedToBounds = true,
 			BorderColor = (Color)GetResource("BorderColor"),
-			BackgroundColor = Colors.White
+			BackgroundColor = Color.White
 		};
 		var noDataLabel = new Label
 		{
@@ -279,7 +281,7 @@ public partial class MedicalSearchPage : ContentPage
 			VerticalOptions = LayoutOptions.FillAndExpand,
 			SeparatorVisibility = SeparatorVisibility.None,
 			Margin = new Thickness(0, 0, 0, 0),
-			ItemTemplate = new DataTemplate(LoadDataTemplate)
+			ItemTemplate = CreateMedicalIncidentTemplate()
 		};
 		incidentsListView.SetBinding(ListView.ItemsSourceProperty, new Binding("IncidantsAndAilmentsDataList", BindingMode.TwoWay));
 		resultsLayout.Children.Add(incidentsListView);

@@ -57,21 +57,9 @@ namespace pelriTia.MobileApp.Forms.UserModules.ChequeReplacement
     public class ChequeReplacementForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.CovidTest
-{
-    public class TestDetailsForm : ViewModelBase { }
-    public class AddTestDetailsForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.Library
 {
     public class LibraryForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.Medical
-{
-    public class MedicalForm : ViewModelBase { }
-    public class MedicalSearchForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
@@ -146,21 +134,9 @@ namespace pelriTia.MobileApp.Views.UserModules.ChequeReplacement
     public class ChequeReplacementPage { }
 }
 
-namespace pelriTia.MobileApp.Views.UserModules.CovidTest
-{
-    public class TestDetails { }
-    public class AddTestDetails { }
-}
-
 namespace pelriTia.MobileApp.Views.UserModules.Library
 {
     public class LibraryPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.Medical
-{
-    public class MedicalPage { }
-    public class MedicalSearchPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
