@@ -66,9 +66,8 @@ namespace pelriTia.MobileApp.Tests
             Do("type \"To Date\" 2026-11-30");
             Assert.Contains("From Date should be less than To Date", Do("tap Search"));
             Do("type \"To Date\" 2026-12-31");
-            var screen = Do("tap Search");
-            Assert.Contains("December 07, 2026", screen);
-            Assert.DoesNotContain("November 16, 2026", screen);
+            Do("tap Search");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("December 07, 2026") && !Phone.Screen.Contains("November 16, 2026")), Phone.Screen);
         }
     }
 }

@@ -37,6 +37,7 @@ namespace pelriTia.MobileApp.Tests
             Do("tap Search");
             Assert.Contains("Please select type", Do("tap Search"));
             Assert.Single(Requests("api/Medical/Incidents"));
+            Assert.True(Phone.WaitUntil(() => ((MedicalForm)CurrentForm).MedicalIncidentsTypeList.Count == 2));
             Do("type \"Select Type\" Illness");
             Do("tap Search");
             Assert.True(Phone.WaitUntil(() => !Phone.Screen.Contains("Sports injury")), Phone.Screen);
@@ -48,6 +49,7 @@ namespace pelriTia.MobileApp.Tests
         {
             Do("open MedicalSearchForm");
             WaitFor<MedicalSearchForm>();
+            Assert.True(Phone.WaitUntil(() => ((MedicalSearchForm)CurrentForm).MedicalIncidentsTypeList.Count == 2));
             Do("type \"Select Type\" Illness");
             Do("tap Search");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- Fever | Treatment :  | Type : Illness")), Phone.Screen);
