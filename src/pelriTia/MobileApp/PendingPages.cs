@@ -25,18 +25,6 @@ namespace pelriTia.MobileApp.Forms
     public class KGInformationforKGForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.CovidTest
-{
-    public class TestDetailsForm : ViewModelBase { }
-    public class AddTestDetailsForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Forms.UserModules.Medical
-{
-    public class MedicalForm : ViewModelBase { }
-    public class MedicalSearchForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.Registration
 {
     public class RegistrationForm : ViewModelBase { }
@@ -65,18 +53,6 @@ namespace pelriTia.MobileApp.Views
     public class KGFamilySummaryPage { }
     public class KGGeneralInformationPage { }
     public class KGInformationforKGPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.CovidTest
-{
-    public class TestDetails { }
-    public class AddTestDetails { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.Medical
-{
-    public class MedicalPage { }
-    public class MedicalSearchPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.Registration
