@@ -1,17 +1,11 @@
-using pelriTia.Portal.ViewModels;
-using pelriTia.Common.Framework.Constants;
-using pelriTia.Common.Framework.Extensions;
-using pelriTia.MobileApp.Extensions;
-using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Models;
-
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
+using pelriTia.MobileApp.Forms.UserModules.Registration;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.UserModules.Registration
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class AddNewChildPage : ContentPage
+    public partial class AddNewChildPage : ContentPageBase<AddNewChildForm>
     {
         /// <summary>
         /// Neither this constructor nor the XAML sets BindingContext, so the Update buttons and

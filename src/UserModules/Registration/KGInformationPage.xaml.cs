@@ -1,13 +1,11 @@
 using System.Runtime.CompilerServices;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
-using Microsoft.Maui.Controls.Xaml;
-using pelriTia.MobileApp.Forms;
-using Microsoft.Maui.Controls.Shapes;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using pelriTia.MobileApp.Forms.UserModules.Registration;
 
 namespace pelriTia.MobileApp.Views.UserModules.Registration
 {
-    public partial class KGInformationPage : global::Microsoft.Maui.Controls.ContentPage
+    public partial class KGInformationPage : ContentPageBase<KGInformationForm>
     {
         public KGInformationPage()
         {

@@ -1,6 +1,9 @@
+using pelriTia.MobileApp.Forms.UserModules.Registration;
+using Xamarin.Forms;
+
 namespace pelriTia.MobileApp.Views.UserModules.Registration;
 
-public partial class UpdateFamilyDetailsPage : ContentPage
+public partial class UpdateFamilyDetailsPage : ContentPageBase<UpdateFamilyDetailsForm>
 {
     public UpdateFamilyDetailsPage()
     {

@@ -29,21 +29,7 @@ namespace pelriTia.MobileApp.Forms
     public class TopupHistoryForm : ViewModelBase { }
     public class CertificatesForm : ViewModelBase { }
     public class TeacherEvaluationForm : ViewModelBase { }
-    public class FatherDetailsForm : ViewModelBase { }
-    public class MotherDetailsForm : ViewModelBase { }
-    public class GeneralDetailsForm : ViewModelBase { }
-    public class FatherAttachmentsForm : ViewModelBase { }
-    public class MotherAttachmentsForm : ViewModelBase { }
-    public class AddNewChildGeneralForm : ViewModelBase { }
-    public class AddNewChildAcademicsForm : ViewModelBase { }
-    public class AddNewChildTransportForm : ViewModelBase { }
-    public class AddNewChildMedicalForm : ViewModelBase { }
-    public class AddNewChildOtherForm : ViewModelBase { }
-    public class AddNewChildAttachmentsForm : ViewModelBase { }
     public class RequestForReregisterForm : ViewModelBase { }
-    public class KGFamilySummaryForm : ViewModelBase { }
-    public class KGGeneralInformationForm : ViewModelBase { }
-    public class KGInformationforKGForm : ViewModelBase { }
     public class DigitalPassForm : ViewModelBase { }
 }
 
@@ -87,9 +73,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.QuickPayment
 namespace pelriTia.MobileApp.Forms.UserModules.Registration
 {
     public class RegistrationForm : ViewModelBase { }
-    public class UpdateFamilyDetailsForm : ViewModelBase { }
-    public class AddNewChildForm : ViewModelBase { }
-    public class KGInformationForm : ViewModelBase { }
 }
 
 namespace pelriTia.MobileApp.Forms.UserModules.Resources
@@ -118,21 +101,7 @@ namespace pelriTia.MobileApp.Views
     public class PortalTopupHistoryPage { }
     public class CertificatesPage { }
     public class TeacherEvaluationPage { }
-    public class FatherDetailsPage { }
-    public class MotherDetailsPage { }
-    public class GeneralDetailsPage { }
-    public class FatherAttachmentsPage { }
-    public class MotherAttachmentsPage { }
-    public class AddNewChildGeneralPage { }
-    public class AddNewChildAcademicsPage { }
-    public class AddNewChildTransportPage { }
-    public class AddNewChildMedicalPage { }
-    public class AddNewChildOtherPage { }
-    public class AddNewChildAttachmentsPage { }
     public class RequestForReregisterPage { }
-    public class KGFamilySummaryPage { }
-    public class KGGeneralInformationPage { }
-    public class KGInformationforKGPage { }
     public class DigitalPassPage { }
 }
 
@@ -176,9 +145,6 @@ namespace pelriTia.MobileApp.Views.UserModules.QuickPayment
 namespace pelriTia.MobileApp.Views.UserModules.Registration
 {
     public class RegistrationPage { }
-    public class UpdateFamilyDetailsPage { }
-    public class AddNewChildPage { }
-    public class KGInformationPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources
