@@ -1,8 +1,10 @@
-using CommunityToolkit.Maui.Views;
+using System;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 
 namespace pelriTia.MobileApp.Views.PopUpViews;
 
-public partial class RegistrationInstructionPopup
+public partial class RegistrationInstructionPopup : PopupPage
 {
 	public RegistrationInstructionPopup()
 	{
@@ -12,8 +14,8 @@ public partial class RegistrationInstructionPopup
     /// <summary>
     /// Only way to dismiss, since tapping outside is disabled.
     /// </summary>
-    private void MenuClosedClick(object? sender, EventArgs eventArgs)
+    private void MenuClosedClick(object sender, EventArgs eventArgs)
     {
-        this.Close();
+        PopupNavigation.Instance.RemovePageAsync(this);
     }
 }

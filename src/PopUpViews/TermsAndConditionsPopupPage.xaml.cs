@@ -2,7 +2,7 @@
 namespace pelriTia.MobileApp.Views.PopUpViews;
 
 public partial class TermsAndConditionsPopupPage : 
-    global::CommunityToolkit.Maui.Views.Popup
+    global::Rg.Plugins.Popup.Pages.PopupPage
 {
     public TermsAndConditionsPopupPage()
     {

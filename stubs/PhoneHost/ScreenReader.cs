@@ -295,7 +295,8 @@ namespace PhoneHost
                         string name = NameOf(checkBox, "checkbox");
                         item.Line = name + ": " + (checkBox.IsChecked ? "[x]" : "[ ]");
                         AddNames(item, checkBox, name);
-                        item.Tap = () =>
+                        // An input-transparent box leaves the tap to the view around it.
+                        item.Tap = checkBox.InputTransparent ? null : () =>
                         {
                             if (!checkBox.IsEnabled)
                             {

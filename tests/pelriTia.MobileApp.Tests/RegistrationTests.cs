@@ -15,8 +15,60 @@ namespace pelriTia.MobileApp.Tests
               { ""when"": { ""part"": ""ChildGeneral"" }, ""answer"": [ { ""Name"": ""FirstName"", ""Caption"": ""Child Name"", ""Value"": """", ""IsRequired"": true } ] },
               { ""answer"": [] } ]");
             Answer("api/Registration/SavePart", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Saved."" } } ]");
+            Answer("api/Registration/Registration", @"[ { ""when"": { ""userRefId"": ""501"" }, ""answer"": {
+                ""ShowRegistrationFees"": true, ""ShowTransportationDeposit"": true, ""RegistrationInstructions"": ""Pay before January."",
+                ""ExistingStudents"": [
+                  { ""StudentId"": ""101"", ""StudentName"": ""Sara Ahmed"", ""ClassName"": ""5A"", ""GradeName"": ""Grade 5"", ""CurrentYearFeesAmount"": 1500,
+                    ""TransportationFeeMessage"": ""Bus deposit"", ""TransportationFees"": 500, ""IsPaid"": true, ""ReceiptNumber"": ""R-1"" },
+                  { ""StudentId"": ""102"", ""StudentName"": ""Omar Ahmed"", ""ClassName"": ""3B"", ""GradeName"": ""Grade 3"", ""CurrentYearFeesAmount"": 1200,
+                    ""ReRegistrationMessage"": ""Re-register Omar"" } ],
+                ""NextYearStudents"": [ { ""StudentId"": ""101"", ""StudentName"": ""Sara Ahmed (next year)"", ""NextGradeName"": ""Grade 6"", ""FeesAmount"": 2000 } ],
+                ""NewStudents"": [ { ""StudentId"": ""N-1"", ""StudentName"": ""Layla Ahmed"", ""NextGradeName"": ""KG 1"", ""FeesAmount"": 2500 } ] } } ]");
+            Answer("api/Registration/SaveChoice", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Choice saved."" } } ]");
             LogIn();
             WaitFor<HomeForm>();
+        }
+
+        void OpenRegistration()
+        {
+            Do("open RegistrationForm");
+            WaitFor<RegistrationForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Omar Ahmed")), Phone.Screen);
+        }
+
+        [Fact]
+        public void TheRegistrationListsTheChildrenWithTheirFeesAndPostsAReRegistrationChoice()
+        {
+            OpenRegistration();
+            Do("tap Omar Ahmed");
+            Assert.Contains("Registration Fees : 1200", Phone.Screen);
+            Do("tap ReRegistrationCheckBoxChecked");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Choice saved.")), Phone.Screen);
+            var request = Requests("api/Registration/SaveChoice").Single();
+            Assert.Equal(new[] { "102", "ReRegistration", "true" }, new[] { "studentId", "choice", "selected" }.Select(k => request.Query[k]));
+            Do("tap OK");
+            Assert.True(Phone.WaitUntil(() => Requests("api/Registration/Registration").Count == 2));
+
+            Do("tap Next Year");
+            Assert.Contains("Pay before January.", Phone.Screen);
+            Do("back");
+            Do("tap Sara Ahmed (next year)");
+            Assert.Contains("Next Grade : Grade 6", Phone.Screen);
+            Assert.Contains("Registration Fees : 2000", Phone.Screen);
+            Do("tap New");
+            Assert.Contains("Layla Ahmed", Phone.Screen);
+        }
+
+        [Fact]
+        public void APaidChildsChoiceStaysAndItsReceiptOpens()
+        {
+            OpenRegistration();
+            Do("tap Sara Ahmed");
+            Do("tap TransportationFeeCheckBoxChecked");
+            Assert.Empty(Requests("api/Registration/SaveChoice"));
+            Do("tap View Receipt");
+            Assert.True(Phone.WaitUntil(() => Requests("api/OnlinePayment/TaxReceipt").Count == 1));
+            Assert.Equal("R-1", Requests("api/OnlinePayment/TaxReceipt")[0].Query["orderId"]);
         }
 
         [Fact]

@@ -1,70 +1,46 @@
 using System;
+using System.Reactive.Linq;
+using FFImageLoading.Forms;
+using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Helpers.ApplicationDatabase;
-using pelriTia.MobileApp.Helpers.Constant;
-using pelriTia.MobileApp.Helpers.OfflineDatabase;
-using pelriTia.MobileApp.Resx;
-using pelriTia.Portal.ViewModels;
-using pelriTia.Portal.ViewModels.UserModule.ParentModule;
-using pelriTia.Portal.ViewModels.UserModule.ParentModule.PaymentModule;
-using pelriTia.Portal.ViewModels.UserModule.ParentModule.RegistrationFeesModule;
-using CommunityToolkit.Maui.Alerts;
-using pelriTia.Common.Framework.Exceptions;
 using pelriTia.MobileApp.Helpers;
-using pelriTia.Portal.ViewModels.UserModule.InitializationModule;
-using FFImageLoading.Maui;
-using CheckBox = InputKit.Shared.Controls.CheckBox;
+using pelriTia.MobileApp.Forms.UserModules.Registration;
+using Xamarin.Forms;
+using CheckBox = Xamarin.Forms.CheckBox;
 
 namespace pelriTia.MobileApp.Views.UserModules.Registration;
 
 public partial class RegistrationPage
 {
-    public RegistrationPageViewModel RegistrationPageViewModel { get; set; }
+    /// <summary>The page's Form, which the router gives it.</summary>
+    public RegistrationForm RegistrationPageViewModel => ViewModel;
 
     public RegistrationPage()
     {
-        BindingContext = new RegistrationPageViewModel();
-        // The property and BindingContext refer to the same instance, so command assignments below
-        // are visible to XAML bindings.
-        RegistrationPageViewModel = (RegistrationPageViewModel)BindingContext;
+        InitializeComponent();
+        existingListview.ItemTemplate = new DataTemplate(LoadRegistrationItemTemplate);
+        newListview.ItemTemplate = new DataTemplate(CreateNewListItemCell);
+    }
+
+    protected override void ViewModelBound(RegistrationForm viewModel)
+    {
 
         RegistrationPageViewModel.RefreshRegistrationCommand = new Command(async () =>
         {
 
             try
             {
-                // The online query result and the locally stored student summary are both awaited
-                // before the save, so a failure in either goes to the catch block and the current
-                // page stays as it is.
-                var refreshRegistrationPageViewModel = InitializationViewModel.SaveRegistraionPageToAppDatabase(
-                    registrationPageViewModel: await NetworkManager.RunQueryOnline<RegistrationPageViewModel>(
-                        query: null,
-                        queryType: QueryType.GetRegistration_All,
-                        headers: NetworkManager.QueryHeaders,
-                        parameters: new RegistrationPageRequestViewModel
-                        {
-                            ShowAllPreSchoolPickUpData = true
-                        }),
-                    studentSummaryResultWithIDs: await AppDatabase.GetEntry<StudentSummaryResultWithIDs>(
-                        query: "Where StudentId='1616212_1616212' ",
-                        queryType: QueryType.Read,
-                        whereClause: null, parameters: null));
-
-                // This flag is set on the saved view model after the save returns and before the
-                // page is recreated.
-                refreshRegistrationPageViewModel.ForceRefresh = true;
-                // The page is rebuilt and set as the new MainPage, so the constructor and bindings
-                // run again against the freshly saved registration data rather than patching the
-                // current view.
-                App.Current.MainPage = new AppShellNavigationPage(new RegistrationPage());
+                // The page is rebuilt on the router with a new form, which loads the registration
+                // afresh, in place of this one.
+                var hostScreen = RegistrationPageViewModel.HostScreen;
+                await hostScreen.Router.NavigateBack.Execute();
+                await hostScreen.Router.Navigate.Execute(new RegistrationForm(hostScreen));
 
             }
             catch (Exception exception)
             {
-                // Errors are logged, reported and shown as an alert; the page is not replaced on
-                // failure.
-                AppExceptionManager.HandleException(exception: exception, isLogged: true, isNotified: true,
-                    showType: AppExceptionManager.ShowType.ShowAlert);
+                // Errors are shown as an alert; the page is not replaced on failure.
+                await HelperMethods.DisplayException(exception, RegistrationPageViewModel.PageTitle);
             }
         });
 
@@ -133,9 +109,15 @@ public partial class RegistrationPage
         RegistrationPageViewModel.SubscribeToAllegroEventsSignedConsentCommand = new Command(async() =>
             await SubscribeToAllegroEventsSignedConsentClick());
 
-        // Every command is assigned before InitializeComponent so that the XAML bindings already
-        // find them when the page loads.
-        InitializeComponent();
+        // The cards' own commands (this year's list) go to the same handlers.
+        RegistrationPageViewModel.ExpandCollapseClickCommand = new Command((object item) =>
+            ExpandCollapseButtonClick(item));
+        RegistrationPageViewModel.CurrentYearCheckboxClickCommand = new Command((object item) =>
+            CheckboxClick(item));
+        RegistrationPageViewModel.CurrentYearReregCheckboxClickCommand = new Command((object item) =>
+            CheckboxClick(item, IsReregistration: true));
+        RegistrationPageViewModel.PayNowCommandCurrentYear = new Command(() =>
+            PayNowClick());
     }
 
     #region Events
@@ -327,9 +309,9 @@ public partial class RegistrationPage
         {
             HasShadow = false,
             Padding = new Thickness(7),
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             HorizontalOptions = LayoutOptions.StartAndExpand,
-            BorderColor = Color.FromArgb("#E8E8E8"),
+            BorderColor = Color.FromHex("#E8E8E8"),
             Content = uploadPictureButtonLayout
         };
 
@@ -377,7 +359,7 @@ public partial class RegistrationPage
             Text = "Pay Now",
             FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Button)),
             FontAttributes = FontAttributes.Bold,
-            TextColor = Colors.White,
+            TextColor = Color.White,
             VerticalOptions = LayoutOptions.Center,
             HorizontalOptions = LayoutOptions.Start,
             CornerRadius = 6,
@@ -396,10 +378,10 @@ public partial class RegistrationPage
 
         var payNowStates = new VisualStateGroup { Name = "CommonStates2" };
         var normalState = new VisualState { Name = "Normal2" };
-        normalState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Colors.White });
+        normalState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Color.White });
         payNowStates.States.Add(normalState);
         var disabledState = new VisualState { Name = "Disabled2" };
-        disabledState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Color.FromArgb("#E8E8E8") });
+        disabledState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Color.FromHex("#E8E8E8") });
         payNowStates.States.Add(disabledState);
         VisualStateManager.GetVisualStateGroups(payNowButton).Add(payNowStates);
 
@@ -415,7 +397,7 @@ public partial class RegistrationPage
         var viewReceiptLabel = new Label
         {
             Text = "View Receipt",
-            TextColor = Colors.Blue,
+            TextColor = Color.Blue,
             Margin = new Thickness(0, 5, 0, 0),
             TextDecorations = TextDecorations.Underline,
             HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -497,10 +479,12 @@ public partial class RegistrationPage
             HeightRequest = 30,
             WidthRequest = 25,
             InputTransparent = true,
+            // Named by the choice it shows, so that the phone tells the two boxes apart.
+            AutomationId = checkedPath,
             Scale = 0.8,
             Margin = new Thickness(0, 0, 0, 0)
         };
-        checkBox.SetBinding(CheckBox.IsDisabledProperty, disabledPath);
+        checkBox.SetBinding(CheckBox.IsEnabledProperty, new Binding(disabledPath, converter: new ReverseBoolValueConverter()));
         checkBox.SetBinding(CheckBox.IsCheckedProperty, checkedPath);
         checkBox.SetBinding(CheckBox.ColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
         return checkBox;

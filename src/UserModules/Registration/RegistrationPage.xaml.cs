@@ -1,41 +1,15 @@
-using CommunityToolkit.Maui.Views;
-using FFImageLoading.Maui;
-using pelriTia.MobileApp.Common;
-using pelriTia.MobileApp.Extensions;
+using FFImageLoading.Forms;
+using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.ViewModels.UserModules.Attendance;
-using pelriTia.MobileApp.ViewModels.UserModules.Registration;
-using pelriTia.Portal.ViewModels.UserModules.Attendance;
-using pelriTia.Portal.ViewModels.UserModules.Registration;
-using Microsoft.Maui;
-using Microsoft.Maui.Controls;
-using Microsoft.Maui.Graphics;
-using System;
+using pelriTia.MobileApp.Forms.UserModules.Registration;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views.UserModules.Registration;
 
-[Microsoft.Maui.Controls.Xaml.XamlCompilation(Microsoft.Maui.Controls.Xaml.XamlCompilationOptions.Compile)]
-public partial class RegistrationPage : ContentPage
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class RegistrationPage : ContentPageBase<RegistrationForm>
 {
-	public RegistrationPage()
-	{
-		InitializeComponent();
-        // Runs each time a view model is assigned; a null context is skipped because the cast
-        // below would otherwise yield null and throw on member access.
-        this.BindingContextChanged += (se, ev) => {
-            if (this.BindingContext == null)
-                return;
-
-            // Any property name left pending on the view model is cleared once the page picks up
-            // the new context, so it is not carried into this binding.
-            var propertyName = (this.BindingContext as RegistrationViewModel).PropertyChangedPropertyName;
-            if (propertyName != null)
-            {
-                (this.BindingContext as RegistrationViewModel).PropertyChangedPropertyName = null;
-            }
-        };
-    }
-
     /// <summary>
     /// Page resources are checked before application resources, so a key defined on the page
     /// overrides the app-wide one. Returns null when neither has the key, and the callers' "as
@@ -88,21 +62,23 @@ public partial class RegistrationPage : ContentPage
     /// container. The command there decides the new state, and the box only mirrors the item's
     /// checked and disabled flags.
     /// </summary>
-    private InputKit.Shared.Controls.CheckBox CreateFeeCheckBox(string disabledPath, string checkedPath)
+    private CheckBox CreateFeeCheckBox(string disabledPath, string checkedPath)
     {
-        var checkBox = new InputKit.Shared.Controls.CheckBox
+        var checkBox = new CheckBox
         {
             HorizontalOptions = LayoutOptions.StartAndExpand,
             VerticalOptions = LayoutOptions.CenterAndExpand,
             HeightRequest = 30,
             WidthRequest = 25,
             InputTransparent = true,
+            // Named by the choice it shows, so that the phone tells the two boxes apart.
+            AutomationId = checkedPath,
             Scale = 0.8,
             Margin = new Thickness(0, 0, 0, 0)
         };
-        checkBox.SetBinding(InputKit.Shared.Controls.CheckBox.IsDisabledProperty, disabledPath);
-        checkBox.SetBinding(InputKit.Shared.Controls.CheckBox.IsCheckedProperty, checkedPath);
-        checkBox.SetBinding(InputKit.Shared.Controls.CheckBox.ColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
+        checkBox.SetBinding(CheckBox.IsEnabledProperty, new Binding(disabledPath, converter: new ReverseBoolValueConverter()));
+        checkBox.SetBinding(CheckBox.IsCheckedProperty, checkedPath);
+        checkBox.SetBinding(CheckBox.ColorProperty, new Binding("Settings.ThemeColor", source: AppSettings.Current));
         return checkBox;
     }
 
@@ -245,9 +221,9 @@ public partial class RegistrationPage : ContentPage
         {
             HasShadow = false,
             Padding = new Thickness(7),
-            BackgroundColor = Colors.White,
+            BackgroundColor = Color.White,
             HorizontalOptions = LayoutOptions.StartAndExpand,
-            BorderColor = Color.FromArgb("#E8E8E8")
+            BorderColor = Color.FromHex("#E8E8E8")
         };
 
         var uploadButton = new StackLayout
@@ -266,9 +242,9 @@ public partial class RegistrationPage : ContentPage
             VerticalOptions = LayoutOptions.CenterAndExpand,
             WidthRequest = 12,
             HeightRequest = 12,
-            Aspect = Microsoft.Maui.Aspect.AspectFit,
+            Aspect = Aspect.AspectFit,
             DownsampleToViewSize = true,
-            Source = Microsoft.Maui.Controls.ImageSource.FromFile("attachment_icon.png")
+            Source = ImageSource.FromFile("attachment_icon.png")
         };
         uploadButton.Children.Add(attachmentImage);
 
@@ -331,7 +307,7 @@ public partial class RegistrationPage : ContentPage
             Text = "Pay Now",
             FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Button)),
             FontAttributes = FontAttributes.Bold,
-            TextColor = Colors.White,
+            TextColor = Color.White,
             VerticalOptions = LayoutOptions.Center,
             HorizontalOptions = LayoutOptions.Start,
             CornerRadius = 6,
@@ -354,11 +330,11 @@ public partial class RegistrationPage : ContentPage
         // names.
         var commonStates = new VisualStateGroup { Name = "CommonStates1" };
         var normalState = new VisualState { Name = "Normal1" };
-        normalState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Colors.White });
+        normalState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Color.White });
         commonStates.States.Add(normalState);
         var disabledState = new VisualState { Name = "Disabled1" };
         // The disabled text color matches the light border gray used on the upload frame.
-        disabledState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Color.FromArgb("#E8E8E8") });
+        disabledState.Setters.Add(new Setter { Property = Button.TextColorProperty, Value = Color.FromHex("#E8E8E8") });
         commonStates.States.Add(disabledState);
         VisualStateManager.GetVisualStateGroups(payNowButton).Add(commonStates);
 
@@ -369,7 +345,7 @@ public partial class RegistrationPage : ContentPage
         var receiptLabel = new Label
         {
             Text = "View Receipt",
-            TextColor = Colors.Blue,
+            TextColor = Color.Blue,
             TextDecorations = TextDecorations.Underline,
             HorizontalOptions = LayoutOptions.StartAndExpand,
             Style = FindStaticResource("DescriptionLabelStyle") as Style,

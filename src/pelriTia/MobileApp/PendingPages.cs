@@ -70,11 +70,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.QuickPayment
     public class QuickPaymentForm : ViewModelBase { }
 }
 
-namespace pelriTia.MobileApp.Forms.UserModules.Registration
-{
-    public class RegistrationForm : ViewModelBase { }
-}
-
 namespace pelriTia.MobileApp.Forms.UserModules.Resources
 {
     public class TeacherResourcesForm : ViewModelBase { }
@@ -140,11 +135,6 @@ namespace pelriTia.MobileApp.Views.UserModules.MiscellaneousPayment
 namespace pelriTia.MobileApp.Views.UserModules.QuickPayment
 {
     public class QuickPaymentPage { }
-}
-
-namespace pelriTia.MobileApp.Views.UserModules.Registration
-{
-    public class RegistrationPage { }
 }
 
 namespace pelriTia.MobileApp.Views.UserModules.Resources
