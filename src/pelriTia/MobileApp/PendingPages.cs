@@ -29,7 +29,6 @@ namespace pelriTia.MobileApp.Forms
     public class TopupHistoryForm : ViewModelBase { }
     public class CertificatesForm : ViewModelBase { }
     public class TeacherEvaluationForm : ViewModelBase { }
-    public class RequestForReregisterForm : ViewModelBase { }
     public class DigitalPassForm : ViewModelBase { }
 }
 
@@ -96,7 +95,6 @@ namespace pelriTia.MobileApp.Views
     public class PortalTopupHistoryPage { }
     public class CertificatesPage { }
     public class TeacherEvaluationPage { }
-    public class RequestForReregisterPage { }
     public class DigitalPassPage { }
 }
 
