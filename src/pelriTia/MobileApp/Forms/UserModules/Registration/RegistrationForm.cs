@@ -22,7 +22,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Registration
         bool _verifiedSuccessfuly;
         bool _showRegistrationFees;
         bool _showTransportationDeposit;
-        string _propertyChangedPropertyName;
         string _registrationInstructions;
         string _termsConditionMessage;
         bool _isChangeButtonVisible;
@@ -256,11 +255,6 @@ namespace pelriTia.MobileApp.Forms.UserModules.Registration
             set => this.RaiseAndSetIfChanged(ref _showTransportationDeposit, value);
         }
 
-        public string PropertyChangedPropertyName
-        {
-            get => _propertyChangedPropertyName;
-            set => this.RaiseAndSetIfChanged(ref _propertyChangedPropertyName, value);
-        }
 
         public string RegistrationInstructions
         {
