@@ -11,14 +11,8 @@ using pelriTia.MobileApp.CustomRenderers;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DataCollectionPage : ContentPageBase<Forms.DataCollectionForm>
     {
-        public DataCollectionPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds one question card; every input control for every field type is created, and the
         /// FieldTypeId binding through QuestionTypeConverter decides which one is visible, so one
@@ -219,10 +213,10 @@ namespace pelriTia.MobileApp.Views
             dateLayout.Children.Add(dateUnderline);
             fieldLayout.Children.Add(dateLayout);
 
-            // Two attachment lists are built, one for file fields and one for image fields, each
-            // with its own item template; only the one matching FieldTypeId is shown.
-            fieldLayout.Children.Add(CreateAttachmentListView("6", LoadAttachmentItemTemplate));
-            fieldLayout.Children.Add(CreateAttachmentListView("8", LoadImageItemTemplate));
+            // Two attachment lists are built, one for file fields and one for image fields, with
+            // the attachment row template; only the one matching FieldTypeId is shown.
+            fieldLayout.Children.Add(CreateAttachmentListView("6", CreateAttachmentItemTemplate().CreateContent));
+            fieldLayout.Children.Add(CreateAttachmentListView("8", CreateAttachmentItemTemplate().CreateContent));
 
             var fieldFrame = new Frame
             {

@@ -7,13 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DataCollectionPage : ContentPageBase<DataCollectionForm>
     {   
-        public DataCollectionPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the row template for the attachment list. Each row is a two-column grid: the

@@ -5,7 +5,6 @@ namespace pelriTia.MobileApp.Views
     using pelriTia.MobileApp.Behaviours;
     using pelriTia.MobileApp.Helpers;
     using pelriTia.MobileApp.Forms;
-    using pelriTia.MobileApp.Localization;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
@@ -13,9 +12,10 @@ namespace pelriTia.MobileApp.Views
     /// Data Collection Page.
     /// </summary>
     /// <seealso cref="ContentPageBase{DataCollectionForm}" />
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DataCollectionPage : ContentPageBase<DataCollectionForm>
     {
+        private DataCollectionPage dataCollectionPage;
+
         /// <summary>
         /// Builds the page in code. Header and no-data notice toggle on NoRecordVisibility, so
         /// exactly one shows; the student line hides via StudentName.
@@ -161,7 +161,7 @@ namespace pelriTia.MobileApp.Views
                 BackgroundColor = (Color)Application.Current.Resources["ListViewBackgroundColor"]
             };
             fieldsStack.SetBinding(BindableLayout.ItemsSourceProperty, "DataCollectionFieldList");
-            BindableLayout.SetItemTemplate(fieldsStack, new DataTemplate(CreateFieldTemplate));
+            BindableLayout.SetItemTemplate(fieldsStack, new DataTemplate(LoadFieldTemplate));
 
             var fieldsScroll = new ScrollView { Content = fieldsStack };
             mainStack.Children.Add(fieldsScroll);

@@ -1,6 +1,5 @@
 using pelriTia.MobileApp.Behaviours;
 using pelriTia.MobileApp.Forms;
-using pelriTia.MobileApp.Forms.Localization;
 using LabelHtml.Forms.Plugin.Abstractions;
 using System;
 using Xamarin.Forms;
@@ -8,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SurveyPage
     {
-        public SurveyPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateQuestionTemplate()
         {
             // One card per question; every answer input is built and only the one matching the
@@ -59,12 +52,12 @@ namespace pelriTia.MobileApp.Views
                 var typeTwoAnswers = new StackLayout { Orientation = StackOrientation.Vertical };
                 typeTwoAnswers.SetBinding(BindableLayout.ItemsSourceProperty, "SurveyAnswerList");
                 typeTwoAnswers.SetBinding(VisualElement.IsVisibleProperty, QuestionTypeBinding("2"));
-                BindableLayout.SetItemTemplate(typeTwoAnswers, CreateQuestionTypeTwoAnswerTemplate());
+                BindableLayout.SetItemTemplate(typeTwoAnswers, new DataTemplate(LoadDataTemplate));
 
                 var typeThreeAnswers = new StackLayout();
                 typeThreeAnswers.SetBinding(BindableLayout.ItemsSourceProperty, "SurveyAnswerList");
                 typeThreeAnswers.SetBinding(VisualElement.IsVisibleProperty, QuestionTypeBinding("3"));
-                BindableLayout.SetItemTemplate(typeThreeAnswers, CreateQuestionTypeThreeAnswerTemplate());
+                BindableLayout.SetItemTemplate(typeThreeAnswers, new DataTemplate(LoadAnswerTemplate));
 
                 var trueFalseLayout = new StackLayout { Orientation = StackOrientation.Vertical };
                 trueFalseLayout.SetBinding(VisualElement.IsVisibleProperty, QuestionTypeBinding("4"));

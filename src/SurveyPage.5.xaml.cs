@@ -7,17 +7,16 @@ using Xamarin.Forms.Xaml;
 
 namespace pelriTia.MobileApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SurveyPage : ContentPageBase<SurveyForm>
     {
         public SurveyPage()
         {
             InitializeComponent();
-            // Each survey row is built in code rather than XAML so iOS and Android can get
-            // different row layouts from one template.
-            SurveyQuestions.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            // Each question card is built in code, with the input of its type.
+            BindableLayout.SetItemTemplate(SurveyQuestions, CreateQuestionTemplate());
         }
 
+        // One answer of a one-choice question; iOS and Android get different row layouts.
         object LoadDataTemplate()
         {
             var rootLayout = new StackLayout()
@@ -46,7 +45,7 @@ namespace pelriTia.MobileApp.Views
             // The whole option is passed as the parameter so the command knows which answer was
             // chosen; the converter decides what the CheckedChanged event contributes.
             radioBehavior.SetBinding(pelriTia.MobileApp.Behaviours.EventToCommandBehavior.CommandParameterProperty, new Binding("."));
-            radioBehavior.Converter = (pelriTia.MobileApp.Library.FormValidation.RadioChangedConverter)Application.Current.Resources["RadioChangedConverter"];
+            radioBehavior.Converter = (pelriTia.MobileApp.Behaviours.RadioChangedConverter)Application.Current.Resources["RadioChangedConverter"];
             RadioBtn.Behaviors.Add(radioBehavior);
 
             // On iOS the text sits inside the radio button, so a horizontal scroll view keeps long
@@ -78,7 +77,7 @@ namespace pelriTia.MobileApp.Views
             };
             androidRadioBehavior.SetBinding(pelriTia.MobileApp.Behaviours.EventToCommandBehavior.CommandProperty, new Binding("BindingContext.RadioChangeCommand", source: surveyPage));
             androidRadioBehavior.SetBinding(pelriTia.MobileApp.Behaviours.EventToCommandBehavior.CommandParameterProperty, new Binding("."));
-            androidRadioBehavior.Converter = (pelriTia.MobileApp.Library.FormValidation.RadioChangedConverter)Application.Current.Resources["RadioChangedConverter"];
+            androidRadioBehavior.Converter = (pelriTia.MobileApp.Behaviours.RadioChangedConverter)Application.Current.Resources["RadioChangedConverter"];
             androidRadioBtn.Behaviors.Add(androidRadioBehavior);
 
             var stacklayout = new StackLayout()

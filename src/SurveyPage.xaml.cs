@@ -10,11 +10,6 @@ namespace pelriTia.MobileApp.Views
     [XamlCompilation( XamlCompilationOptions.Compile )]
     public partial class SurveyPage : ContentPageBase<SurveyForm>
     {
-        public SurveyPage( )
-        {
-            InitializeComponent( );
-        }
-
         /// <summary>
         /// Returning true consumes the hardware back press on both paths, so the system never pops
         /// this page; leaving happens only through the view model's menu handling.

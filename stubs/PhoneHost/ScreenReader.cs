@@ -128,6 +128,15 @@ namespace PhoneHost
             }
         }
 
+        /// <summary>The text of the label right after a view in its layout (a radio button's or
+        /// check box's caption), so that a tap can name the view by it.</summary>
+        static string LabelBeside(View view)
+        {
+            var siblings = (view.Parent as Layout<View>)?.Children;
+            int index = siblings == null ? -1 : siblings.IndexOf(view);
+            return index >= 0 && index + 1 < siblings.Count ? (siblings[index + 1] as Label)?.Text : null;
+        }
+
         static string NameOf(Element element, string fallback)
         {
             if (!string.IsNullOrWhiteSpace(element.StyleId))
@@ -290,11 +299,30 @@ namespace PhoneHost
                         break;
                     }
 
+                case RadioButton radio:
+                    {
+                        string content = radio.Content as string;
+                        string name = string.IsNullOrWhiteSpace(content) ? NameOf(radio, "radio") : content;
+                        item.Line = (radio.IsChecked ? "(o)" : "( )") + (string.IsNullOrWhiteSpace(content) ? "" : " " + content);
+                        AddNames(item, radio, name, LabelBeside(radio));
+                        item.Tap = () =>
+                        {
+                            if (!radio.IsEnabled)
+                            {
+                                return "\"" + name + "\" is disabled";
+                            }
+
+                            radio.IsChecked = true;
+                            return null;
+                        };
+                        break;
+                    }
+
                 case CheckBox checkBox:
                     {
                         string name = NameOf(checkBox, "checkbox");
                         item.Line = name + ": " + (checkBox.IsChecked ? "[x]" : "[ ]");
-                        AddNames(item, checkBox, name);
+                        AddNames(item, checkBox, name, LabelBeside(checkBox));
                         item.Tap = () =>
                         {
                             if (!checkBox.IsEnabled)

@@ -12,6 +12,11 @@ namespace pelriTia.MobileApp
         public static string DeviceID { get; set; } = string.Empty;
         public static string RefreshedToken { get; set; } = string.Empty;
         public static NavigationService NavigationService { get; } = new NavigationService();
+        public static bool IsMandateSurvey { get; set; }
+        public static bool IsSurveyFromLogin { get; set; }
+        public static bool IsSurveyOn { get; set; }
+        public static bool IsMandateDataCollection { get; set; }
+        public static bool IsDataCollectionOn { get; set; }
         #endregion
 
         #region Constructors

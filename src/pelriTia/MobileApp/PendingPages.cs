@@ -20,9 +20,6 @@ namespace pelriTia.MobileApp.Forms
     {
         public void InitializePage() { }
     }
-    public class SurveyForm : ViewModelBase { }
-    public class DataCollectionForm : ViewModelBase { }
-    public class DataCollectionMainForm : ViewModelBase { }
     public class AddNewResourcesForm : ViewModelBase { }
     public class CollectionDateSelectionForm : ViewModelBase { }
     public class OnlineLessonForm : ViewModelBase { }
@@ -109,9 +106,6 @@ namespace pelriTia.MobileApp.Views
     public class FamilyAppointmentDetail { }
     public class StudentAttendance { }
     public class StudentAttendanceFilterPage { }
-    public class SurveyPage { }
-    public class DataCollectionPage { }
-    public class DataCollectionMainPage { }
     public class AddNewResourcePage { }
     public class SelectCollectionDatePage { }
     public class OnlineLessonPage { }

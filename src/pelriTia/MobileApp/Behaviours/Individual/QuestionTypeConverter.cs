@@ -1,14 +1,14 @@
-using Microsoft.Maui.Controls;
 using System;
 using System.Globalization;
+using Xamarin.Forms;
 
-namespace pelriTia.MobileApp.Behaviours.Individual
+namespace pelriTia.MobileApp.Behaviours
 {
     /// <summary>
     /// True when the value's text matches the parameter, e.g. to show the control for one question
     /// type; null equals null.
     /// </summary>
-    public class QuestionTypeConverter : Microsoft.Maui.Controls.IValueConverter
+    public class QuestionTypeConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
