@@ -6,14 +6,14 @@ namespace pelriTia.MobileApp.Tests
 {
     public class DataCollectionTests : AppTest
     {
-        [Fact]
-        public void AFormOpensFromTheMainPageAndItsValuesArePosted()
+        public DataCollectionTests()
         {
             Answer("api/DataCollection/ParentForms", @"[ { ""answer"": [ { ""FormId"": 1, ""FormTitle"": ""Medical"", ""StudentId"": ""101"", ""StudentName"": ""Sara Ahmed"" },
               { ""FormId"": 2, ""FormTitle"": ""Contacts"", ""FillDataPerFamily"": true, ""IsSubmitted"": true } ] } ]");
             Answer("api/DataCollection/FormFields", @"[ { ""when"": { ""formId"": ""1"", ""studentId"": ""101"" }, ""answer"": [
               { ""FieldId"": 11, ""FieldTitle"": ""Allergies"", ""FieldTypeId"": 1, ""IsRequired"": true },
-              { ""FieldId"": 12, ""FieldTitle"": ""Blood group"", ""FieldTypeId"": 3, ""SelectAnswerList"": [ ""A+"", ""B+"" ] } ] } ]");
+              { ""FieldId"": 12, ""FieldTitle"": ""Blood group"", ""FieldTypeId"": 3, ""SelectAnswerList"": [ ""A+"", ""B+"" ] },
+              { ""FieldId"": 13, ""FieldTitle"": ""Vaccination card"", ""FieldTypeId"": 6 } ] } ]");
             Answer("api/DataCollection/SaveForm", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Form saved."" } } ]");
             LogIn();
             WaitFor<HomeForm>();
@@ -22,19 +22,42 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("- Form [ Contacts ] | Edit", Phone.Screen);
             Do("tap Submit");
             WaitFor<DataCollectionForm>();
-            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Blood group")), Phone.Screen);
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Vaccination card")), Phone.Screen);
+        }
 
+        /// <summary>Taps "Select File" with the phone's picker giving card.pdf.</summary>
+        string PickCard()
+        {
+            var card = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pelritia-tests-" + System.Environment.ProcessId, "card.pdf");
+            System.IO.File.WriteAllText(card, "pdf");
+            System.Environment.SetEnvironmentVariable(Plugin.Media.CrossMedia.PickedFileVariable, card);
+            try { return Do("tap Select File"); }
+            finally { System.Environment.SetEnvironmentVariable(Plugin.Media.CrossMedia.PickedFileVariable, null); }
+        }
+
+        [Fact]
+        public void AFormOpensFromTheMainPageAndItsValuesArePosted()
+        {
             Assert.Contains("Please fill in the fields marked *.", Do("tap Submit"));
             Assert.Empty(Requests("api/DataCollection/SaveForm"));
 
             Do("type \"Enter here\" Peanuts");
             Do("type Select B+");
+            PickCard();
             Do("tap Submit");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Form saved.")), Phone.Screen);
             var request = Requests("api/DataCollection/SaveForm").Single();
             Assert.Equal(("1", "101"), ((string)request.Query["formId"], (string)request.Query["studentId"]));
             Assert.Contains(@"""FieldValue"":""Peanuts""", (string)request.Query["fields"]);
             Assert.Contains(@"""FieldValue"":""B+""", (string)request.Query["fields"]);
+            Assert.Contains(@"""FieldValue"":""card.pdf""", (string)request.Query["fields"]);
+        }
+
+        [Fact]
+        public void ADeletedFileLeavesTheField()
+        {
+            Assert.Contains("- card.pdf", PickCard());
+            Assert.DoesNotContain("card.pdf", Do("tap delete_bin_icon"));
         }
     }
 }

@@ -4,7 +4,8 @@ using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Forms
 {
-    /// <summary>A form field as the page shows it; an empty required one is marked by its card colour.</summary>
+    /// <summary>A form field as the page shows it, with the files picked for a file or image field; an empty
+    /// required one is marked by its card colour.</summary>
     public class BindableDataCollectionFieldsView : BindableViewBase
     {
         int _fieldId;
@@ -47,6 +48,20 @@ namespace pelriTia.MobileApp.Forms
         {
             get => _selectAnswerList;
             set => this.RaiseAndSetIfChanged(ref _selectAnswerList, value);
+        }
+
+        List<BindableAttachmentFileView> _attachmentList = new List<BindableAttachmentFileView>();
+        public List<BindableAttachmentFileView> AttachmentList
+        {
+            get => _attachmentList;
+            set => this.RaiseAndSetIfChanged(ref _attachmentList, value);
+        }
+
+        double _attachmentListHeight;
+        public double AttachmentListHeight
+        {
+            get => _attachmentListHeight;
+            set => this.RaiseAndSetIfChanged(ref _attachmentListHeight, value);
         }
 
         Color _messageBackgroundColor = Color.White;

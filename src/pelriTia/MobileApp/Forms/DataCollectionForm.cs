@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using AutoMapper;
@@ -7,6 +8,7 @@ using Newtonsoft.Json;
 using pelriTia.Common.Helpers;
 using pelriTia.MobileApp.Helpers;
 using pelriTia.Portal.ViewModels;
+using Plugin.Media;
 using ReactiveUI;
 using Xamarin.Forms;
 
@@ -32,6 +34,10 @@ namespace pelriTia.MobileApp.Forms
         #region Command(s)
 
         public ICommand SubmitCommand { get; set; }
+
+        public ICommand AddAttachmentClickCommand { get; set; }
+
+        public ICommand DeleteAttachmentClickCommand { get; set; }
 
         #endregion Command(s)
 
@@ -77,6 +83,9 @@ namespace pelriTia.MobileApp.Forms
         {
             ActiveCollectionForm = form;
             SubmitCommand = new Command(Submit);
+            AddAttachmentClickCommand = new Command<BindableDataCollectionFieldsView>(AddAttachment);
+            DeleteAttachmentClickCommand = new Command<BindableAttachmentFileView>(attachment =>
+                SetAttachments(DataCollectionFieldList.FirstOrDefault(f => f.FieldId == attachment?.ParentFieldId), f => f.AttachmentList.Where(a => a != attachment)));
             GetFieldList();
         }
 
@@ -100,6 +109,24 @@ namespace pelriTia.MobileApp.Forms
             {
                 await HelperMethods.DisplayException(ex, PageTitle);
             }
+        }
+
+        /// <summary>The file the user picks joins the field's files.</summary>
+        private async void AddAttachment(BindableDataCollectionFieldsView field)
+        {
+            var file = await CrossMedia.Current.PickPhotoAsync();
+            if (file != null)
+                SetAttachments(field, f => f.AttachmentList.Append(new BindableAttachmentFileView { ParentFieldId = f.FieldId, FileName = Path.GetFileName(file.Path), FileDevicePath = file.Path }));
+        }
+
+        /// <summary>A file field's value is the names of its files, which go with the form.</summary>
+        private void SetAttachments(BindableDataCollectionFieldsView field, Func<BindableDataCollectionFieldsView, IEnumerable<BindableAttachmentFileView>> attachments)
+        {
+            if (field == null)
+                return;
+            field.AttachmentList = attachments(field).ToList();
+            field.AttachmentListHeight = field.AttachmentList.Count * 45;
+            field.FieldValue = string.Join(",", field.AttachmentList.Select(a => a.FileName));
         }
 
         private async void Submit()
