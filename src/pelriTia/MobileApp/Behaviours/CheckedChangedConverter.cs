@@ -4,7 +4,7 @@ using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours
 {
-    /// <summary>The CheckedChanged event's new state, for a command that takes it.</summary>
+    /// <summary>A check box's CheckedChanged: its new state, for a command that takes it.</summary>
     public class CheckedChangedConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)

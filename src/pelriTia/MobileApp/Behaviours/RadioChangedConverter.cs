@@ -1,20 +1,7 @@
-using System;
-using System.Globalization;
-using Xamarin.Forms;
-
 namespace pelriTia.MobileApp.Behaviours
 {
-    /// <summary>The CheckedChanged event's new state, for a command that takes it.</summary>
-    public class RadioChangedConverter : IValueConverter
+    /// <summary>A radio button's CheckedChanged: its new state, as for a check box.</summary>
+    public class RadioChangedConverter : CheckedChangedConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return (value as CheckedChangedEventArgs)?.Value ?? false;
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotSupportedException();
-        }
     }
 }
