@@ -3,20 +3,6 @@
 // AppBootsrapper finds it. Each goes when its module's real page and Form come in.
 using pelriTia.MobileApp.Forms;
 
-namespace pelriTia.MobileApp.Forms
-{
-    public class SurveyForm : ViewModelBase { }
-    public class DataCollectionForm : ViewModelBase { }
-    public class DataCollectionMainForm : ViewModelBase { }
-}
-
-namespace pelriTia.MobileApp.Views
-{
-    public class SurveyPage { }
-    public class DataCollectionPage { }
-    public class DataCollectionMainPage { }
-}
-
 
 // Namespaces that AppBootsrapper imports and that hold nothing in the build yet.
 namespace pelriTia.MobileApp.Forms.UserModules.Attendance { }

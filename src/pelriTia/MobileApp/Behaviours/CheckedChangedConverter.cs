@@ -4,14 +4,12 @@ using Xamarin.Forms;
 
 namespace pelriTia.MobileApp.Behaviours
 {
-    /// <summary>
-    /// For EventToCommandBehavior on a CheckBox's CheckedChanged: the new checked state.
-    /// </summary>
+    /// <summary>A check box's CheckedChanged: its new state, for a command that takes it.</summary>
     public class CheckedChangedConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (value as CheckedChangedEventArgs)?.Value;
+            return (value as CheckedChangedEventArgs)?.Value ?? false;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
