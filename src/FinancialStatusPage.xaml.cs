@@ -1,6 +1,5 @@
 using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Forms.UserModules;
-using pelriTia.MobileApp.Forms.UserModules.FinancialStatus;
 using pelriTia.Portal.ViewModels;
 using pelriTia.Portal.ViewModels.Setup.Lookup;
 using System;
