@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using pelriTia.MobileApp.Forms;
 using pelriTia.MobileApp.Controls;
 using pelriTia.Portal.ViewModels;
-using Plugin.DownloadManager.Abstractions;
 
 
 namespace pelriTia.MobileApp.Views

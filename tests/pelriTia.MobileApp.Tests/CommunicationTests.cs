@@ -54,7 +54,7 @@ namespace pelriTia.MobileApp.Tests
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- plan.pdf")), Phone.Screen);
             Assert.Contains("Please read the plan.", Phone.Screen);
             Do("tap download_icon.png");
-            Assert.True(Phone.WaitUntil(() => File.Exists(Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "Downloads", "plan.pdf"))));
+            Assert.True(Phone.WaitUntil(() => File.Exists(Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", "plan.pdf"))));
             Do("back");
             Do("tap Homework");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Mr. Nasser: | Monday is fine.")), Phone.Screen);

@@ -7,8 +7,6 @@ using pelriTia.Common.Helpers;
 using pelriTia.MobileApp.Helpers;
 using pelriTia.MobileApp.Views.PopUpViews;
 using pelriTia.Portal.ViewModels;
-using Plugin.DownloadManager;
-using Plugin.DownloadManager.Abstractions;
 using ReactiveUI;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -100,31 +98,9 @@ namespace pelriTia.MobileApp.Forms
             IsSentMessageDetailsIconVisible = isSentMessage;
             ReplyIconTappedCommand = new Command(async () => await PopupNavigation.Instance.PushAsync(new EditHtmlContentPopup { BindingContext = this }, true));
             SaveEditorCommand = new Command(async () => await SaveReply());
-            DownloadTappedCommand = new Command(async obj => await Download(obj as BindableAttachmentFileView, PageTitle));
+            DownloadTappedCommand = new Command(async obj => await HelperMethods.DownloadAttachment(obj as BindableAttachmentFileView, PageTitle));
             ScreenSizeChangedCommand = new Command(() => AttachmentListViewHeight = AttachmentCount * 40);
             GetMessageDetails();
-        }
-        #endregion
-
-        #region Public methods
-
-        /// <summary>
-        /// Downloads the attachment from the portal to the phone; once it is there its icon
-        /// changes, and a failed download is told.
-        /// </summary>
-        public static async Task Download(BindableAttachmentFileView file, string pageTitle)
-        {
-            if (file == null || string.IsNullOrEmpty(file.FilePath))
-                return;
-            var download = CrossDownloadManager.Current.CreateDownloadFile(new Uri(new Uri(AppSettings.Current.ApiUrl), file.FilePath).ToString());
-            download.PropertyChanged += (sender, e) =>
-            {
-                if (download.Status == DownloadFileStatus.COMPLETED)
-                    Device.BeginInvokeOnMainThread(() => file.FileStatus = FileStatus.Downloaded);
-                else if (download.Status == DownloadFileStatus.FAILED)
-                    Device.BeginInvokeOnMainThread(async () => await HelperMethods.ShowAlert(pageTitle, download.StatusDetails));
-            };
-            CrossDownloadManager.Current.Start(download);
         }
         #endregion
 

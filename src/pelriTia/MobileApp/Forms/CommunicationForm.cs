@@ -73,7 +73,7 @@ namespace pelriTia.MobileApp.Forms
             ComposeMessageCommand = new Command(() => HostScreen.Router.Navigate.Execute(new SendMessageForm(this)).Subscribe());
             AttachmentClickCommand = new Command(AttachmentClicked);
             MessageTypeSelectedCommand = new Command(MessageTypeSelected);
-            DownloadTappedCommand = new Command(async obj => await CommunicationDetailsForm.Download(obj as BindableAttachmentFileView, PageTitle));
+            DownloadTappedCommand = new Command(async obj => await HelperMethods.DownloadAttachment(obj as BindableAttachmentFileView, PageTitle));
             GetMessages();
         }
         #endregion

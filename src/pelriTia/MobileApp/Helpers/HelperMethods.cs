@@ -57,10 +57,13 @@ namespace pelriTia.MobileApp.Helpers
             hostScreen.Router.NavigateAndReset.Execute(new LoginForm()).Subscribe();
         }
 
-        /// <summary>Downloads the file at url into the app's download folder; returns where it is.</summary>
+        /// <summary>
+        /// Downloads the file at url (absolute, or relative to the portal) into the app's download
+        /// folder; returns where it is.
+        /// </summary>
         public static async Task<string> DownloadAndReturnFilePath(string url)
         {
-            var uri = new Uri(url);
+            var uri = new Uri(new Uri(AppSettings.Current.ApiUrl), url);
             var path = Downloader.CaiCache.GetDownloadPath(uri);
             await Downloader.CaiCache.Download(uri, path);
             return path;
