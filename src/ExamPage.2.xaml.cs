@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 
 using Xamarin.Forms;
@@ -37,7 +38,8 @@ namespace pelriTia.MobileApp.Views
                         .SelectMany(x => this.DisplayAlert("", this.Translate("Remove Exam"), "OK", "Cancel"))
                         .Where(b => b)
                         .SelectMany(_ => viewModel.DeleteExam.Execute())
-                        .Subscribe();
+                        .Subscribe()
+                        .DisposeWith(disposables);
 
                     // Each form emitted by ShowExamRoutine is passed as the parameter to the
                     // command created below.
@@ -63,8 +65,9 @@ namespace pelriTia.MobileApp.Views
                                         new Uri(viewModel.QuestionPaper.FileUrl)));
                                 await Navigation.PushAsync(new ExamRoutineDownloadPage(form));
                             }
-                        ));
-                });
+                        ))
+                        .DisposeWith(disposables);
+                }).DisposeWith(disposables);
             });
         }
     }

@@ -50,7 +50,10 @@ namespace pelriTia.MobileApp.Views
                 answerEditor.SetBinding(VisualElement.IsVisibleProperty, QuestionTypeBinding("1"));
 
                 var typeTwoAnswers = new StackLayout { Orientation = StackOrientation.Vertical };
-                typeTwoAnswers.SetBinding(BindableLayout.ItemsSourceProperty, "SurveyAnswerList");
+                // A one-choice question only gets the one-choice buttons: hidden ones over another
+                // question's answers, grouped by that question, would keep only one answer ticked.
+                typeTwoAnswers.Triggers.Add(new DataTrigger(typeof(StackLayout)) { Binding = new Binding("QuestionTypeId"), Value = 2,
+                    Setters = { new Setter { Property = BindableLayout.ItemsSourceProperty, Value = new Binding("SurveyAnswerList") } } });
                 typeTwoAnswers.SetBinding(VisualElement.IsVisibleProperty, QuestionTypeBinding("2"));
                 BindableLayout.SetItemTemplate(typeTwoAnswers, new DataTemplate(LoadDataTemplate));
 

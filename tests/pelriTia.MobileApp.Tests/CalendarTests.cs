@@ -94,14 +94,25 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
-        public void ThePortalsErrorOnTheCalendarIsShown()
+        public void ThePortalsErrorOnTheCalendarIsShownAndLeavesNoOtherChildsList()
         {
-            Answer("api/Agenda/AgendaList", @"[ { ""status"": 500, ""answer"": ""down"" } ]");
+            Answer("api/Agenda/AgendaList", @"[ { ""when"": { ""studentId"": ""101"" }, ""status"": 500, ""answer"": ""down"" },
+              { ""answer"": [ { ""AgendaId"": 21, ""Assignment"": ""Reading log"", ""AgendaDate"": ""2026-12-14T00:00:00"" } ] } ]");
             LogIn();
             WaitFor<HomeForm>();
             Do("tap Menu");
             Do("tap Calendar");
             Assert.True(Phone.WaitUntil(() => Phone.Alerts.Any(a => a.Message.StartsWith("500"))));
+            Do("tap OK");
+            Do("tap Menu");
+            Do("tap Omar Ahmed");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Reading log")), Phone.Screen);
+            Do("tap Menu");
+            Do("tap Sara Ahmed");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("500")), Phone.Screen);
+            Do("tap OK");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.StartsWith("== Calendar ==")), Phone.Screen);
+            Assert.DoesNotContain("Reading log", Phone.Screen);
         }
 
         [Fact]

@@ -53,6 +53,11 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("Description: Arrived late.", screen);
             Assert.Contains("Action Taken Date: 11 Dec 2026", screen);
             Assert.Contains("Action Details: A note was sent.", screen);
+
+            Do("back");
+            WaitFor<ConductForm>();
+            Do("tap Late to class");
+            WaitFor<ConductDetailForm>();
         }
 
         [Fact]

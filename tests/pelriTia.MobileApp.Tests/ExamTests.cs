@@ -72,6 +72,13 @@ namespace pelriTia.MobileApp.Tests
             var path = Downloader.CaiCache.GetDownloadPath(new Uri(RoutineUrl));
             Assert.True(Phone.WaitUntil(() => File.Exists(path)));
 
+            Do("back");
+            Do("tap Term 1 Examination");
+            Assert.True(Phone.WaitUntil(() => Requests("files/routine.pdf").Count == 2 && Phone.Screen.Contains("== Exam Routine ==")), Phone.Screen);
+            Do("back");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Mathematics")), Phone.Screen);
+            Assert.Equal(2, Requests("files/routine.pdf").Count);
+            Do("tap Term 1 Examination");
             Do("tap Term 1 routine.pdf");
             WaitFor<WebViewForm>();
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("web: " + RoutineUrl)), Phone.Screen);

@@ -17,9 +17,8 @@ namespace pelriTia.MobileApp.Tests
               { ""TypeTitle"": ""Homework"", ""Title"": ""Math worksheet"", ""TeacherName"": ""Mr. Karim"", ""DueDate"": ""15 Dec 2026"", ""AttachmentList"": [ { ""FileName"": ""worksheet.pdf"", ""FilePath"": ""files/worksheet.pdf"" } ],
                 ""WebsiteLinks"": [ { ""Title"": ""Practice online"", ""Url"": ""https://school.test/practice"" } ] },
               { ""TypeTitle"": ""Project"", ""Title"": ""Science poster"" },
-              { ""TypeTitle"": ""Homework"", ""Title"": ""Reading"" } ] } ] } },
-            { ""answer"": { ""AgendaUsers"": [ { ""UserRefId"": 101, ""AgendaList"": [ { ""TypeTitle"": ""Homework"" }, { ""TypeTitle"": ""Project"" }, { ""TypeTitle"": ""Homework"" } ] },
-                                                 { ""UserRefId"": 102, ""AgendaList"": [ { ""TypeTitle"": ""Exam"" } ] } ] } } ]";
+              { ""TypeTitle"": ""Homework"", ""Title"": ""Reading"" } ] },
+              { ""UserRefId"": 102, ""AgendaList"": [ { ""TypeTitle"": ""Exam"" } ] } ] } } ]";
 
         [Fact]
         public void TheListShowsThePortalsNotificationsAndATapOpensTheModuleItNames()
@@ -84,7 +83,7 @@ namespace pelriTia.MobileApp.Tests
             Do("tap Homework (2)");
             WaitFor<NotificationCenterForm>();
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Science poster")), Phone.Screen);
-            Assert.Equal("101", Requests("api/Agenda/AssignmentDashboardData").Last().Query["studentId"]);
+            Assert.All(Requests("api/Agenda/AssignmentDashboardData"), request => Assert.Equal("101", request.Query["studentId"]));
 
             Do("tap Math worksheet");
             WaitFor<NotificationCenterDetailsForm>();

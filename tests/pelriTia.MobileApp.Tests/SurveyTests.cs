@@ -12,6 +12,8 @@ namespace pelriTia.MobileApp.Tests
               ""SurveyQuestionAnswerList"": [
                 { ""SurveyQuestionId"": 1, ""QuestionText"": ""How does Sara come?"", ""QuestionTypeId"": 2, ""IsRequiredQuestion"": true,
                   ""SurveyAnswerList"": [ { ""SurveyAnswerId"": 11, ""SurveyQuestionId"": 1, ""AnswerText"": ""By bus"" }, { ""SurveyAnswerId"": 12, ""SurveyQuestionId"": 1, ""AnswerText"": ""By car"" } ] },
+                { ""SurveyQuestionId"": 4, ""QuestionText"": ""Which days?"", ""QuestionTypeId"": 3,
+                  ""SurveyAnswerList"": [ { ""SurveyAnswerId"": 41, ""SurveyQuestionId"": 4, ""AnswerText"": ""Monday"" }, { ""SurveyAnswerId"": 42, ""SurveyQuestionId"": 4, ""AnswerText"": ""Wednesday"" } ] },
                 { ""SurveyQuestionId"": 2, ""QuestionText"": ""The bus is on time."", ""QuestionTypeId"": 4 },
                 { ""SurveyQuestionId"": 3, ""QuestionText"": ""Suggestions?"", ""QuestionTypeId"": 1 } ] } ] } ]");
             Answer("api/Survey/SaveSurvey", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Answers saved."" } } ]");
@@ -26,6 +28,9 @@ namespace pelriTia.MobileApp.Tests
         {
             Assert.Contains("101 - Sara Ahmed", Phone.Screen);
             Assert.Contains("The bus is on time.", Phone.Screen);
+            Do("tap By bus");
+            Do("tap Monday");
+            Do("tap Wednesday");
             Do("tap By car");
             Do("tap True");
             Do("type \"Enter here\" More buses");
@@ -34,6 +39,7 @@ namespace pelriTia.MobileApp.Tests
             var request = Requests("api/Survey/SaveSurvey").Single();
             Assert.Equal("7", request.Query["surveyId"]);
             Assert.Contains(@"""AnswerText"":""By car""", (string)request.Query["answers"]);
+            Assert.Contains(@"""AnswerText"":""Monday,Wednesday""", (string)request.Query["answers"]);
             Assert.Contains(@"""IsTrue"":true", (string)request.Query["answers"]);
             Assert.Contains(@"""AnswerText"":""More buses""", (string)request.Query["answers"]);
         }

@@ -163,6 +163,8 @@ namespace pelriTia.MobileApp.Forms
             }
             catch (Exception ex)
             {
+                CalenderDayModels = new ObservableCollection<BindableCalendarView>();
+                HasNoAnyEventData = false;
                 await HelperMethods.DisplayException(ex, PageTitle);
             }
             finally

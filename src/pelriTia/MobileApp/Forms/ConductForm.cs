@@ -142,6 +142,8 @@ namespace pelriTia.MobileApp.Forms
             {
                 var screen = new ConductDetailForm(HostScreen) { PageTitle = PageTitle, BackVisible = true, SelectedConduct = conduct };
                 HostScreen.Router.Navigate.Execute(screen).Subscribe();
+                // Clearing the selection lets the same record be tapped again.
+                SelectedConduct = null;
             }
         }
 

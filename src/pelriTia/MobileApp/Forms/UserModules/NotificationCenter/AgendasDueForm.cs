@@ -223,7 +223,7 @@ namespace pelriTia.MobileApp.Forms.UserModules.NotificationCenter
         {
             try
             {
-                AssignmentData = await ApiHelper.GetObject<DashboardView>(TextResource.AssignmentDashboardDataAPIUrl, _isEnableCaching, true, true, ApiHelper.CacheTypeParam.CachingDisabled);
+                AssignmentData = await ApiHelper.GetObject<DashboardView>(string.Format(TextResource.AssignmentDashboardDataAPIUrl, AppSettings.Current.SelectedStudent?.ItemId), _isEnableCaching, true, true, ApiHelper.CacheTypeParam.CachingDisabled);
 
                 if (AssignmentData != null && AssignmentData.AgendaUsers != null && AssignmentData.AgendaUsers.Count > 0)
                 {
