@@ -14,6 +14,9 @@ namespace pelriTia.MobileApp.Views
             InitializeComponent();
         }
 
+        /// <summary>The page's Form, whose commands the attachment rows use.</summary>
+        public Forms.RaiseComplaintsForm FormParent => ViewModel;
+
     }
 
 

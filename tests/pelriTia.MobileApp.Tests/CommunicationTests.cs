@@ -11,7 +11,8 @@ namespace pelriTia.MobileApp.Tests
         public CommunicationTests()
         {
             Answer("api/Communication/GetMessages", @"[ { ""when"": { ""userRefId"": ""501"", ""messageType"": ""inbox"" }, ""answer"": [
-              { ""MessageId"": 1, ""SenderName"": ""Ms. Hassan"", ""MessageSubject"": ""Science fair"", ""MessageBrief"": ""The plan is attached."", ""AttachmentCount"": 1 },
+              { ""MessageId"": 1, ""SenderName"": ""Ms. Hassan"", ""MessageSubject"": ""Science fair"", ""MessageBrief"": ""The plan is attached."", ""AttachmentCount"": 1,
+                ""Attachments"": [ { ""FileName"": ""plan.pdf"", ""FilePath"": ""files/plan.pdf"" } ] },
               { ""MessageId"": 2, ""SenderName"": ""Mr. Nasser"", ""MessageSubject"": ""Homework"", ""MessageBrief"": ""Omar's maths homework."", ""MessagesCount"": 1 } ] } ]");
             Answer("api/Communication/GetMessageDetails", @"[ { ""when"": { ""messageId"": ""1"" }, ""answer"": { ""MessageText"": ""<p>Please read the plan.</p>"",
               ""Attachments"": [ { ""FileName"": ""plan.pdf"", ""FilePath"": ""files/plan.pdf"" } ] } },
@@ -39,12 +40,18 @@ namespace pelriTia.MobileApp.Tests
             return message;
         }
 
+        static string Downloaded(string fileName) =>
+            Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", fileName);
+
         [Fact]
         public void TheInboxListsThePortalsMessages()
         {
             Assert.Contains("- Ms. Hassan | (1) | Science fair | The plan is attached.", Phone.Screen);
             Assert.Contains("- Mr. Nasser |  (1) | Homework | Omar's maths homework.", Phone.Screen);
             Assert.Equal("inbox", Requests("api/Communication/GetMessages").Single().Query["messageType"]);
+
+            Do("tap attachment_icon1.png");
+            Assert.Equal("preview: " + Downloaded("plan.pdf"), AlertAfter("tap plan.pdf"));
         }
 
         [Fact]
@@ -54,7 +61,8 @@ namespace pelriTia.MobileApp.Tests
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- plan.pdf")), Phone.Screen);
             Assert.Contains("Please read the plan.", Phone.Screen);
             Do("tap download_icon.png");
-            Assert.True(Phone.WaitUntil(() => File.Exists(Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", "plan.pdf"))));
+            Assert.True(Phone.WaitUntil(() => File.Exists(Downloaded("plan.pdf"))));
+            Assert.Equal("preview: " + Downloaded("plan.pdf"), AlertAfter("tap plan.pdf"));
             Do("back");
             Do("tap Homework");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Mr. Nasser: | Monday is fine.")), Phone.Screen);

@@ -79,6 +79,21 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
+        public void APickedFileIsRemovedByItsBin()
+        {
+            Do("tap button");
+            WaitFor<RaiseComplaintsForm>();
+            var photo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pelritia-tests-" + System.Environment.ProcessId, "marks.jpg");
+            System.IO.File.WriteAllText(photo, "jpg");
+            System.Environment.SetEnvironmentVariable(Plugin.Media.CrossMedia.PickedFileVariable, photo);
+            Do("tap Select File");
+            Assert.Equal(2, Do("tap Select File").Split("- marks.jpg").Length - 1);
+            System.Environment.SetEnvironmentVariable(Plugin.Media.CrossMedia.PickedFileVariable, null);
+            Assert.Equal(1, Do("tap delete.png").Split("- marks.jpg").Length - 1);
+            Assert.DoesNotContain("marks.jpg", Do("tap delete.png"));
+        }
+
+        [Fact]
         public void AMissingCategoryOrMessageIsRefusedWithoutARequest()
         {
             RaiseComplaint(null, "The canteen was closed.");

@@ -10,7 +10,7 @@ namespace pelriTia.MobileApp.Tests
         public CovidTestTests()
         {
             Answer("api/CovidTest/TestDetails", @"[ { ""when"": { ""studentId"": ""101"" }, ""answer"": [
-              { ""TestId"": 1, ""PersonName"": ""Sara Ahmed"", ""IsPositive"": false, ""TestDate"": ""2026-12-07T00:00:00"" },
+              { ""TestId"": 1, ""PersonName"": ""Sara Ahmed"", ""IsPositive"": false, ""TestDate"": ""2026-12-07T00:00:00"", ""FileName"": ""pcr.pdf"", ""FilePath"": ""files/pcr.pdf"" },
               { ""TestId"": 2, ""PersonName"": ""Sara Ahmed"", ""IsPositive"": true, ""TestDate"": ""2026-11-16T00:00:00"" } ] } ]");
             Answer("api/CovidTest/SaveTestDetails", @"[ { ""answer"": { ""Success"": true, ""Message"": ""The test details have been saved."" } } ]");
             LogIn();
@@ -56,6 +56,15 @@ namespace pelriTia.MobileApp.Tests
             AddTest(withResult: false);
             Assert.Contains("This field is required.", Phone.Screen);
             Assert.Empty(Requests("api/CovidTest/SaveTestDetails"));
+        }
+
+        [Fact]
+        public void ATappedTestShowsItsDocumentWhichOpens()
+        {
+            Answer("files/pcr.pdf", @"[ { ""answer"": ""Negative."" } ]");
+            Assert.Contains("December 07, 2026 | Document", Do("tap December 07, 2026"));
+            Do("tap Document");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("preview: " + System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", "pcr.pdf"))), Phone.Screen);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Linq;
 using pelriTia.MobileApp.Forms;
+using Xamarin.Forms;
 using Xunit;
 
 namespace pelriTia.MobileApp.Tests
@@ -12,7 +13,7 @@ namespace pelriTia.MobileApp.Tests
               { ""FormId"": 2, ""FormTitle"": ""Contacts"", ""FillDataPerFamily"": true, ""IsSubmitted"": true } ] } ]");
             Answer("api/DataCollection/FormFields", @"[ { ""when"": { ""formId"": ""1"", ""studentId"": ""101"" }, ""answer"": [
               { ""FieldId"": 11, ""FieldTitle"": ""Allergies"", ""FieldTypeId"": 1, ""IsRequired"": true },
-              { ""FieldId"": 12, ""FieldTitle"": ""Blood group"", ""FieldTypeId"": 3, ""SelectAnswerList"": [ ""A+"", ""B+"" ] },
+              { ""FieldId"": 12, ""FieldTitle"": ""Blood group"", ""FieldTypeId"": 3, ""IsRequired"": true, ""SelectAnswerList"": [ ""A+"", ""B+"" ] },
               { ""FieldId"": 13, ""FieldTitle"": ""Vaccination card"", ""FieldTypeId"": 6 } ] } ]");
             Answer("api/DataCollection/SaveForm", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Form saved."" } } ]");
             LogIn();
@@ -43,6 +44,8 @@ namespace pelriTia.MobileApp.Tests
 
             Do("type \"Enter here\" Peanuts");
             Do("type Select B+");
+            // A chosen answer clears the list field's mark; the text field keeps its mark until Submit.
+            Assert.Equal(new[] { Color.MistyRose, Color.White }, Phone.Run(() => ((DataCollectionForm)CurrentForm).DataCollectionFieldList.Take(2).Select(f => f.MessageBackgroundColor).ToArray()));
             PickCard();
             Do("tap Submit");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Form saved.")), Phone.Screen);
@@ -54,9 +57,12 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
-        public void ADeletedFileLeavesTheField()
+        public void APickedFileOpensAndItsBinRemovesIt()
         {
             Assert.Contains("- card.pdf", PickCard());
+            Do("tap card.pdf");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("preview: " + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pelritia-tests-" + System.Environment.ProcessId, "card.pdf"))), Phone.Screen);
+            Do("tap OK");
             Assert.DoesNotContain("card.pdf", Do("tap delete_bin_icon"));
         }
     }

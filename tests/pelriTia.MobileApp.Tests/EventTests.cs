@@ -8,7 +8,7 @@ namespace pelriTia.MobileApp.Tests
     public class EventTests : AppTest
     {
         const string Concert = @"{ ""EventName"": ""Winter Concert"", ""EventCategoryName"": ""Event"", ""EventDescription"": ""School hall"",
-            ""EventDatePeriod"": ""18 Dec 2026"", ""AttachmentList"": [ { ""DisplayName"": ""Programme"", ""FilePath"": ""https://school.test/programme.pdf"" } ],
+            ""EventDatePeriod"": ""18 Dec 2026"", ""AttachmentList"": [ { ""DisplayName"": ""Programme"", ""FileName"": ""programme.pdf"", ""FilePath"": ""files/programme.pdf"" } ],
             ""WebsiteLinks"": [ { ""Title"": ""Seat booking"", ""Url"": ""https://school.test/seats"" } ] }";
         const string Holiday = @"{ ""EventName"": ""Winter Break"", ""EventCategoryName"": ""Holiday"", ""EventDatePeriod"": ""24 Dec 2026 - 04 Jan 2027"" }";
 
@@ -55,7 +55,7 @@ namespace pelriTia.MobileApp.Tests
         }
 
         [Fact]
-        public void ATappedEventOpensItsDetailWhoseAttachmentAndLinkOpenInTheWebPage()
+        public void ATappedEventOpensItsDetailWhoseAttachmentDownloadsAndOpensInTheWebPageWithItsLink()
         {
             OpenEvents();
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("- Winter Concert")));
@@ -67,7 +67,12 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("- Programme", screen);
             Assert.Contains("- Seat booking", screen);
 
-            Assert.Contains("web: https://school.test/programme.pdf", Do("tap Programme"));
+            // The download icon saves the file and stays on the page; the name opens the web page.
+            Answer("files/programme.pdf", @"[ { ""answer"": ""The programme."" } ]");
+            Do("tap download_icon.png");
+            Assert.True(Phone.WaitUntil(() => System.IO.File.Exists(System.IO.Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", "programme.pdf"))));
+            WaitFor<EventDetailForm>();
+            Assert.Contains("web: files/programme.pdf", Do("tap Programme"));
             Do("back");
             WaitFor<EventDetailForm>();
             Assert.Contains("web: https://school.test/seats", Do("tap Seat booking"));

@@ -76,6 +76,7 @@ namespace pelriTia.MobileApp.Tests
             LogIn();
             WaitFor<HomeForm>();
             Answer("api/Agenda/AssignmentDashboardData", Dashboard);
+            Answer("files/worksheet.pdf", @"[ { ""answer"": ""The worksheet."" } ]");
             Do("open AgendasDueForm");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Homework (2)")), Phone.Screen);
             Assert.Contains("Project (1)", Phone.Screen);
@@ -93,6 +94,13 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("worksheet.pdf", details);
             Assert.Contains("Due Date : 15 Dec 2026", details);
             Assert.DoesNotContain("Upcoming Appointments", details);
+
+            // The file's name previews it at its address, its status icon downloads it.
+            Do("tap worksheet.pdf");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("preview: files/worksheet.pdf")), Phone.Screen);
+            Do("tap OK");
+            Do("tap download_icon.png");
+            Assert.True(Phone.WaitUntil(() => System.IO.File.Exists(System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", "worksheet.pdf"))));
 
             Do("tap Practice online");
             WaitFor<WebViewForm>();

@@ -47,6 +47,9 @@ namespace pelriTia.MobileApp.Forms
             set => this.RaiseAndSetIfChanged(ref _extensionType, value);
         }
 
+        /// <summary>Tells this attachment from the others of a list.</summary>
+        public string FileGuid { get; } = System.Guid.NewGuid().ToString();
+
         FileStatus _fileStatus;
         public FileStatus FileStatus
         {

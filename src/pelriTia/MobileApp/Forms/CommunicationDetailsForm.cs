@@ -24,6 +24,7 @@ namespace pelriTia.MobileApp.Forms
         public ICommand ReplyIconTappedCommand { get; set; }
         public ICommand SaveEditorCommand { get; set; }
         public ICommand DownloadTappedCommand { get; set; }
+        public ICommand PreviewIconTappedCommand { get; set; }
         public ICommand ScreenSizeChangedCommand { get; set; }
 
         public int MessageId { get; }
@@ -99,6 +100,7 @@ namespace pelriTia.MobileApp.Forms
             ReplyIconTappedCommand = new Command(async () => await PopupNavigation.Instance.PushAsync(new EditHtmlContentPopup { BindingContext = this }, true));
             SaveEditorCommand = new Command(async () => await SaveReply());
             DownloadTappedCommand = new Command(async obj => await HelperMethods.DownloadAttachment(obj as BindableAttachmentFileView, PageTitle));
+            PreviewIconTappedCommand = new Command(async obj => await HelperMethods.OpenAttachment(obj as BindableAttachmentFileView, PageTitle));
             ScreenSizeChangedCommand = new Command(() => AttachmentListViewHeight = AttachmentCount * 40);
             GetMessageDetails();
         }

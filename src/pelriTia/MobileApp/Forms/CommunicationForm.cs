@@ -25,6 +25,7 @@ namespace pelriTia.MobileApp.Forms
         public ICommand AttachmentClickCommand { get; set; }
         public ICommand MessageTypeSelectedCommand { get; set; }
         public ICommand DownloadTappedCommand { get; set; }
+        public ICommand AttachmentListTappedCommand { get; set; }
 
         ObservableCollection<BindableCommunicationMessageView> _bindableCommunicationMessageList;
         public ObservableCollection<BindableCommunicationMessageView> BindableCommunicationMessageList
@@ -74,6 +75,7 @@ namespace pelriTia.MobileApp.Forms
             AttachmentClickCommand = new Command(AttachmentClicked);
             MessageTypeSelectedCommand = new Command(MessageTypeSelected);
             DownloadTappedCommand = new Command(async obj => await HelperMethods.DownloadAttachment(obj as BindableAttachmentFileView, PageTitle));
+            AttachmentListTappedCommand = new Command(async obj => await HelperMethods.OpenAttachment(obj as BindableAttachmentFileView, PageTitle));
             GetMessages();
         }
         #endregion

@@ -39,6 +39,12 @@ namespace pelriTia.MobileApp.Forms
 
         public ICommand DeleteAttachmentClickCommand { get; set; }
 
+        public ICommand AttachmentListTappedCommand { get; set; }
+
+        public ICommand DownloadTappedCommand { get; set; }
+
+        public ICommand PickerChangedEventCommand { get; set; }
+
         #endregion Command(s)
 
         #region Public Properties
@@ -86,6 +92,9 @@ namespace pelriTia.MobileApp.Forms
             AddAttachmentClickCommand = new Command<BindableDataCollectionFieldsView>(AddAttachment);
             DeleteAttachmentClickCommand = new Command<BindableAttachmentFileView>(attachment =>
                 SetAttachments(DataCollectionFieldList.FirstOrDefault(f => f.FieldId == attachment?.ParentFieldId), f => f.AttachmentList.Where(a => a != attachment)));
+            AttachmentListTappedCommand = new Command<BindableAttachmentFileView>(async attachment => await HelperMethods.OpenAttachment(attachment, PageTitle));
+            DownloadTappedCommand = new Command<BindableAttachmentFileView>(async attachment => await HelperMethods.DownloadAttachment(attachment, PageTitle));
+            PickerChangedEventCommand = new Command<BindableDataCollectionFieldsView>(field => { if (field != null) field.MessageBackgroundColor = Color.White; });
             GetFieldList();
         }
 

@@ -9,7 +9,7 @@ namespace pelriTia.MobileApp.Forms
 {
     /// <summary>
     /// One event or holiday with its text, attachments and links; attachments and links open in
-    /// the app's web page.
+    /// the app's web page, the download icon saves the attachment on the device.
     /// </summary>
     public class EventDetailForm : ViewModelBase
     {
@@ -80,7 +80,7 @@ namespace pelriTia.MobileApp.Forms
 
         public EventDetailForm(IScreen hostscreen = null) : base(hostscreen)
         {
-            DownloadTappedCommand = new Command<BindableAttachmentFileView>(AttachmentClicked);
+            DownloadTappedCommand = new Command<BindableAttachmentFileView>(async attachment => await HelperMethods.DownloadAttachment(attachment, PageTitle));
             PreviewIconTappedCommand = new Command<BindableAttachmentFileView>(AttachmentClicked);
             WebsiteLinksTappedCommand = new Command<WebsiteLinkView>(WebsiteLinkClicked);
         }

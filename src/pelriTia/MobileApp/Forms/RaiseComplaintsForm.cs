@@ -29,6 +29,7 @@ namespace pelriTia.MobileApp.Forms
         public ICommand EditClickCommand { get; set; }
         public ICommand DeleteComplaintClickCommand { get; set; }
         public ICommand AddAttachmentClickCommand { get; set; }
+        public ICommand RemoveAttachmentOnClickCommand { get; set; }
 
         IList<PickListItem> _categoryList = new List<PickListItem>();
         public IList<PickListItem> CategoryList
@@ -134,6 +135,7 @@ namespace pelriTia.MobileApp.Forms
             EditClickCommand = new Command(() => IsEdit = false);
             DeleteComplaintClickCommand = new Command(DeleteComplaint);
             AddAttachmentClickCommand = new Command(AddAttachment);
+            RemoveAttachmentOnClickCommand = new Command<string>(fileGuid => AttachmentFiles = AttachmentFiles.Where(a => a.FileGuid != fileGuid).ToList());
             StudentList = AppSettings.Current.StudentList;
             IsStudentListVisible = AppSettings.Current.IsParent;
             SelectedComplaint = complaint;

@@ -90,6 +90,14 @@ namespace pelriTia.MobileApp.Helpers
             }
         }
 
+        /// <summary>Downloads an attachment that is not on the phone yet, then opens it.</summary>
+        public static async Task OpenAttachment(BindableAttachmentFileView attachment, string pageTitle)
+        {
+            await DownloadAttachment(attachment, pageTitle);
+            if (!string.IsNullOrEmpty(attachment?.FileDevicePath))
+                await OpenFileForPreview(attachment.FileDevicePath);
+        }
+
         /// <summary>Shows the address in the app's web page, with the given title.</summary>
         public static void OpenWebsiteLinks(string url, string pageTitle, IScreen hostScreen)
         {

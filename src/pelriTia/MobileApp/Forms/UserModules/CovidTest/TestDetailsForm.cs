@@ -88,7 +88,7 @@ namespace pelriTia.MobileApp.Forms.UserModules.CovidTest
         {
             ListViewTabbedCommand = new Command<BindableTestDetailsView>(ExpandCollapse);
             AddCovidTestDetailsCommand = new Command(() => HostScreen.Router.Navigate.Execute(new AddTestDetailsForm(this, HostScreen) { PageTitle = PageTitle, BackVisible = true }).Subscribe());
-            DocumentClickCommand = new Command<BindableTestDetailsView>(async test => await HelperMethods.DownloadAttachment(new BindableAttachmentFileView { FileName = test.FileName, FilePath = test.FilePath }, PageTitle));
+            DocumentClickCommand = new Command<BindableTestDetailsView>(async test => await HelperMethods.OpenAttachment(new BindableAttachmentFileView { FileName = test.FileName, FilePath = test.FilePath }, PageTitle));
             DeleteClickCommand = new Command<BindableTestDetailsView>(DeleteTest);
             FilterClickCommand = new Command(async () => await Application.Current.MainPage.Navigation.PushModalAsync(new TestDetailsFilterPage { BindingContext = this }));
             SearchClickCommand = new Command(SearchClicked);
