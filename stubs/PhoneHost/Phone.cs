@@ -459,7 +459,7 @@ namespace PhoneHost
                 case "exit":
                     return null;
                 default:
-                    return "unknown command \"" + verb + "\" (tap <text>, type <field> <text>, swipe left|right, back, refresh, open <FormName>, show, quit)";
+                    return "unknown command \"" + verb + "\" (tap <text> [#n], type <field> [#n] <text>, swipe left|right, back, refresh, open <FormName>, show, quit)";
             }
         }
 
@@ -501,6 +501,17 @@ namespace PhoneHost
             }
         }
 
+        /// <summary>
+        /// The items that match exactly, else those that contain the text, in screen order; a row
+        /// counts only when none of its own items matches (`#2` is then the second button, not a row).
+        /// </summary>
+        static List<ShownItem> Matches(List<ShownItem> all, Func<ShownItem, bool> same, Func<ShownItem, bool> contains)
+        {
+            List<ShownItem> found = all.Where(i => same(i) && (i.Inner == null || !Flatten(i.Inner).Any(same))).ToList();
+            return found.Count > 0 ? found : all.Where(i => contains(i) && (i.Inner == null || !Flatten(i.Inner).Any(contains))).ToList();
+        }
+
+        /// <summary>Taps the item shown with that text; "text #n" taps the n-th of several (from 1).</summary>
         string Tap(string text)
         {
             string wanted = text.Trim();
@@ -524,9 +535,25 @@ namespace PhoneHost
                 return "no page is shown";
             }
 
+            int n = 1;
+            int mark = wanted.LastIndexOf(" #", StringComparison.Ordinal);
+            if (mark > 0 && int.TryParse(wanted.Substring(mark + 2), out n) && n > 0)
+            {
+                wanted = wanted.Substring(0, mark).TrimEnd();
+            }
+            else
+            {
+                n = 1;
+            }
+
             List<ShownItem> all = Flatten(ScreenReader.Read(page)).ToList();
-            ShownItem target = all.FirstOrDefault(i => i.Tap != null && i.Texts.Any(t => Same(t, wanted)))
-                ?? all.FirstOrDefault(i => i.Tap != null && i.Texts.Any(t => Contains(t, wanted)));
+            List<ShownItem> matches = Matches(all, i => i.Tap != null && i.Texts.Any(t => Same(t, wanted)), i => i.Tap != null && i.Texts.Any(t => Contains(t, wanted)));
+            ShownItem target = matches.ElementAtOrDefault(n - 1);
+            if (matches.Count > 0 && target == null)
+            {
+                return "only " + matches.Count + " shown match \"" + wanted + "\"";
+            }
+
             if (target == null)
             {
                 bool shown = all.Any(i => i.Texts.Any(t => Same(t, wanted) || Contains(t, wanted)));
@@ -536,6 +563,7 @@ namespace PhoneHost
             return target.Tap();
         }
 
+        /// <summary>Types into the field of that name; "field #n text" types into the n-th of several (from 1).</summary>
         string Type(string args)
         {
             string field;
@@ -585,9 +613,25 @@ namespace PhoneHost
                 return "no page is shown";
             }
 
+            int nth = 1;
+            string[] words = value.Split(' ', 2);
+            if (words[0].StartsWith("#", StringComparison.Ordinal) && int.TryParse(words[0].Substring(1), out nth) && nth > 0)
+            {
+                value = words.Length > 1 ? words[1] : "";
+            }
+            else
+            {
+                nth = 1;
+            }
+
             List<ShownItem> all = Flatten(ScreenReader.Read(page)).Where(i => i.Type != null).ToList();
-            ShownItem target = all.FirstOrDefault(i => i.FieldNames.Any(n => Same(n, field)))
-                ?? all.FirstOrDefault(i => i.FieldNames.Any(n => Contains(n, field)));
+            List<ShownItem> matches = Matches(all, i => i.FieldNames.Any(n => Same(n, field)), i => i.FieldNames.Any(n => Contains(n, field)));
+            ShownItem target = matches.ElementAtOrDefault(nth - 1);
+            if (matches.Count > 0 && target == null)
+            {
+                return "only " + matches.Count + " fields match \"" + field + "\"";
+            }
+
             if (target == null)
             {
                 string names = string.Join(", ", all.Select(i => i.FieldNames.FirstOrDefault()).Where(n => n != null));

@@ -85,6 +85,14 @@ namespace pelriTia.MobileApp.Tests
             File.WriteAllText(path, cases);
         }
 
+        /// <summary>Keeps a file in the portal's data folder, which it serves at that route.</summary>
+        protected static void ServeFile(string route, string text)
+        {
+            var path = Path.Combine(DataFolder, route);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+        }
+
         protected static IReadOnlyList<RequestRecord> Requests(string route) =>
             PortalServer.Requests.Where(r => r.Path == route).ToList();
 

@@ -36,9 +36,15 @@ namespace pelriTia.MobileApp.Tests
         {
             Answer("api/Appointment/AvailableTimes", @"[ { ""when"": { ""teacherId"": ""11"", ""appointmentSettingsId"": ""3"" }, ""answer"": { ""appointmentAvailableTimesList"": [
                 { ""BookingDate"": ""2026-12-21T00:00:00"", ""BookingDateFormatted"": ""21 Dec 2026"", ""TimeSlot"": ""09:00"" },
-                { ""BookingDate"": ""2026-12-22T00:00:00"", ""BookingDateFormatted"": ""22 Dec 2026"", ""TimeSlot"": ""14:00"" } ] } } ]");
+                { ""BookingDate"": ""2026-12-22T00:00:00"", ""BookingDateFormatted"": ""22 Dec 2026"", ""TimeSlot"": ""14:00"" } ] } },
+              { ""when"": { ""teacherId"": ""12"" }, ""answer"": { ""appointmentAvailableTimesList"": [
+                { ""BookingDate"": ""2026-12-23T00:00:00"", ""BookingDateFormatted"": ""23 Dec 2026"", ""TimeSlot"": ""10:00"" } ] } } ]");
             Answer("api/Appointment/BookAppointment", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Booked."" } } ]");
             OpenTeacherAppointment();
+            Do("tap Request #2");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("23 Dec 2026")), Phone.Screen);
+            Assert.Contains("Mr. Karim Nasser", Phone.Screen);
+            Do("back");
             Assert.Contains("- Mr. Karim Nasser | Science | 18 Dec 2026 09:00 AM | Approved", Phone.Screen);
             Do("tap Request");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("22 Dec 2026")), Phone.Screen);

@@ -20,7 +20,7 @@ namespace pelriTia.MobileApp.Tests
         {
             Answer("api/Exam/ExamSchedule", @"[
               { ""when"": { ""studentId"": ""101"" }, ""answer"": { ""ExamRoutineId"": 31,
-                  ""QuestionPaper"": { ""FileName"": ""Term 1 routine.pdf"", ""FileUrl"": """ + RoutineUrl + @""" },
+                  ""QuestionPaper"": { ""FileName"": ""Term 1 routine.pdf"", ""FileUrl"": ""{portal}/files/routine.pdf"" },
                   ""ExamScheduleList"": [ " + Maths + ", " + French + @" ] } },
               { ""when"": { ""studentId"": ""102"" }, ""answer"": { ""ExamRoutineId"": null, ""ExamScheduleList"": [ " + French + @" ] } },
               { ""answer"": { ""ExamScheduleList"": [] } } ]");
@@ -65,12 +65,12 @@ namespace pelriTia.MobileApp.Tests
         [Fact]
         public void TheExamTitleOpensThePublishedRoutineAndDownloadsIt()
         {
-            Answer("files/routine.pdf", "[ { \"answer\": \"routine\" } ]");
+            ServeFile("files/routine.pdf", "routine");
             OpenExams();
             Do("tap Term 1 Examination");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("== Exam Routine ==") && Phone.Screen.Contains("Term 1 routine.pdf")), Phone.Screen);
             var path = Downloader.CaiCache.GetDownloadPath(new Uri(RoutineUrl));
-            Assert.True(Phone.WaitUntil(() => File.Exists(path)));
+            Assert.True(Phone.WaitUntil(() => File.Exists(path) && File.ReadAllText(path) == "routine"));
 
             Do("tap Term 1 routine.pdf");
             WaitFor<WebViewForm>();

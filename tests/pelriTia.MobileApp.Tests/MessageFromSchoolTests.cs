@@ -77,7 +77,7 @@ namespace pelriTia.MobileApp.Tests
             Do("tap Search");
             WaitFor<MessageFromSchoolFilterForm>();
             Do("type date 2026-12-01");
-            Phone.Run(() => ((MessageFromSchoolFilterForm)CurrentForm).ToDate = new System.DateTime(2026, 12, 31));
+            Do("type date #2 2026-12-31");
             Do("tap Search");
             WaitFor<MessageFromSchoolForm>();
             Assert.True(Phone.WaitUntil(() => !Phone.Screen.Contains("Museum trip")), Phone.Screen);
