@@ -1,5 +1,6 @@
 using System.Linq;
 using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
 using pelriTia.MobileApp.Forms.UserModules.Registration;
 using Xunit;
 
@@ -21,7 +22,7 @@ namespace pelriTia.MobileApp.Tests
                   { ""StudentId"": ""101"", ""StudentName"": ""Sara Ahmed"", ""ClassName"": ""5A"", ""GradeName"": ""Grade 5"", ""CurrentYearFeesAmount"": 1500,
                     ""TransportationFeeMessage"": ""Bus deposit"", ""TransportationFees"": 500, ""IsPaid"": true, ""ReceiptNumber"": ""R-1"" },
                   { ""StudentId"": ""102"", ""StudentName"": ""Omar Ahmed"", ""ClassName"": ""3B"", ""GradeName"": ""Grade 3"", ""CurrentYearFeesAmount"": 1200,
-                    ""ReRegistrationMessage"": ""Re-register Omar"" } ],
+                    ""ReRegistrationMessage"": ""Re-register Omar"", ""IsReRegistered"": true } ],
                 ""NextYearStudents"": [ { ""StudentId"": ""101"", ""StudentName"": ""Sara Ahmed (next year)"", ""NextGradeName"": ""Grade 6"", ""FeesAmount"": 2000 } ],
                 ""NewStudents"": [ { ""StudentId"": ""N-1"", ""StudentName"": ""Layla Ahmed"", ""NextGradeName"": ""KG 1"", ""FeesAmount"": 2500 } ] } } ]");
             Answer("api/Registration/SaveChoice", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Choice saved."" } } ]");
@@ -45,7 +46,7 @@ namespace pelriTia.MobileApp.Tests
             Do("tap ReRegistrationCheckBoxChecked");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Choice saved.")), Phone.Screen);
             var request = Requests("api/Registration/SaveChoice").Single();
-            Assert.Equal(new[] { "102", "ReRegistration", "true" }, new[] { "studentId", "choice", "selected" }.Select(k => request.Query[k]));
+            Assert.Equal(new[] { "102", "ReRegistration", "false" }, new[] { "studentId", "choice", "selected" }.Select(k => request.Query[k]));
             Do("tap OK");
             Assert.True(Phone.WaitUntil(() => Requests("api/Registration/Registration").Count == 2));
 
@@ -57,6 +58,20 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("Registration Fees : 2000", Phone.Screen);
             Do("tap New");
             Assert.Contains("Layla Ahmed", Phone.Screen);
+        }
+
+        [Fact]
+        public void ACardsPayNowShowsThatChildsInvoices()
+        {
+            Answer("api/OnlinePayment/PendingInvoices", @"[ { ""when"": { ""studentId"": ""102"" }, ""answer"": [ { ""InvoiceNumber"": ""INV-2001"", ""HeaderText"": ""Omar's registration"", ""TotalAmount"": 1200 } ] },
+              { ""answer"": [] } ]");
+            Answer("api/OnlinePayment/PaymentHistory", @"[ { ""answer"": [] } ]");
+            OpenRegistration();
+            Do("tap Omar Ahmed");
+            Do("tap Pay Now");
+            WaitFor<OnlinePaymentForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Omar's registration")), Phone.Screen);
+            Assert.Equal("102", Requests("api/OnlinePayment/PendingInvoices").Single().Query["studentId"]);
         }
 
         [Fact]

@@ -116,8 +116,8 @@ public partial class RegistrationPage
             CheckboxClick(item));
         RegistrationPageViewModel.CurrentYearReregCheckboxClickCommand = new Command((object item) =>
             CheckboxClick(item, IsReregistration: true));
-        RegistrationPageViewModel.PayNowCommandCurrentYear = new Command(() =>
-            PayNowClick());
+        RegistrationPageViewModel.PayNowCommandCurrentYear = new Command((object item) =>
+            PayNowClick(item: item));
     }
 
     #region Events

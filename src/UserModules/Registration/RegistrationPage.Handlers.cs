@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using AutoMapper;
@@ -45,9 +46,14 @@ public partial class RegistrationPage
         }
     }
 
-    /// <summary>The registration fees are paid on the online payment page.</summary>
-    void PayNowClick(bool isCurrentYear = true)
+    /// <summary>
+    /// The registration fees are paid on the online payment page; a card's Pay Now first selects
+    /// the card's child, as a notification selects its own.
+    /// </summary>
+    void PayNowClick(bool isCurrentYear = true, object item = null)
     {
+        if (item is BindableRegistrationExistingStudentView student)
+            AppSettings.Current.SelectedStudent = AppSettings.Current.StudentList.FirstOrDefault(s => s.ItemId == student.StudentId) ?? AppSettings.Current.SelectedStudent;
         RegistrationPageViewModel.HostScreen.Router.Navigate.Execute(new OnlinePaymentForm()).Subscribe();
     }
 
