@@ -1,4 +1,5 @@
 using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
 using Xunit;
 
 namespace pelriTia.MobileApp.Tests
@@ -36,8 +37,11 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("QP-2", Phone.Screen);
             Do("type \"Enter Reason\" Art club");
             Do("type \"Enter Amount\" 120");
+            Answer("api/QuickPayment/Gateway", "[ { \"when\": { \"orderNumber\": \"ORD-1\" }, \"status\": 302, \"answer\": \"/api/OnlinePayment/PaymentSuccess?orderId=QP-9\" } ]");
+            Answer("api/OnlinePayment/TaxReceipt", "[ { \"when\": { \"orderId\": \"QP-9\" }, \"answer\": { \"OrderId\": \"QP-9\", \"Amount\": 120 } } ]");
             Do("tap Pay Now");
-            AssertPaymentPageOpens("QuickPayment");
+            WaitFor<TaxReceiptForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Your online reference is : QP-9")), Phone.Screen);
             var query = Requests("api/QuickPayment/PayNow")[0].Query;
             Assert.Equal(new[] { "101", "Art club", "120" }, new[] { query["studentId"], query["reason"], query["amount"] });
         }

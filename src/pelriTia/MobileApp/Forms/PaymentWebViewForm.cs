@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using AutoMapper;
 using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
 using pelriTia.MobileApp.Helpers;
@@ -30,10 +31,13 @@ namespace pelriTia.MobileApp.Forms
 
         /// <summary>
         /// Called for each address the page goes to; true when it is one of the portal's
-        /// outcome addresses, which the app handles instead of the page.
+        /// outcome addresses, which the app handles instead of the page. A payment that was opened
+        /// with no order number (quick, cheque, miscellaneous) takes the outcome address's orderId.
         /// </summary>
         public bool OnNavigating(string url)
         {
+            if (OrderNumber == null && Uri.TryCreate(url, UriKind.Absolute, out var uri))
+                OrderNumber = HttpUtility.ParseQueryString(uri.Query)["orderId"];
             if (IsAddress(url, TextResource.PaymentSuccessApiUrl))
                 ShowTaxReceipt();
             else if (IsAddress(url, TextResource.PaymentFailureApiUrl))
