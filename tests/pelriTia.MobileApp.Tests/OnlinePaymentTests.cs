@@ -12,6 +12,7 @@ namespace pelriTia.MobileApp.Tests
               { ""InvoiceNumber"": ""INV-2"", ""HeaderText"": ""School bus"", ""TotalAmount"": 1200 } ] } ]";
 
         const string Receipt = @"{ ""OrderId"": ""INV-1"", ""ParentName"": ""Hassan Ahmed"", ""Amount"": 4500, ""AmountInWords"": ""Four thousand five hundred"",
+              ""PrintLogo"": ""https://school.test/logo.png"", ""PaymentSettings"": { ""PrintReceiptMessage"": ""<p>Thank you.</p>"" },
               ""InvoiceSubDetailList"": [ { ""Index"": 1, ""CostCategoryGroupName"": ""Tuition"", ""Total"": 4000 } ] }";
 
         void OpenPayments()
@@ -113,6 +114,9 @@ namespace pelriTia.MobileApp.Tests
             Assert.Single(Requests("api/OnlinePayment/Gateway"));
             Assert.Contains("Your online reference is : INV-1", Phone.Screen);
             Assert.Contains("Four thousand five hundred", Phone.Screen);
+            Assert.Contains("web: html: Thank you.", Phone.Screen);
+            Phone.Execute("tap https://school.test/logo.png");
+            Assert.Contains("is shown", Phone.LastMessage);
         }
 
         [Fact]

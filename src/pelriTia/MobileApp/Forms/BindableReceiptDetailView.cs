@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using pelriTia.Portal.ViewModels;
 using ReactiveUI;
 
 namespace pelriTia.MobileApp.Forms
@@ -21,6 +22,8 @@ namespace pelriTia.MobileApp.Forms
         public decimal TotalVAT { get; set; }
         public decimal Amount { get; set; }
         public string AmountInWords { get; set; }
+        public string PrintLogo { get; set; }
+        public PaymentSettingsView PaymentSettings { get; set; }
         public ObservableCollection<BindableOnlinePaymentInvoiceSubDetails> BindableInvoiceSubDetailList { get; set; }
         public ObservableCollection<BindableInvoiceDetails> PaymentInvoiceList { get; set; }
 

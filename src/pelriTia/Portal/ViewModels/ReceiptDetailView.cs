@@ -16,6 +16,8 @@ namespace pelriTia.Portal.ViewModels
         public decimal TotalVAT { get; set; }
         public decimal Amount { get; set; }
         public string AmountInWords { get; set; }
+        public string PrintLogo { get; set; }
+        public PaymentSettingsView PaymentSettings { get; set; }
         public List<OnlinePaymentInvoiceSubDetails> InvoiceSubDetailList { get; set; }
         public List<InvoiceDetails> PaymentInvoiceList { get; set; }
     }

@@ -1,0 +1,7 @@
+namespace pelriTia.Portal.ViewModels
+{
+    public class PaymentSettingsView
+    {
+        public string PrintReceiptMessage { get; set; }
+    }
+}
