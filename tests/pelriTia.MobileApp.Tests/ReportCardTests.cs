@@ -10,7 +10,8 @@ namespace pelriTia.MobileApp.Tests
         {
             Answer("api/ReportCard/ActiveTerms", @"[ { ""when"": { ""studentId"": ""101"" }, ""answer"": {
                 ""MarksReportCardActiveTermsList"": [ { ""TermId"": 1, ""TermName"": ""Term 1"" }, { ""TermId"": 2, ""TermName"": ""Term 2"" } ],
-                ""SkillsReportCardActiveTermsList"": [ { ""TermId"": 1, ""TermName"": ""Term 1"" } ] } } ]");
+                ""SkillsReportCardActiveTermsList"": [ { ""TermId"": 1, ""TermName"": ""Term 1"" } ],
+                ""AcademicYearList"": [ { ""ItemId"": ""2026"", ""ItemName"": ""2026-2027"" }, { ""ItemId"": ""2025"", ""ItemName"": ""2025-2026"" } ] } } ]");
             Answer("api/ReportCard/ReportCards", @"[ { ""when"": { ""termId"": ""2"" }, ""answer"": [
                 { ""ReportCardName"": ""Term 2 marks"", ""ReportCardUrl"": ""https://school.test/rc/t2.pdf"" },
                 { ""ReportCardName"": ""Term 2 mid-term"", ""ReportCardUrl"": ""https://school.test/rc/t2m.pdf"" } ] } ]");
@@ -27,11 +28,12 @@ namespace pelriTia.MobileApp.Tests
         {
             Assert.Contains(TextResource.NoDataFoundMessage, Phone.Screen);
             Do("tap Filter");
+            Do("type \"Select Year\" 2025-2026");
             Do("type \"Select Term\" Term 2");
             Do("tap Search");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Term 2 mid-term")), Phone.Screen);
             var query = Requests("api/ReportCard/ReportCards").Single().Query;
-            Assert.Equal(new[] { "101", "2", "Marks" }, new[] { query["studentId"], query["termId"], query["reportType"] });
+            Assert.Equal(new[] { "101", "2", "Marks", "2025" }, new[] { query["studentId"], query["termId"], query["reportType"], query["academicYearId"] });
 
             Do("tap Term 2 marks");
             WaitFor<WebViewForm>();

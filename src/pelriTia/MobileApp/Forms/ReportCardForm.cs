@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using pelriTia.Common.ViewModels;
 using pelriTia.MobileApp.Helpers;
 using pelriTia.MobileApp.Views;
 using pelriTia.Portal.ViewModels;
@@ -15,7 +16,7 @@ namespace pelriTia.MobileApp.Forms
 {
     /// <summary>
     /// View model for the report cards: the selected child's marks or skills report cards of the
-    /// term chosen in the filter; a report card opens as a link does.
+    /// year and term chosen in the filter; a report card opens as a link does.
     /// </summary>
     public class ReportCardForm : ViewModelBase
     {
@@ -30,6 +31,8 @@ namespace pelriTia.MobileApp.Forms
         private bool _termSelectionErrorMessageVisibility;
         private ObservableCollection<ReportCardView> _reportCardList;
         private bool _isNoReportCard = true;
+        private List<PickListItem> _academicYearList;
+        private PickListItem _selectedAcademicYear;
 
         #endregion Variable(s)
 
@@ -42,8 +45,24 @@ namespace pelriTia.MobileApp.Forms
 
         public string NoDataFound => TextResource.NoDataFoundMessage;
 
-        /// <summary>No academic years are offered: the filter chooses among the active terms.</summary>
-        public bool IsAcademicYearsVisible => false;
+        /// <summary>The year picker shows when the portal offers years to choose from.</summary>
+        public bool IsAcademicYearsVisible => AcademicYearList?.Any() == true;
+
+        public List<PickListItem> AcademicYearList
+        {
+            get { return _academicYearList; }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _academicYearList, value);
+                this.RaisePropertyChanged(nameof(IsAcademicYearsVisible));
+            }
+        }
+
+        public PickListItem SelectedAcademicYear
+        {
+            get { return _selectedAcademicYear; }
+            set { this.RaiseAndSetIfChanged(ref _selectedAcademicYear, value); }
+        }
 
         public List<ReportCardTermView> MarksReportCardActiveTermsList
         {
@@ -148,7 +167,7 @@ namespace pelriTia.MobileApp.Forms
                 return;
             try
             {
-                var url = string.Format(TextResource.ReportCardListApiUrl, AppSettings.Current.SelectedStudent?.ItemId, term.TermId, IsMarksTermVisible ? "Marks" : "Skills");
+                var url = string.Format(TextResource.ReportCardListApiUrl, AppSettings.Current.SelectedStudent?.ItemId, term.TermId, IsMarksTermVisible ? "Marks" : "Skills", SelectedAcademicYear?.ItemId);
                 ShowReportCards(await ApiHelper.GetObject<List<ReportCardView>>(url, false, true, true, ApiHelper.CacheTypeParam.CachingDisabled));
                 await PopupNavigation.Instance.PopAllAsync(true);
             }
@@ -168,7 +187,7 @@ namespace pelriTia.MobileApp.Forms
             IsNoReportCard = !ReportCardList.Any();
         }
 
-        /// <summary>Loads the terms for which the selected child has report cards.</summary>
+        /// <summary>Loads the years and terms for which the selected child has report cards.</summary>
         private async Task GetActiveTerms()
         {
             try
@@ -177,6 +196,7 @@ namespace pelriTia.MobileApp.Forms
                 MarksReportCardActiveTermsList = terms?.MarksReportCardActiveTermsList ?? new List<ReportCardTermView>();
                 SkillsReportCardActiveTermsList = terms?.SkillsReportCardActiveTermsList ?? new List<ReportCardTermView>();
                 IsTermEnabled = SkillsReportCardActiveTermsList.Any();
+                AcademicYearList = terms?.AcademicYearList ?? new List<PickListItem>();
             }
             catch (Exception ex)
             {
