@@ -90,15 +90,23 @@ namespace pelriTia.MobileApp.Tests
             Assert.Equal(new[] { "PF-1", "42" }, new[] { query["proformaIds"], query["amount"] });
         }
 
+        /// <summary>The first rows' boxes are hidden or off: the tap ticks nothing, and Pay Now is refused.</summary>
         [Fact]
         public void NothingPickedIsRefusedWithNoRequest()
         {
-            Open("ChequeReplacementForm", "RC-2");
+            Open("QuickPaymentForm", "Payment History");
+            Answer("api/ChequeReplacement/PendingCheques", "[ { \"answer\": [ { \"ReceiptNo\": \"RC-1\", \"Amount\": 2250, \"IsPendingCheckBoxVisible\": false } ] } ]");
+            Answer("api/ChequeReplacement/DishonouredCheques", "[ { \"answer\": [ { \"ReceiptNo\": \"RC-2\", \"Amount\": 1200, \"IsBounceCheckBoxEnabled\": false } ] } ]");
+            Answer("api/MiscellaneousPayment/Proformas", "[ { \"answer\": [ { \"ProformaId\": \"PF-1\", \"Description\": \"Science kit\", \"TotalAmount\": 63, \"IsCheckBoxEnabled\": false } ] } ]");
+            Do("open ChequeReplacementForm");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("RC-2")), Phone.Screen);
+            Do("tap checkbox");
             Do("tap Pay Now");
             Assert.Contains(TextResource.SelectItemToPayMessage, Phone.Screen);
             Do("tap OK");
             Do("open MiscellaneousPaymentForm");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Science kit")), Phone.Screen);
+            Do("tap checkbox");
             Do("tap Pay Now");
             Assert.Contains(TextResource.SelectItemToPayMessage, Phone.Screen);
             Assert.Empty(Requests("api/ChequeReplacement/PayNow"));

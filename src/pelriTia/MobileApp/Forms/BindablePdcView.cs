@@ -16,6 +16,12 @@ namespace pelriTia.MobileApp.Forms
         public decimal ExtraCharge { get; set; }
         public decimal VAT { get; set; }
         public string Remarks { get; set; }
+        public bool IsPendingCheckBoxVisible { get; set; } = true;
+        public bool IsBouncedCheckBoxVisible { get; set; } = true;
+        public bool IsBounceCheckBoxEnabled { get; set; } = true;
+
+        /// <summary>A dishonoured cheque's box that can't be ticked shows faded.</summary>
+        public double CheckBoxOpacity => IsBounceCheckBoxEnabled ? 1 : 0.5;
 
         bool _isPendingCheckBoxEnabled;
         public bool IsPendingCheckBoxEnabled

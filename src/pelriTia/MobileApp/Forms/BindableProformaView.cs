@@ -16,8 +16,12 @@ namespace pelriTia.MobileApp.Forms
         public decimal VatAmount { get; set; }
         public decimal TotalAmount { get; set; }
         public string FilePath { get; set; }
+        public bool IsCheckBoxVisible { get; set; } = true;
+        public bool IsCheckBoxEnabled { get; set; } = true;
 
         public bool DownloadIconVisibility => !string.IsNullOrEmpty(FilePath);
+        /// <summary>A box that can't be ticked shows faded.</summary>
+        public double CheckBoxOpacity => IsCheckBoxEnabled ? 1 : 0.5;
 
         bool _isCheckBoxChecked;
         public bool IsCheckBoxChecked

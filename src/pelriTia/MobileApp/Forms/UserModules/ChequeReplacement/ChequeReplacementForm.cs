@@ -177,11 +177,15 @@ namespace pelriTia.MobileApp.Forms.UserModules.ChequeReplacement
 
         #region Command/Button Clicked(s)
 
+        /// <summary>Ticks a cheque or takes its tick off; a row whose box is hidden or off stays as it is.</summary>
         private void OnCheckboxClicked(BindablePdcView pdc)
         {
             if (BindablePendingPdcList.Contains(pdc))
-                pdc.IsPendingCheckBoxEnabled = !pdc.IsPendingCheckBoxEnabled;
-            else
+            {
+                if (pdc.IsPendingCheckBoxVisible)
+                    pdc.IsPendingCheckBoxEnabled = !pdc.IsPendingCheckBoxEnabled;
+            }
+            else if (pdc.IsBouncedCheckBoxVisible && pdc.IsBounceCheckBoxEnabled)
                 pdc.IsBounceCheckBoxChecked = !pdc.IsBounceCheckBoxChecked;
         }
 

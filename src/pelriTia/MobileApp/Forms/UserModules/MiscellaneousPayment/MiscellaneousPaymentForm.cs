@@ -77,7 +77,12 @@ namespace pelriTia.MobileApp.Forms.UserModules.MiscellaneousPayment
         {
             PageTitle = TextResource.MiscellaneousPaymentPageTitle;
             MenuVisible = true;
-            CheckboxClickCommand = new Command<BindableProformaView>(proforma => proforma.IsCheckBoxChecked = !proforma.IsCheckBoxChecked);
+            CheckboxClickCommand = new Command<BindableProformaView>(proforma =>
+            {
+                // A fee whose box is hidden or off can't be ticked.
+                if (proforma.IsCheckBoxVisible && proforma.IsCheckBoxEnabled)
+                    proforma.IsCheckBoxChecked = !proforma.IsCheckBoxChecked;
+            });
             DetailsExpandCollapseClickCommand = new Command<BindableProformaView>(proforma => proforma.DetailsVisibility = !proforma.DetailsVisibility);
             DownloadCommand = new Command<BindableProformaView>(async proforma => await PaymentPages.Download(proforma.FilePath, PageTitle));
             PayNowCommand = new Command(OnPayNowClicked);
