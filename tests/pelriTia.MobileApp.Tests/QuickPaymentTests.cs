@@ -1,4 +1,5 @@
 using pelriTia.MobileApp.Forms;
+using pelriTia.MobileApp.Forms.UserModules.OnlinePayment;
 using Xunit;
 
 namespace pelriTia.MobileApp.Tests
@@ -36,8 +37,11 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains("QP-2", Phone.Screen);
             Do("type \"Enter Reason\" Art club");
             Do("type \"Enter Amount\" 120");
+            Answer("api/QuickPayment/Gateway", "[ { \"when\": { \"orderNumber\": \"ORD-1\" }, \"status\": 302, \"answer\": \"/api/OnlinePayment/PaymentSuccess?orderId=QP-9\" } ]");
+            Answer("api/OnlinePayment/TaxReceipt", "[ { \"when\": { \"orderId\": \"QP-9\" }, \"answer\": { \"OrderId\": \"QP-9\", \"Amount\": 120 } } ]");
             Do("tap Pay Now");
-            AssertPaymentPageOpens("QuickPayment");
+            WaitFor<TaxReceiptForm>();
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Your online reference is : QP-9")), Phone.Screen);
             var query = Requests("api/QuickPayment/PayNow")[0].Query;
             Assert.Equal(new[] { "101", "Art club", "120" }, new[] { query["studentId"], query["reason"], query["amount"] });
         }
@@ -86,15 +90,23 @@ namespace pelriTia.MobileApp.Tests
             Assert.Equal(new[] { "PF-1", "42" }, new[] { query["proformaIds"], query["amount"] });
         }
 
+        /// <summary>The first rows' boxes are hidden or off: the tap ticks nothing, and Pay Now is refused.</summary>
         [Fact]
         public void NothingPickedIsRefusedWithNoRequest()
         {
-            Open("ChequeReplacementForm", "RC-2");
+            Open("QuickPaymentForm", "Payment History");
+            Answer("api/ChequeReplacement/PendingCheques", "[ { \"answer\": [ { \"ReceiptNo\": \"RC-1\", \"Amount\": 2250, \"IsPendingCheckBoxVisible\": false } ] } ]");
+            Answer("api/ChequeReplacement/DishonouredCheques", "[ { \"answer\": [ { \"ReceiptNo\": \"RC-2\", \"Amount\": 1200, \"IsBounceCheckBoxEnabled\": false } ] } ]");
+            Answer("api/MiscellaneousPayment/Proformas", "[ { \"answer\": [ { \"ProformaId\": \"PF-1\", \"Description\": \"Science kit\", \"TotalAmount\": 63, \"IsCheckBoxEnabled\": false } ] } ]");
+            Do("open ChequeReplacementForm");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("RC-2")), Phone.Screen);
+            Do("tap checkbox");
             Do("tap Pay Now");
             Assert.Contains(TextResource.SelectItemToPayMessage, Phone.Screen);
             Do("tap OK");
             Do("open MiscellaneousPaymentForm");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Science kit")), Phone.Screen);
+            Do("tap checkbox");
             Do("tap Pay Now");
             Assert.Contains(TextResource.SelectItemToPayMessage, Phone.Screen);
             Assert.Empty(Requests("api/ChequeReplacement/PayNow"));
