@@ -11,7 +11,7 @@ namespace pelriTia.MobileApp.Tests
               ""ComplaintBrief"": ""The bus was late."", ""DescriptionMessage"": ""<p>The bus was late.</p>"", ""CreatedDate"": ""2026-12-07T08:15:00"" },
             { ""ComplaintId"": 2, ""CategoryId"": ""1"", ""CategoryName"": ""Facilities"", ""StudentId"": ""102"", ""StatusName"": ""Resolved"",
               ""ComplaintBrief"": ""The fountain is broken."", ""DescriptionMessage"": ""<p>The fountain is broken.</p><p>Reply: repaired today.</p>"",
-              ""CreatedDate"": ""2026-12-01T10:30:00"", ""Attachments"": [ { ""DisplayName"": ""fountain.jpg"", ""FileName"": ""fountain.jpg"", ""FilePath"": ""https://school.test/fountain.jpg"" } ] }";
+              ""CreatedDate"": ""2026-12-01T10:30:00"", ""Attachments"": [ { ""DisplayName"": ""fountain.jpg"", ""FileName"": ""fountain.jpg"", ""FilePath"": ""files/fountain.jpg"" } ] }";
 
         public ComplaintsTests()
         {
@@ -38,9 +38,14 @@ namespace pelriTia.MobileApp.Tests
             Do("tap Attachments (1)");
             WaitFor<ComplaintsDetailForm>();
             Assert.Contains("web: html: The fountain is broken. Reply: repaired today.", Phone.Screen);
+            // The download icon saves the file and stays on the page; the name opens the web page.
+            ServeFile("files/fountain.jpg", "A photo.");
+            Do("tap download_icon.png");
+            Assert.True(Phone.WaitUntil(() => System.IO.File.Exists(System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", "fountain.jpg"))));
+            WaitFor<ComplaintsDetailForm>();
             Do("tap fountain.jpg");
             WaitFor<WebViewForm>();
-            Assert.Contains("web: https://school.test/fountain.jpg", Phone.Screen);
+            Assert.Contains("web: files/fountain.jpg", Phone.Screen);
         }
 
         void RaiseComplaint(string category, string message, bool attach = false)

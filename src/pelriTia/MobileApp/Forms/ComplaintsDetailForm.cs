@@ -39,7 +39,7 @@ namespace pelriTia.MobileApp.Forms
             SelectedComplaint = complaint;
             AttachmentList = complaint.Attachments;
             PreviewIconTappedCommand = new Command<BindableAttachmentFileView>(OpenAttachment);
-            DownloadTappedCommand = PreviewIconTappedCommand;
+            DownloadTappedCommand = new Command<BindableAttachmentFileView>(async attachment => await HelperMethods.DownloadAttachment(attachment, PageTitle));
         }
         #endregion
 
