@@ -23,7 +23,7 @@ namespace pelriTia.MobileApp.Tests
                     ""TransportationFeeMessage"": ""Bus deposit"", ""TransportationFees"": 500, ""IsPaid"": true, ""ReceiptNumber"": ""R-1"" },
                   { ""StudentId"": ""102"", ""StudentName"": ""Omar Ahmed"", ""ClassName"": ""3B"", ""GradeName"": ""Grade 3"", ""CurrentYearFeesAmount"": 1200,
                     ""ReRegistrationMessage"": ""Re-register Omar"", ""IsReRegistered"": true } ],
-                ""NextYearStudents"": [ { ""StudentId"": ""101"", ""StudentName"": ""Sara Ahmed (next year)"", ""NextGradeName"": ""Grade 6"", ""FeesAmount"": 2000 } ],
+                ""NextYearStudents"": [ { ""StudentId"": ""101"", ""StudentName"": ""Sara Ahmed (next year)"", ""NextGradeName"": ""Grade 6"", ""FeesAmount"": 2000, ""IsReRegistered"": true } ],
                 ""NewStudents"": [ { ""StudentId"": ""N-1"", ""StudentName"": ""Layla Ahmed"", ""NextGradeName"": ""KG 1"", ""FeesAmount"": 2500 } ] } } ]");
             Answer("api/Registration/SaveChoice", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Choice saved."" } } ]");
             LogIn();
@@ -72,6 +72,16 @@ namespace pelriTia.MobileApp.Tests
             WaitFor<OnlinePaymentForm>();
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Omar's registration")), Phone.Screen);
             Assert.Equal("102", Requests("api/OnlinePayment/PendingInvoices").Single().Query["studentId"]);
+
+            Do("back");
+            WaitFor<RegistrationForm>();
+            Do("tap Next Year");
+            Do("back");
+            Do("tap Sara Ahmed (next year)");
+            Do("tap Pay Now #3");
+            WaitFor<OnlinePaymentForm>();
+            Assert.True(Phone.WaitUntil(() => Requests("api/OnlinePayment/PendingInvoices").Count == 2));
+            Assert.Equal("101", Requests("api/OnlinePayment/PendingInvoices")[1].Query["studentId"]);
         }
 
         [Fact]

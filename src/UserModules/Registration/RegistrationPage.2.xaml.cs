@@ -55,8 +55,8 @@ public partial class RegistrationPage
 
         // The next-year pay button passes false, which distinguishes it from the plain
         // PayNowCommand.
-        RegistrationPageViewModel.PayNowCommandNextYear = new Command(() =>
-            PayNowClick(false));
+        RegistrationPageViewModel.PayNowCommandNextYear = new Command((object item) =>
+            PayNowClick(false, item));
 
         RegistrationPageViewModel.NextYearShowListClickCommand = new Command(() =>
             NextYearShowListClick());
