@@ -41,9 +41,9 @@ namespace pelriTia.MobileApp.Views
 			DataCollectionFormHeaderLabel.TextPropertyChanged += LabelTextPropertyChange;
 			DataCollectinDateLabel.TextPropertyChanged += (s, a) =>
 			{
-				// Trims the label to its first 16 characters; the shortened text raises
-				// TextPropertyChanged again, which stops once the length is 16 or less.
-				if (DataCollectinDateLabel.Text.Length > 16)
+				// Trims a raw date to its first 16 characters, leaving already formatted text alone;
+				// the shortened text raises TextPropertyChanged again, which stops once the length is 16 or less.
+				if (DataCollectinDateLabel.Text.Length > 16 && !DataCollectinDateLabel.Text.StartsWith("Collection Date:"))
 				{
 					string date = DataCollectinDateLabel.Text.Substring(0, 16);
 					DataCollectinDateLabel.Text = date;
@@ -105,7 +105,9 @@ namespace pelriTia.MobileApp.Views
 		private void LabelTextPropertyChange(object sender, EventArgs @event)
 		{
 			// Parses the label's current text as a date, so that text must be a parseable date
-			// string when this handler runs, or DateTime.Parse throws.
+			// string when this handler runs, or DateTime.Parse throws. Text already formatted is kept.
+			if (DataCollectinDateLabel.Text.StartsWith("Collection Date:"))
+				return;
 			this.DataCollectinDateLabel.Text = $"Collection Date:\n{DateTime.Parse(DataCollectinDateLabel.Text).ToString()}";
 		}
 
