@@ -15,8 +15,8 @@ public partial class DataCollectionPage : ContentPageBase<DataCollectionForm>
 	protected override bool OnBackButtonPressed()
 	{
 		// Returning true consumes the back press, so the page stays open while collection is
-		// mandatory or in progress.
-		if (App.IsMandateDataCollection || App.IsDataCollectionOn)
+		// mandatory.
+		if (App.IsMandateDataCollection)
 			return true;
 		if (BindingContext is ViewModelBase viewModelbase)
 			viewModelbase.HandleMenuSelectionOnBack();

@@ -64,6 +64,9 @@ namespace pelriTia.MobileApp.Tests
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("preview: " + System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pelritia-tests-" + System.Environment.ProcessId, "card.pdf"))), Phone.Screen);
             Do("tap OK");
             Assert.DoesNotContain("card.pdf", Do("tap delete_bin_icon"));
+            // Back leaves the form for the list of forms.
+            Do("back");
+            WaitFor<DataCollectionMainForm>();
         }
     }
 }
