@@ -16,7 +16,7 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 namespace pelriTia.MobileApp.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public class MessageFromSchool : ContentPageBase<MessageFromSchoolForm>
+    public partial class MessageFromSchool : ContentPageBase<MessageFromSchoolForm>
     {
         private ContentPageBase<MessageFromSchoolForm> MessagePage;
         private TabViewControl beamMessageFromSchoolPage;
