@@ -224,16 +224,18 @@ namespace pelriTia.MobileApp.Views.NotificationCenter
 					}
 				};
 				linksLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("WebsiteLinksCount", converter: GetResource<IValueConverter>("intToBoolValueConverter")));
-				Grid.SetRow(linksLabel, 1);
+				Grid.SetRow(linksLabel, 2);
 				Grid.SetColumn(linksLabel, 0);
 
 				// Only one column is defined, yet the attachment label is put in column 1; the
-				// grid adds the column it needs, so links sit left and attachments right in row 1.
+				// grid adds the column it needs, so the teacher sits left and attachments right in
+				// row 1, with links below in row 2.
 				var detailsGrid = new Grid
 				{
 					Padding = new Thickness(10, 5, 10, 5),
 					RowDefinitions =
 					{
+						new RowDefinition { Height = GridLength.Auto },
 						new RowDefinition { Height = GridLength.Auto },
 						new RowDefinition { Height = GridLength.Auto }
 					},
