@@ -12,9 +12,13 @@ namespace pelriTia.MobileApp.Views.NotificationCenter
         public NotificationCenterPage()
         {
             InitializeComponent();
+        }
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
             // Expanding or collapsing a group changes the rows, so the native table is forced to
             // redraw to show them.
-            MessagingCenter.Subscribe<string>("", "ExpandCollapse", new Action<string>((arg) =>
+            MessagingCenter.Subscribe<string>(this, "ExpandCollapse", new Action<string>((arg) =>
             {
                 // This callback runs on every "ExpandCollapse" message and ignores its argument.
                 this.beamGroupedgendaList.ForceNativeTableUpdate();
@@ -30,6 +34,7 @@ namespace pelriTia.MobileApp.Views.NotificationCenter
         {
             base.OnDisappearing();
             MessagingCenter.Unsubscribe<string>("", "ListViewRightSwipeNotificationCenter");
+            MessagingCenter.Unsubscribe<string>(this, "ExpandCollapse");
         }
     }
 }
