@@ -66,6 +66,10 @@ namespace pelriTia.MobileApp.Views
                 trueFalseLayout.SetBinding(VisualElement.IsVisibleProperty, QuestionTypeBinding("4"));
                 trueFalseLayout.Children.Add(CreateTrueFalseOption("True", "IsTrue"));
                 trueFalseLayout.Children.Add(CreateTrueFalseOption("False", "IsFalse"));
+                var trueFalseGroupName = "TrueOrFalse" + Guid.NewGuid().ToString("N");
+                foreach (var option in trueFalseLayout.Children)
+                    if (option is StackLayout optionLayout && optionLayout.Children.Count > 0 && optionLayout.Children[0] is RadioButton optionButton)
+                        optionButton.GroupName = trueFalseGroupName;
 
                 var answerPicker = new Picker
                 {

@@ -15,6 +15,7 @@ namespace pelriTia.MobileApp.Tests
                 { ""SurveyQuestionId"": 4, ""QuestionText"": ""Which days?"", ""QuestionTypeId"": 3,
                   ""SurveyAnswerList"": [ { ""SurveyAnswerId"": 41, ""SurveyQuestionId"": 4, ""AnswerText"": ""Monday"" }, { ""SurveyAnswerId"": 42, ""SurveyQuestionId"": 4, ""AnswerText"": ""Wednesday"" } ] },
                 { ""SurveyQuestionId"": 2, ""QuestionText"": ""The bus is on time."", ""QuestionTypeId"": 4 },
+                { ""SurveyQuestionId"": 5, ""QuestionText"": ""The bus is full."", ""QuestionTypeId"": 4 },
                 { ""SurveyQuestionId"": 3, ""QuestionText"": ""Suggestions?"", ""QuestionTypeId"": 1 } ] } ] } ]");
             Answer("api/Survey/SaveSurvey", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Answers saved."" } } ]");
             LogIn();
@@ -33,6 +34,8 @@ namespace pelriTia.MobileApp.Tests
             Do("tap Wednesday");
             Do("tap By car");
             Do("tap True");
+            // Each true or false question is a group of its own: the second answer keeps the first.
+            Do("tap False #2");
             Do("type \"Enter here\" More buses");
             Do("tap Submit");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Answers saved.")), Phone.Screen);
@@ -41,6 +44,7 @@ namespace pelriTia.MobileApp.Tests
             Assert.Contains(@"""AnswerText"":""By car""", (string)request.Query["answers"]);
             Assert.Contains(@"""AnswerText"":""Monday,Wednesday""", (string)request.Query["answers"]);
             Assert.Contains(@"""IsTrue"":true", (string)request.Query["answers"]);
+            Assert.Contains(@"""IsFalse"":true", (string)request.Query["answers"]);
             Assert.Contains(@"""AnswerText"":""More buses""", (string)request.Query["answers"]);
         }
 
