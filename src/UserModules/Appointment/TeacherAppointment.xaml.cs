@@ -160,7 +160,7 @@ public partial class TeacherAppointment : ContentPage
         beamListview.SetBinding(ListView.SelectedItemProperty, new Binding("SelectedTeacherAppointment", BindingMode.TwoWay));
         beamListview.ItemTemplate = new DataTemplate(LoadAppointmentItemTemplate);
         var appointmentSelectedBehavior = new EventToCommandBehavior { EventName = "ItemSelected" };
-        appointmentSelectedBehavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("CommentClickCommand", source: beamListview));
+        appointmentSelectedBehavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("BindingContext.CommentClickCommand", source: beamListview));
         appointmentSelectedBehavior.SetBinding(EventToCommandBehavior.CommandParameterProperty, new Binding("SelectedTeacherAppointment"));
         beamListview.Behaviors.Add(appointmentSelectedBehavior);
         appointmentListInner.Children.Add(beamListview);
