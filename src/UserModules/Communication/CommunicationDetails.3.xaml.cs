@@ -117,13 +117,19 @@ namespace pelriTia.MobileApp.Views.UserModules.Communication
 		}
 
 		/// <summary>
-		/// Page resources are searched before application resources. A missing key returns null,
+		/// Page resources are searched first, then those of elements inside the page, then
+		/// application resources. A missing key returns null,
 		/// and a null converter leaves the binding unconverted, so FileName would show undecoded.
 		/// </summary>
 		private object GetStaticResource(string key)
 		{
 			if (Resources != null && Resources.TryGetValue(key, out var value))
 				return value;
+			foreach (var element in this.GetVisualTreeDescendants())
+			{
+				if (element is VisualElement visual && visual.Resources != null && visual.Resources.TryGetValue(key, out value))
+					return value;
+			}
 			if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
 				return value;
 			return null;
