@@ -24,6 +24,8 @@ public partial class RaiseComplaints : ContentPage
     public RaiseComplaints()
     {
         this.InitializeComponent();
+        CameraPopupStatus = false;
+        CameraPopupOpen = "";
         // Only this constructor sets the attachment icon here.
         this.ImageButton_Attachment.Source = ImageSource.FromFile("attachment_icon.png");
         this.RegisterEvents();
@@ -36,6 +38,8 @@ public partial class RaiseComplaints : ContentPage
     public RaiseComplaints(ComplaintViewModel complaintViewModel)
     {
         this.InitializeComponent();
+        CameraPopupStatus = false;
+        CameraPopupOpen = "";
         // Must come before RegisterEvents, which reads ViewModel from BindingContext to attach the
         // handlers.
         this.ViewModel = complaintViewModel;
