@@ -271,7 +271,7 @@ public partial class AddTestDetails : ContentPageBase<AddTestDetailsForm>
 		Grid.SetRow(buttonStack, 2);
 
 		var cancelButton = CreateFooterButton("Cancel", "BackClickCommand");
-		cancelButton.SetBinding(Button.CommandParameterProperty, new TemplateBinding("Parent.BindingContext.IsPopUpPage"));
+		cancelButton.SetBinding(Button.CommandParameterProperty, new Binding("BindingContext.IsPopUpPage", source: this));
 		buttonStack.Children.Add(cancelButton);
 		buttonStack.Children.Add(CreateFooterButton("Save", "SaveClickedCommand"));
 		mainGrid.Children.Add(buttonStack);
