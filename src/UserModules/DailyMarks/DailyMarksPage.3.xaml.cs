@@ -118,7 +118,7 @@ public partial class DailyMarksPage : ContentPage
 			headerGrid.Children.Add(resultGrid);
 
 			Label effortLabel = new Label();
-			effortLabel.SetBinding(Label.TextProperty, new Binding("ParentMarksData.ResultModel.Result"));
+			effortLabel.SetBinding(Label.TextProperty, new Binding("ParentMarksData.EffortsResultModel.Result"));
 			Grid.SetColumn(effortLabel, 3);
 			// Effort visibility is page-wide, taken from the root's binding context rather than
 			// the row.
