@@ -15,6 +15,7 @@ public partial class MedicalPage : ContentPage
 	public MedicalPage(MedicalViewModel viewModel) : this()
 	{
 		this.UserVM = viewModel;
+		this.BindingContext = this.UserVM;
 	}
 	/// <summary>
 	/// Chaining to this() loads the XAML before BindingContext is assigned.
