@@ -214,9 +214,9 @@ public partial class MessageFromSchool : ContentPage
 		frame.SetValue(Frame.BorderColorProperty, GetStaticResource("BorderColor"));
 
 		var container = new StackLayout { Padding = new Thickness(10, 10, 10, 10) };
-		// No converter is applied: the notice is shown exactly when the bound view-model property
-		// is true.
-		container.SetBinding(VisualElement.IsVisibleProperty, availablePath);
+		// The bound view-model property is inverted: the notice is shown exactly when it
+		// is false.
+		container.SetBinding(VisualElement.IsVisibleProperty, new Binding(availablePath, converter: new ReverseBoolValueConverter()));
 		container.Children.Add(frame);
 		return container;
 	}
