@@ -145,7 +145,7 @@ public partial class NotificationCenterPage : ContentPage
 
 		var detailsGrid = new Grid
 		{
-			RowDefinitions = new RowDefinitionCollection(new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto)),
+			RowDefinitions = new RowDefinitionCollection(new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Auto)),
 			ColumnDefinitions = new ColumnDefinitionCollection(new ColumnDefinition(GridLength.Star)),
 			Padding = new Thickness(10d, 5d, 10d, 5d)
 		};
@@ -200,7 +200,7 @@ public partial class NotificationCenterPage : ContentPage
 		detailsGrid.Children.Add(attachmentsLabel);
 
 		var linksLabel = new Label { HorizontalOptions = LayoutOptions.StartAndExpand };
-		Grid.SetRow(linksLabel, 1);
+		Grid.SetRow(linksLabel, 2);
 		Grid.SetColumn(linksLabel, 0);
 		linksLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("WebsiteLinksCount", converter: (IValueConverter)GetTemplateResource("intToBoolValueConverter")));
 
