@@ -2,6 +2,7 @@
 
 #pragma warning disable IL3050
 
+using System;
 using CommunityToolkit.Maui.Behaviors;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
@@ -124,6 +125,13 @@ public partial class SurveyPage : global::Microsoft.Maui.Controls.ContentPage
             trueFalseLayout.Children.Add(CreateTrueFalseOption("IsTrue", "True", null));
             trueFalseLayout.Children.Add(CreateTrueFalseOption("IsFalse", "False", null));
         }
+        // Each card gets its own group name so its true/false pair is exclusive only within the card.
+        var trueFalseGroupName = Guid.NewGuid().ToString();
+        foreach (var child in trueFalseLayout.Children)
+        {
+            if (child is StackLayout option && option.Children.Count > 0 && option.Children[0] is RadioButton optionButton)
+                optionButton.GroupName = trueFalseGroupName;
+        }
         contentLayout.Children.Add(trueFalseLayout);
 
         var answerPicker = new Picker
@@ -169,8 +177,8 @@ public partial class SurveyPage : global::Microsoft.Maui.Controls.ContentPage
             VerticalOptions = LayoutOptions.StartAndExpand
         };
 
-        // Every true/false button across all question cards shares the group name "TrueOrFalse",
-        // so checking one in any card unchecks the group's other buttons on the page.
+        // Each true/false button starts in the group "TrueOrFalse"; CreateQuestionItemView then
+        // gives each card's pair its own group name so checking one unchecks only its partner.
         var optionButton = new RadioButton
         {
             Content = content,
