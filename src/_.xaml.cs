@@ -21,7 +21,6 @@ using Xamarin.Forms.Xaml;
 namespace pelriTia.MobileApp.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views/UserModules/Communication/CommunicationDetails.xaml")]
     public partial class CommunicationDetails : ContentPageBase<CommunicationDetailsForm>
     {
     }
