@@ -39,7 +39,6 @@ namespace pelriTia.MobileApp.Tests
                 { ""BookingDate"": ""2026-12-22T00:00:00"", ""BookingDateFormatted"": ""22 Dec 2026"", ""TimeSlot"": ""14:00"" } ] } },
               { ""when"": { ""teacherId"": ""12"" }, ""answer"": { ""appointmentAvailableTimesList"": [
                 { ""BookingDate"": ""2026-12-23T00:00:00"", ""BookingDateFormatted"": ""23 Dec 2026"", ""TimeSlot"": ""10:00"" } ] } } ]");
-            Answer("api/Appointment/BookAppointment", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Booked."" } } ]");
             OpenTeacherAppointment();
             Do("tap Request #2");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("23 Dec 2026")), Phone.Screen);
@@ -55,10 +54,17 @@ namespace pelriTia.MobileApp.Tests
             Do("tap No");
             Assert.Empty(Requests("api/Appointment/BookAppointment"));
 
+            // A booking that the portal refuses shows its error, and the slot can be booked again.
+            Answer("api/Appointment/BookAppointment", @"[ { ""status"": 500 } ]");
+            Do("tap 14:00");
+            Do("tap Yes");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("500 Internal Server Error")), Phone.Screen);
+            Do("tap OK");
+            Answer("api/Appointment/BookAppointment", @"[ { ""answer"": { ""Success"": true, ""Message"": ""Booked."" } } ]");
             Do("tap 14:00");
             Do("tap Yes");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Your appointment has been booked.")), Phone.Screen);
-            var request = Requests("api/Appointment/BookAppointment").Single();
+            var request = Requests("api/Appointment/BookAppointment").Last();
             Assert.Equal(new[] { "11", "101", "2026-12-22", "14:00" },
                 new[] { "teacherId", "studentId", "bookingDate", "timeSlot" }.Select(k => request.Query[k]));
             Do("tap OK");

@@ -102,7 +102,14 @@ namespace pelriTia.MobileApp.Forms
                     {
                         if (action)
                         {
-                            await BookAppointment();
+                            try
+                            {
+                                await BookAppointment();
+                            }
+                            catch (Exception ex)
+                            {
+                                HelperMethods.DisplayException(ex, this.PageTitle);
+                            }
                         }
                     });
                 }
