@@ -75,7 +75,6 @@ namespace pelriTia.MobileApp.Tests
             LogIn();
             WaitFor<HomeForm>();
             Answer("api/Agenda/AssignmentDashboardData", Dashboard);
-            Answer("files/worksheet.pdf", @"[ { ""answer"": ""The worksheet."" } ]");
             Do("open AgendasDueForm");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("Homework (2)")), Phone.Screen);
             Assert.Contains("Project (1)", Phone.Screen);
@@ -98,6 +97,11 @@ namespace pelriTia.MobileApp.Tests
             Do("tap worksheet.pdf");
             Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("preview: files/worksheet.pdf")), Phone.Screen);
             Do("tap OK");
+            // A download that fails shows the error and leaves the file to be downloaded again.
+            Do("tap download_icon.png");
+            Assert.True(Phone.WaitUntil(() => Phone.Screen.Contains("404")), Phone.Screen);
+            Do("tap OK");
+            Answer("files/worksheet.pdf", @"[ { ""answer"": ""The worksheet."" } ]");
             Do("tap download_icon.png");
             Assert.True(Phone.WaitUntil(() => System.IO.File.Exists(System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "pelriTia.MobileApp", "Downloads", "worksheet.pdf"))));
 

@@ -99,10 +99,21 @@ namespace pelriTia.MobileApp.Forms.UserModules.NotificationCenter
                         // Setting Downloading before the await shows the change in the list at
                         // once and blocks a second download of the same item.
                         AttachmentList[AttachmentList.IndexOf(selectedAttachment)].FileStatus = FileStatus.Downloading;
-                        string downloadedPath = await HelperMethods.DownloadAndReturnFilePath(selectedAttachment.FilePath);
+                        string downloadedPath = null;
+                        try
+                        {
+                            downloadedPath = await HelperMethods.DownloadAndReturnFilePath(selectedAttachment.FilePath);
+                        }
+                        finally
+                        {
+                            // A failed download or an empty path returns the item to Downloadable,
+                            // so it can be tapped to download again.
+                            if (string.IsNullOrEmpty(downloadedPath))
+                            {
+                                selectedAttachment.FileStatus = FileStatus.Downloadable;
+                            }
+                        }
 
-                        // An empty path leaves the item in Downloading, so it cannot be tapped to
-                        // download again.
                         if (!string.IsNullOrEmpty(downloadedPath))
                         {
                             // The index is looked up again after the await because the list may
