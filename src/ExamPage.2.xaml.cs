@@ -21,13 +21,6 @@ namespace pelriTia.MobileApp.Views
         {
             InitializeComponent();
 
-            // Any string message named "ExpandCollapse" redraws the native list, since the sender
-            // filter is null.
-            MessagingCenter.Subscribe<string>("", "ExpandCollapse", (arg) => {
-                listView.ForceNativeTableUpdate();
-
-            }, null);
-
             this.WhenActivated(disposables =>
             {
                 this.WhenAnyValue(x => x.ViewModel).Subscribe(viewModel =>
@@ -69,6 +62,23 @@ namespace pelriTia.MobileApp.Views
                         .DisposeWith(disposables);
                 }).DisposeWith(disposables);
             });
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Any string message named "ExpandCollapse" redraws the native list, since the sender
+            // filter is null.
+            MessagingCenter.Subscribe<string>(this, "ExpandCollapse", (arg) => {
+                listView.ForceNativeTableUpdate();
+
+            }, null);
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<string>(this, "ExpandCollapse");
         }
     }
 }

@@ -9,13 +9,23 @@ public partial class TestDetails : ContentPageBase<TestDetailsForm>
     public TestDetails()
     {
 	    InitializeComponent();
+    }
 
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
         // Rows change height when an entry's details are shown or hidden; "ExpandCollapse"
-        // has the list re-measure them. The handler is never unsubscribed here.
-        MessagingCenter.Subscribe<string>("", "ExpandCollapse", (arg) =>
+        // has the list re-measure them.
+        MessagingCenter.Subscribe<string>(this, "ExpandCollapse", (arg) =>
         {
             ForceNativeTableUpdate(listview);
         });
+    }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        MessagingCenter.Unsubscribe<string>(this, "ExpandCollapse");
     }
 
     protected override bool OnBackButtonPressed()

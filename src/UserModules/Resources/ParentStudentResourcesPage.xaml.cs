@@ -9,11 +9,22 @@ public partial class ParentStudentResourcesPage : ContentPageBase<ParentStudentR
 	public ParentStudentResourcesPage()
 	{
 		this.InitializeComponent();
+	}
+
+	protected override void OnAppearing()
+	{
+		base.OnAppearing();
 		// Any "ExpandCollapse" message with an empty-string sender triggers a full list refresh.
-		MessagingCenter.Subscribe<string>("", "ExpandCollapse", (arg) =>
+		MessagingCenter.Subscribe<string>(this, "ExpandCollapse", (arg) =>
 		{
 			this.ForceNativeTableUpdate(this.listView);
 		}, null);
+	}
+
+	protected override void OnDisappearing()
+	{
+		base.OnDisappearing();
+		MessagingCenter.Unsubscribe<string>(this, "ExpandCollapse");
 	}
 
 	public void ForceNativeTableUpdate(ListView listView)
