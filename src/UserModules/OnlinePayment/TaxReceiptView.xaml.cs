@@ -369,7 +369,7 @@ public partial class TaxReceiptView : ContentPageBase<TaxReceiptForm>
 		backButton.HeightRequest = 40;
 		backButton.Padding = new Thickness(10);
 		backButton.SetBinding(Button.CommandProperty, new Binding("BackClickCommand"));
-		backButton.SetBinding(Button.CommandParameterProperty, new Binding("Parent.BindingContext.IsPopUpPage", source: RelativeBindingSource.TemplatedParent));
+		backButton.SetBinding(Button.CommandParameterProperty, new Binding("IsPopUpPage"));
 		backButton.IsVisible = true;
 		pageGrid.Children.Add(backButton);
 
