@@ -8,7 +8,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment
 
         public BillingDetailsPage()
         {
-            // Builds the page in code (BillingDetailsPage.2.xaml.cs).
+            // Builds the page in code (BillingDetailsPage.Layout.cs).
             this.InitializeComponent();
 
         }

@@ -3,7 +3,7 @@ using pelriTia.MobileApp.Forms;
 namespace pelriTia.MobileApp.Views
 {
     /// <summary>
-    /// The pieces that InitializeComponent (FinancialStatusPage.2.xaml.cs) names and that its
+    /// The pieces that InitializeComponent (FinancialStatusPage.Layout.cs) names and that its
     /// XAML would make: the page's x:Name field, and the row template loaders, which build the
     /// statement and receipt rows with the page's CreateFinancialStatementTemplate and
     /// CreateHistoryStatementCell.
