@@ -7,7 +7,7 @@ namespace pelriTia.MobileApp.Views
 {
     public partial class SendMessagePage : ContentPageBase<SendMessageForm>
     {
-        private sealed partial class dx
+        private sealed partial class AttachmentTemplateLoader
         {
             internal object[] parentValues;
 

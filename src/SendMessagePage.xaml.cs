@@ -13,7 +13,7 @@ namespace pelriTia.MobileApp.Views
         {
             InitializeComponent();
             listView.ItemTemplate = CreateFromListItemTemplate();
-            attachmentListView.ItemTemplate = new DataTemplate(new dx { parentValues = new object[] { this } }.LoadDataTemplate);
+            attachmentListView.ItemTemplate = new DataTemplate(new AttachmentTemplateLoader { parentValues = new object[] { this } }.LoadDataTemplate);
             // Any sender of "SearchUnfocus" with a string payload triggers this; the payload is
             // ignored and only focus changes.
             MessagingCenter.Subscribe<string>(this, "SearchUnfocus", (str) =>

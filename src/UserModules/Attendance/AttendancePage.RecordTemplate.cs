@@ -6,7 +6,7 @@ namespace pelriTia.MobileApp.Views.UserModules.Attendance;
 
 public partial class AttendancePage : ContentPage
 {
-	private sealed partial class ln
+	private sealed partial class AttendanceRecordTemplateLoader
 	{
 		/// <summary>
 		/// Builds one list cell per attendance record. Bindings without a source resolve against

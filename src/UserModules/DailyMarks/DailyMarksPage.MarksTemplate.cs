@@ -9,7 +9,7 @@ namespace pelriTia.MobileApp.Views.UserModules.DailyMarks;
 
 public partial class DailyMarksPage : ContentPage
 {
-	private sealed partial class ja
+	private sealed partial class MarksTemplateLoader
 	{
 		internal object LoadDataTemplate()
 		{

@@ -6,7 +6,7 @@ namespace pelriTia.MobileApp.Views.UserModules.MessageFromSchool
 {
     public partial class MessageFromSchool : ContentPage
     {
-        private sealed partial class hy
+        private sealed partial class CircularTemplateLoader
         {
             internal object LoadDataTemplate()
             {

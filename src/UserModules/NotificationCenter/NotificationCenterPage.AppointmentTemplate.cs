@@ -5,7 +5,7 @@ namespace pelriTia.MobileApp.Views.UserModules.NotificationCenter;
 
 public partial class NotificationCenterPage : ContentPage
 {
-    private sealed partial class hp
+    private sealed partial class AppointmentTemplateLoader
     {
         /// <summary>
         /// Builds a new cell tree on each call, so every row gets its own controls bound to its own

@@ -2,7 +2,7 @@ namespace pelriTia.MobileApp.Views.UserModules.OnlinePayment;
 using Xamarin.Forms;
 
 public partial class TaxReceiptView {
-    private sealed partial class hm {
+    private sealed partial class ReceiptHeaderTemplateLoader {
         private object[] parentValues;
 
         internal object LoadDataTemplate() {

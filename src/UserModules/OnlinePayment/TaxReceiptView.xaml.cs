@@ -252,7 +252,7 @@ public partial class TaxReceiptView : ContentPageBase<TaxReceiptForm>
 		subDetailList.SetBinding(VisualElement.HeightRequestProperty, new Binding("SelectedPaymentHistory.ListViewHeight"));
 		subDetailList.RowHeight = 60;
 		subDetailList.SetBinding(VisualElement.IsVisibleProperty, new Binding("SelectedPaymentHistory.AdmissionAndReRegistrationListVisibility"));
-		subDetailList.HeaderTemplate = new DataTemplate(new hm().LoadDataTemplate);
+		subDetailList.HeaderTemplate = new DataTemplate(new ReceiptHeaderTemplateLoader().LoadDataTemplate);
 		subDetailList.ItemTemplate = new DataTemplate(CreateCostCategoryCell);
 		invoiceLayout.Children.Add(subDetailList);
 
