@@ -66,10 +66,6 @@ namespace pelriTia.MobileApp.Views
                 trueFalseLayout.SetBinding(VisualElement.IsVisibleProperty, QuestionTypeBinding("4"));
                 trueFalseLayout.Children.Add(CreateTrueFalseOption("True", "IsTrue"));
                 trueFalseLayout.Children.Add(CreateTrueFalseOption("False", "IsFalse"));
-                var trueFalseGroupName = "TrueOrFalse" + Guid.NewGuid().ToString("N");
-                foreach (var option in trueFalseLayout.Children)
-                    if (option is StackLayout optionLayout && optionLayout.Children.Count > 0 && optionLayout.Children[0] is RadioButton optionButton)
-                        optionButton.GroupName = trueFalseGroupName;
 
                 var answerPicker = new Picker
                 {
@@ -162,9 +158,10 @@ namespace pelriTia.MobileApp.Views
             var radioButton = new RadioButton
             {
                 Content = content,
-                GroupName = "TrueOrFalse",
                 VerticalOptions = LayoutOptions.CenterAndExpand
             };
+            // One group a question, so answering one true or false question keeps the others'.
+            radioButton.SetBinding(RadioButton.GroupNameProperty, new Binding("SurveyQuestionId", stringFormat: "TrueOrFalse{0}"));
             radioButton.SetBinding(RadioButton.IsCheckedProperty, isCheckedPath);
 
             var behavior = new EventToCommandBehavior();
