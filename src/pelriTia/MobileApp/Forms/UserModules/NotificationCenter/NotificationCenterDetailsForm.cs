@@ -96,31 +96,9 @@ namespace pelriTia.MobileApp.Forms.UserModules.NotificationCenter
                     }
                     else if (selectedAttachment.FileStatus == FileStatus.Downloadable)
                     {
-                        // Setting Downloading before the await shows the change in the list at
-                        // once and blocks a second download of the same item.
-                        AttachmentList[AttachmentList.IndexOf(selectedAttachment)].FileStatus = FileStatus.Downloading;
-                        string downloadedPath = null;
-                        try
-                        {
-                            downloadedPath = await HelperMethods.DownloadAndReturnFilePath(selectedAttachment.FilePath);
-                        }
-                        finally
-                        {
-                            // A failed download or an empty path returns the item to Downloadable,
-                            // so it can be tapped to download again.
-                            if (string.IsNullOrEmpty(downloadedPath))
-                            {
-                                selectedAttachment.FileStatus = FileStatus.Downloadable;
-                            }
-                        }
-
-                        if (!string.IsNullOrEmpty(downloadedPath))
-                        {
-                            // The index is looked up again after the await because the list may
-                            // have changed while the download ran.
-                            AttachmentList[AttachmentList.IndexOf(selectedAttachment)].FileDevicePath = downloadedPath;
-                            AttachmentList[AttachmentList.IndexOf(selectedAttachment)].FileStatus = FileStatus.Downloaded;
-                        }
+                        // The shared download shows the Downloading status at once, and a failed
+                        // download is shown and leaves the item to be downloaded again.
+                        await HelperMethods.DownloadAttachment(selectedAttachment, this.PageTitle);
                     }
                 }
                 catch (Exception ex)
