@@ -86,7 +86,8 @@ namespace pelriTia.MobileApp.Tests
 
             var request = Requests("api/Account/ChangePassword").Single();
             Assert.Equal(ParentEmail, request.Query["userName"]);
-            Assert.Equal("New#4567", request.Query["newPassword"]);
+            Assert.False(request.Query.ContainsKey("newPassword"));
+            Assert.Contains("newPassword=New%234567", request.Body);
             Assert.Single(Requests("api/Account/Logout"));
             Assert.Equal(string.Empty, ICCacheManager.GetSecureObject("pelritia_pwd").Result);
             Assert.Equal(1, Phone.Run(() => CurrentRouterDepth));

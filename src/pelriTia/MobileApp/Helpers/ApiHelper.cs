@@ -24,9 +24,9 @@ namespace pelriTia.MobileApp.Helpers
         static readonly HttpClient _client = new HttpClient();
         static ProcessingIndicatorPage _processingIndicator;
 
-        public static async Task<T> PostRequest<T>(string relativeUrl, string baseUrl)
+        public static async Task<T> PostRequest<T>(string relativeUrl, string baseUrl, HttpContent body = null)
         {
-            return await Send<T>(HttpMethod.Post, relativeUrl, baseUrl, true, true);
+            return await Send<T>(HttpMethod.Post, relativeUrl, baseUrl, true, true, body);
         }
 
         /// <summary>
@@ -58,14 +58,14 @@ namespace pelriTia.MobileApp.Helpers
                 await PopupNavigation.Instance.RemovePageAsync(indicator, false);
         }
 
-        static async Task<T> Send<T>(HttpMethod method, string relativeUrl, string baseUrl, bool showProcessingIndicator, bool hideProcessingIndicator)
+        static async Task<T> Send<T>(HttpMethod method, string relativeUrl, string baseUrl, bool showProcessingIndicator, bool hideProcessingIndicator, HttpContent body = null)
         {
             if (showProcessingIndicator)
                 await ShowProcessingIndicatorPopup();
             Forms.AppSettings.Current.IsBusy = true;
             try
             {
-                var request = new HttpRequestMessage(method, new Uri(new Uri(baseUrl), relativeUrl));
+                var request = new HttpRequestMessage(method, new Uri(new Uri(baseUrl), relativeUrl)) { Content = body };
                 if (!string.IsNullOrEmpty(App.RefreshedToken))
                     request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", App.RefreshedToken);
                 HttpResponseMessage answer;

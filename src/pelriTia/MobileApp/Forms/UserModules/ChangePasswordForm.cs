@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Net.Http;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Text.RegularExpressions;
@@ -95,14 +97,17 @@ namespace pelriTia.MobileApp.Forms.UserModules
                 {
                     OperationDetails result;
                     string user = AppSettings.Current.UserLoginName;
-                    // Each value is URL-escaped so characters such as & or / in a password cannot
-                    // break the request string. A null login name is sent as empty. The passwords
-                    // are non-empty here because IsValid passed.
+                    // The login name is URL-escaped into the address, and a null one is sent as
+                    // empty. The passwords, non-empty here because IsValid passed, go in the form
+                    // body, so they stay out of the address that servers and proxies log.
                     result = await ApiHelper.PostRequest<OperationDetails>(string.Format(TextResource.ChangePasswordSaveApi,
-                        Uri.EscapeDataString(user ?? string.Empty),
-                        Uri.EscapeDataString(OldPassword),
-                        Uri.EscapeDataString(NewPassword),
-                        Uri.EscapeDataString(ConfirmPassword)), AppSettings.Current.ApiUrl);
+                        Uri.EscapeDataString(user ?? string.Empty)), AppSettings.Current.ApiUrl,
+                        new FormUrlEncodedContent(new Dictionary<string, string>
+                        {
+                            ["oldPassword"] = OldPassword,
+                            ["newPassword"] = NewPassword,
+                            ["confirmPassword"] = ConfirmPassword
+                        }));
 
                     await HelperMethods.ShowAlertWithAction("", result.Message, async () =>
                     {
