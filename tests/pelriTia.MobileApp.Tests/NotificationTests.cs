@@ -13,12 +13,12 @@ namespace pelriTia.MobileApp.Tests
               { ""NotificationModuleName"": ""Exams"", ""NotificationType"": ""E"", ""NotificationMessage"": ""Math exam on Monday"", ""ModuleCode"": ""Exams"", ""UserRefId"": 102, ""NotificationCount"": 3 },
               { ""NotificationModuleName"": ""Agenda"", ""NotificationType"": ""R"", ""NotificationMessage"": ""Poster due tomorrow"", ""ModuleCode"": ""Calendar"", ""UserRefId"": 102, ""NotificationCount"": 1 } ] } ]";
 
-        const string Dashboard = @"[ { ""when"": { ""studentId"": ""101"" }, ""answer"": { ""AgendaUsers"": [ { ""UserRefId"": 101, ""AgendaList"": [
+        const string Dashboard = @"[ { ""when"": { ""studentId"": ""101"" }, ""answer"": { ""AgendaUsers"": [ { ""UserRefId"": 102, ""AgendaList"": [ { ""TypeTitle"": ""Exam"" } ] },
+              { ""UserRefId"": 101, ""AgendaList"": [
               { ""TypeTitle"": ""Homework"", ""Title"": ""Math worksheet"", ""TeacherName"": ""Mr. Karim"", ""DueDate"": ""15 Dec 2026"", ""AttachmentList"": [ { ""FileName"": ""worksheet.pdf"", ""FilePath"": ""files/worksheet.pdf"" } ],
                 ""WebsiteLinks"": [ { ""Title"": ""Practice online"", ""Url"": ""https://school.test/practice"" } ] },
               { ""TypeTitle"": ""Project"", ""Title"": ""Science poster"" },
-              { ""TypeTitle"": ""Homework"", ""Title"": ""Reading"" } ] },
-              { ""UserRefId"": 102, ""AgendaList"": [ { ""TypeTitle"": ""Exam"" } ] } ] } } ]";
+              { ""TypeTitle"": ""Homework"", ""Title"": ""Reading"" } ] } ] } } ]";
 
         [Fact]
         public void TheListShowsThePortalsNotificationsAndATapOpensTheModuleItNames()

@@ -145,12 +145,15 @@ namespace pelriTia.MobileApp.Forms.UserModules.NotificationCenter
 
                     if (NotificationCenterData != null && NotificationCenterData.AgendaUsers != null)
                     {
-                        // Only the first agenda user is used; if it is missing or has no agenda
-                        // list, the screen keeps no AgendaList and grouping is skipped.
-                        if (NotificationCenterData.AgendaUsers.FirstOrDefault()?.AgendaList != null)
+                        // The agenda user is matched as GetAssignmentData matches it; if it is
+                        // missing or has no agenda list, the screen keeps no AgendaList and
+                        // grouping is skipped.
+                        string userID = AppSettings.Current.IsParent ? AppSettings.Current.SelectedStudent.ItemId : AppSettings.Current.UserRefId.ToString();
+                        AgendaUserView agendaUser = NotificationCenterData.AgendaUsers.FirstOrDefault(x => x.UserRefId.ToString().Equals(userID));
+                        if (agendaUser?.AgendaList != null)
                         {
-                            screen.AgendaDate = NotificationCenterData.AgendaUsers.FirstOrDefault()?.AgendaList?.FirstOrDefault()?.AgendaDate?.ToString("dddd, MMMM dd, yyyy") ?? string.Empty;
-                            screen.AgendaList = Mapper.Map<ObservableCollection<BindableAgendaView>>(NotificationCenterData.AgendaUsers.FirstOrDefault()?.AgendaList);
+                            screen.AgendaDate = agendaUser.AgendaList.FirstOrDefault()?.AgendaDate?.ToString("dddd, MMMM dd, yyyy") ?? string.Empty;
+                            screen.AgendaList = Mapper.Map<ObservableCollection<BindableAgendaView>>(agendaUser.AgendaList);
                         }
                     }
                     if (screen.AgendaList != null && screen.AgendaList.Count > 0)
